@@ -1,0 +1,154 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TipsWnd : WindowRoot
+{
+    private Camera UICamera;
+
+    public static TipsWnd Instance;
+
+    public override void AwakeInstance()
+    {
+        Instance = this;
+        base.AwakeInstance();
+    }
+
+    public void Init()
+    {
+        UICamera = GameObject.Find("UICamera").GetComponent<Camera>();
+    }
+
+    //金币不足 背包已满提示
+    public void Tips(string tips)
+    {
+        // The moves take 0.3 s, then a 0.5 s pause, then 0.2 s, for 1 s in total, which matches
+        // the destroy delay.
+        Sequence sequece = DOTween.Sequence();
+
+        GameObject go = GameObject.Instantiate(resSrc.LoadUIPre("TipsImg"), transform);
+
+        go.transform.GetChild(0).GetComponent<Text>().text = tips;
+
+        sequece.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 2, 0), 0.3f));
+
+        sequece.AppendInterval(0.5f);
+
+        // The target is computed from the starting position, so this leg moves from +2 to +3.
+        sequece.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 3, 0), 0.2f));
+
+        UnityEngine.GameObject.Destroy(go, 1);
+    }
+
+    //伤害数值
+    public void HurtValue(GameObject go, int Value, bool isDouble)
+    {
+        GameObject go1 = GameObject.Instantiate(resSrc.LoadUIPre("HurtValue"), transform);
+
+        go1.GetComponent<Text>().text = Value.ToString();
+
+        if (go.tag == "Knight")
+        {
+            // Knight-tagged objects need at least eight children. The text sits 0.6 above child 7.
+            go1.transform.position = go.transform.GetChild(7).position + new Vector3(0, 0.6f, 0);
+
+            Vector3 vec = go1.GetComponent<RectTransform>().anchoredPosition3D;
+
+            // Setting a world position can give a non-zero local z. It is reset so the text stays
+            // on the canvas plane.
+            go1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+
+            go1.GetComponent<Text>().color = DataMsg.Red;
+        }
+        else
+        {
+            go1.transform.position = go.transform.position;
+
+            Vector3 vec = go1.GetComponent<RectTransform>().anchoredPosition3D;
+
+            go1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+        }
+
+        //暴击时候的视觉效果
+        if (isDouble)
+        {
+            // The crit styling runs last, so yellow overrides the Knight red.
+            go1.GetComponent<Text>().fontStyle = FontStyle.Bold;
+
+            go1.GetComponent<Text>().color = DataMsg.Yellow;
+
+            go1.GetComponent<Text>().fontSize = 80;
+        }
+
+        go1.transform.DOMove(go1.transform.position + new Vector3(0, 2, 0), 1f);
+
+        UnityEngine.GameObject.Destroy(go1, 1);
+    }
+
+    //状态效果
+    public void RoleState(GameObject role, string state, float dic)
+    {
+        GameObject go = GameObject.Instantiate(resSrc.LoadUIPre("RoleState"), transform);
+
+        go.GetComponent<Text>().text = state;
+
+        go.transform.position = role.transform.GetChild(7).position + new Vector3(0, 0.6f, 0);
+
+        Vector3 vec = go.GetComponent<RectTransform>().anchoredPosition3D;
+
+        go.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+
+        // The sign of dic sets the sideways drift of half a unit. Zero drifts straight up.
+        go.transform.DOMove(go.transform.position + new Vector3(0.5f * dic, 2, 0), 1f);
+
+        UnityEngine.GameObject.Destroy(go, 1);
+    }
+
+    //掉落武器名称
+    public void FallWpnName(GameObject go, WpnData wpnData, float time)
+    {
+        GameObject name = GameObject.Instantiate(resSrc.LoadUIPre("FallWpnTxt"), transform);
+
+        //跟随目标移动
+        TimeTool.Instance.AddTimeTask(0, () =>
+        {
+            // Once either object is gone, the label is destroyed instead of moved.
+            if (go != null && name != null)
+            {
+                name.transform.position = go.transform.position + new Vector3(0, 0.3f, 0);
+
+                Vector3 vec = name.GetComponent<RectTransform>().anchoredPosition3D;
+
+                name.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+            }
+            else
+            {
+                GameObject.Destroy(name);
+            }
+        }, 0.02f, 500);
+
+        Text outLine = name.transform.GetChild(0).GetChild(0).GetComponent<Text>();
+
+        // Both texts get the same padded string so the outline child lines up with the main text.
+        name.GetComponent<Text>().text = "   " + wpnData.wpnName + "   ";
+        
+        outLine.text = "   " + wpnData.wpnName + "   ";
+
+        switch (wpnData.wpnKind)
+        {
+            case "普通":
+                outLine.color = DataMsg.White;
+                break;
+            case "神器":
+                outLine.color = DataMsg.Pink;
+                break;
+            case "史诗":
+                outLine.color = DataMsg.Yellow;
+                break;
+            // Other kinds keep the prefab color.
+            default:
+                break;
+        }
+        Destroy(name, time);
+    }
+}
