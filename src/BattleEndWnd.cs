@@ -185,23 +185,25 @@ public class BattleEndWnd : WindowRoot
         if (random < 55)
         {
             audioSrc.UIPlayAudio("OpenBox");
-            // With lv 2 the shown amount is 8..23, while the pack amount on the next line is drawn
-            // separately in 2..9.
-            awardWnd.GetAward(101, Random.Range(4 * lv, 12 * lv), true, false);
-            mainCityUISys.GetPackObj(101, Random.Range(lv, 5 * lv));
+            // With lv 2 the amount is 8..23; the same value is shown and put in the pack.
+            int count = Random.Range(4 * lv, 12 * lv);
+            awardWnd.GetAward(101, count, true, false);
+            mainCityUISys.GetPackObj(101, count);
         }
         else if (random >= 55 && random < 80)
         {
             audioSrc.UIPlayAudio("OpenBox");
-            awardWnd.GetAward(103, Random.Range(lv, 5 * lv), true, false);
-            mainCityUISys.GetPackObj(103, Random.Range(lv, 5 * lv));
+            int count = Random.Range(lv, 5 * lv);
+            awardWnd.GetAward(103, count, true, false);
+            mainCityUISys.GetPackObj(103, count);
         }
         else if (random >= 80 && random < 99)
         {
             audioSrc.UIPlayAudio("FlashLight");
             // Adding 1 makes maxWpn inclusive: for stages 10..19 the weapon id is 8, 9 or 10.
-            awardWnd.GetAward(Random.Range(minWpn, maxWpn + 1), 0, true, false);
-            mainCityUISys.GetPackObj(Random.Range(minWpn, maxWpn + 1), 0);
+            int wpnId = Random.Range(minWpn, maxWpn + 1);
+            awardWnd.GetAward(wpnId, 0, true, false);
+            mainCityUISys.GetPackObj(wpnId, 0);
         }
         else if (random == 99)
         {

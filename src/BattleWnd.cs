@@ -396,12 +396,12 @@ public class BattleWnd : WindowRoot
             Key[11].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[11].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 47) && (propData.Lv >= 10))
+        if ((allMP < 40) && (propData.Lv >= 10))
         {
             Key[5].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[5].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 40) && (propData.Lv >= 10))
+        if ((allMP < 47) && (propData.Lv >= 10))
         {
             Key[8].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[8].GetComponent<MyEventSystem>().enabled = false;

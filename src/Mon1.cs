@@ -13,7 +13,7 @@ public class Mon1 : MonsterConRoot
     {
         base.Update();
         Vector3 vec = knight.transform.position - transform.position;
-        float cos = Vector3.Dot(vec, transform.position);
+        float cos = Vector3.Dot(vec, transform.right);
         // Attacks only while walking, within 1 unit vertically, with xOffset under 1.2, and with
         // isAttack set. ToAttack clears isAttack until the attack ends.
         if (Mathf.Abs(yOffset) < 1f && xOffset < 1.2f && currentAni == "Walk"&&isAttack&&cos>0)
@@ -63,7 +63,7 @@ public class Mon1 : MonsterConRoot
                 float playerDir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                 Vector3 vec = new Vector3(transform.position.x + playerDir * 0.5f, transform.position.y - 0.5f, 0);
                 // The hit point is 0.5 units ahead of the monster and 0.5 below it.
-                b = skillRele.HitTheTarget(vec, knight, 1.5f, 1f, Attack, "Hurt", playerDir);
+                b = skillRele.HitTheTarget(vec, knight, 1.5f, 1f, Attack, "Hurt", playerDir, false);
             }
             if (b)
                 isAttackCount = false;

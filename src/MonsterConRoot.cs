@@ -335,7 +335,7 @@ public class MonsterConRoot : MonoBehaviour {
     }
     public void BossDieFall()
     {
-        BattleWnd.Instance.UpdateKniEXP(Lv);
+        BattleWnd.Instance.UpdateKniEXP(Lv, 0);
         UnityEngine.Time.timeScale = 0.1f;
         TimeTool.Instance.AddTimeTask(1f, () => { UnityEngine.Time.timeScale = 1f; }, 0);
         // 99% weapon. DoubleFall forces 99, which drops item 102 instead.

@@ -60,6 +60,9 @@ public class MyAds : MonoBehaviour
         // Consent is passed before initMTGSDK so it applies from initialisation onward.
         Mintegral.setConsentStatusInfoType(GDPR_ON);
         Mintegral.initMTGSDK(MTGSDKAppIDForAndroid, MTGSDKApiKeyForAndroid);
+        // PlayComplete is static and removed first, so a second MyAds running Init does not register it twice.
+        Mintegral.onRewardedVideoCompleted -= PlayComplete;
+        Mintegral.onRewardedVideoCompleted += PlayComplete;
 
         // A missing dictionary key hands null to the plugin loader instead of throwing.
         Mintegral.loadRewardedVideoPluginsForAdUnits(_adUnitDict.ContainsKey(RewardVideo) ? _adUnitDict[RewardVideo] : null);
@@ -85,8 +88,13 @@ public class MyAds : MonoBehaviour
         }
     }
 
-    public void PlayComplete()
+    public static void PlayComplete()
     {
+        // The reward goes to the window that asked for the video.
+        if (DataMsg.AdsName == "StoreWnd")
+            StroeWnd.Instance.AdsBugComplete();
+        else if (DataMsg.AdsName == "BattleEndWnd")
+            BattleEndWnd.Instance.AdsBugComplete();
     }
 
     public void LoadVideoAds()

@@ -476,8 +476,8 @@ public class PacksackWnd : WindowRoot
                     {
                         if (wpnData.imgNumber == imgNumber)
                         {
-                            PackWpnAry[i] = wpnData;
-                            PackWpnAry[i].StoneCount += stoneCount;
+                            PackWpnAry[i] = LitJson.JsonMapper.ToObject<WpnData>(LitJson.JsonMapper.ToJson(wpnData));
+                            PackWpnAry[i].StoneCount = stoneCount;
                             break;
                         }
                     }

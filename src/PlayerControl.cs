@@ -102,7 +102,7 @@ public class PlayerControl : MonoBehaviour
 
         //人物向右移动函数
         if(isMove)
-            transform.Translate(Vector3.right * Time.deltaTime * 3);
+            transform.Translate(Vector3.right * Time.deltaTime * currentSpeed);
 
         //判断角色是否是再地面上
         IsGround();
