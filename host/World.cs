@@ -247,6 +247,7 @@ public static class World
     static GameObject Drop(string name, int layer, string tag)
     {
         var go = Obj(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D));
+        go.GetComponent<SpriteRenderer>().sprite = Blank(name);
         go.layer = layer;
         go.tag = tag;
         go.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
@@ -319,6 +320,7 @@ public static class World
         GameObject Box(string name, string tag, float x, float y, float w, float h, bool trigger = false)
         {
             var go = Obj(name, level.transform, typeof(BoxCollider2D), typeof(SpriteRenderer));
+            go.GetComponent<SpriteRenderer>().sprite = Blank(name);
             go.tag = tag;
             go.transform.localPosition = new Vector3(x, y, 0);
             go.GetComponent<BoxCollider2D>().size = new Vector2(w, h);
@@ -367,6 +369,7 @@ public static class World
         w.HPBarCountTxt = Add<Text>("HPBarCountTxt", w.BossHP.transform);
         w.MonStateTxt = UI("MonStateTxt", go.transform, typeof(Text));
         w.MonStateTxt.GetComponent<Text>().text = "霸体";
+        w.MonStateTxt.SetActive(false);
         Fill(w);
         return go;
     }
