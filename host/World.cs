@@ -251,6 +251,7 @@ public static class World
         go.layer = layer;
         go.tag = tag;
         go.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
+        go.GetComponent<Rigidbody2D>().gravityScale = 3;
         return go;
     }
 
@@ -278,6 +279,7 @@ public static class World
         k.layer = 9;
         k.transform.position = new Vector3(0, 1, 0);
         k.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
+        k.GetComponent<Rigidbody2D>().gravityScale = 6;
         k.GetComponent<Animator>().runtimeAnimatorController = KnightAnimator();
         WeaponTrail[] trails = k.GetComponents<WeaponTrail>();
         k.GetComponent<MyWeaponTrail>().myTrail = trails[0];
@@ -303,6 +305,7 @@ public static class World
         m.tag = "Monster";
         m.layer = 10;
         m.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
+        m.GetComponent<Rigidbody2D>().gravityScale = 6;
         m.GetComponent<Animator>().runtimeAnimatorController = MonsterAnimator();
         for (int i = 0; i < 11; i++) Obj("point", Obj("part" + i, m.transform, typeof(SpriteRenderer)).transform);
         if (n == 1 || n == 2 || n == 6)
@@ -333,7 +336,7 @@ public static class World
         Box("Grave", "grave", 6, 0.5f, 1, 1);
         foreach (var (tag, x) in new[] { ("hp", 10f), ("mp", 12f), ("103", 14f) })
             Box(tag, tag, x, 1, 0.6f, 0.6f, true).GetComponent<SpriteRenderer>().enabled = false;
-        Box("WoodenWall", "wooden", 50, 1.5f, 0.5f, 3);
+        Box("WoodenWall", "wooden", 50, 0.5f, 0.5f, 1);
         Obj("MapLeft", level.transform).tag = "MapCollision";
         level.transform.Find("MapLeft").localPosition = new Vector3(-9, 0, 0);
         Obj("MapRight", level.transform).tag = "MapCollision";

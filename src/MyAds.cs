@@ -60,8 +60,6 @@ public class MyAds : MonoBehaviour
         // Consent is passed before initMTGSDK so it applies from initialisation onward.
         Mintegral.setConsentStatusInfoType(GDPR_ON);
         Mintegral.initMTGSDK(MTGSDKAppIDForAndroid, MTGSDKApiKeyForAndroid);
-        // PlayComplete is static and removed first, so a second MyAds running Init does not register it twice.
-        Mintegral.onRewardedVideoCompleted -= PlayComplete;
         Mintegral.onRewardedVideoCompleted += PlayComplete;
 
         // A missing dictionary key hands null to the plugin loader instead of throwing.
@@ -88,7 +86,7 @@ public class MyAds : MonoBehaviour
         }
     }
 
-    public static void PlayComplete()
+    public void PlayComplete()
     {
         // The reward goes to the window that asked for the video.
         if (DataMsg.AdsName == "StoreWnd")
