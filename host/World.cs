@@ -260,14 +260,18 @@ public static class World
         var t = new AnimatorTable { parameter = DataMsg.Condition };
         t.Add(0, "Idle", 1f).Add(1, "Walk", 0.8f).Add(2, "Jump", 0.8f).Add(3, "Attack1", 0.4f).Add(4, "Attack2", 0.4f).Add(5, "Attack3", 0.5f);
         for (int i = 1; i <= 8; i++) t.Add(5 + i, "Skill" + i, 1f);
-        return t.Add(14, "Hurt", 0.4f).Add(15, "HurtFly", 0.6f).Add(16, "Die", 1f).Add(17, "DwonAttak", 0.5f);
+        t.Add(14, "Hurt", 0.4f).Add(15, "HurtFly", 0.6f).Add(16, "Die", 1f).Add(17, "DwonAttak", 0.5f);
+        foreach (string clip in new[] { "Attack1", "Attack2", "Attack3", "DwonAttak" }) t.events[clip] = new[] { "heroAttack", "HeroHeadAttack" };
+        return t;
     }
 
     public static AnimatorTable MonsterAnimator()
     {
         var t = new AnimatorTable { parameter = DataMsg.Condition };
-        return t.Add(0, "Walk", 1f).Add(1, "Attack1", 0.8f).Add(2, "Hurt", 0.4f).Add(3, "HurtFly", 0.8f).Add(4, "Die", 1f)
-                .Add(5, "Attack2", 1f).Add(6, "Attack3", 1f);
+        t.Add(0, "Walk", 1f).Add(1, "Attack1", 0.8f).Add(2, "Hurt", 0.4f).Add(3, "HurtFly", 0.8f).Add(4, "Die", 1f)
+         .Add(5, "Attack2", 1f).Add(6, "Attack3", 1f);
+        t.events["Attack1"] = new[] { "heroAttack" };
+        return t;
     }
 
     static GameObject Knight()

@@ -112,6 +112,8 @@ namespace UnityEngine
             {
                 current = table.Clip(next);
                 clipTime = 0;
+                if (table.events.TryGetValue(next, out string[] calls))
+                    foreach (string call in calls) Engine.SendMessage(gameObject, call);
                 return;
             }
             clipTime += dt;

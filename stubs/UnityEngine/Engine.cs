@@ -19,6 +19,8 @@ namespace UnityHost
         public string startClip;
         public readonly Dictionary<int, string> clips = new Dictionary<int, string>();
         public readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
+        /// <summary>Animation events: methods sent to the object's scripts when a clip starts.</summary>
+        public readonly Dictionary<string, string[]> events = new Dictionary<string, string[]>();
         readonly Dictionary<string, AnimationClip> made = new Dictionary<string, AnimationClip>();
 
         public AnimatorTable Add(int value, string clip, float length)
@@ -326,10 +328,10 @@ namespace UnityHost
             try { m.Invoke(c, args); }
             catch (TargetInvocationException e) { ReportError(c.GetType().Name + "." + name + ": " + e.InnerException); }
         }
-        internal static void SendMessage(GameObject go, string name, object arg)
+        internal static void SendMessage(GameObject go, string name, params object[] args)
         {
             foreach (Component c in go.components.ToArray())
-                if (!c.destroyed) Invoke(c, name, arg);
+                if (!c.destroyed) Invoke(c, name, args);
         }
         public static void ReportError(string message)
         {
@@ -477,9 +479,10 @@ namespace UnityHost
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             return true;
         }
+        /// <summary>Letting go: the pressed object gets its pointer-up (and click) even if it stopped taking rays.</summary>
         public static bool Release(GameObject go)
         {
-            if (!Reaches(go)) return false;
+            if (pressed != go && !Reaches(go)) return false;
             PointerEventData data = EventAt(go);
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             if (pressed == go) Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
