@@ -254,8 +254,15 @@ public class BattleTests
         Assert.Equal("+300", Text(End + "WinPanel/CoinTxt"));
         Assert.Equal("额外加成+0", Text(End + "WinPanel/AddCoinTxt"));
         Assert.True(Save<PackData>("PackJosn.json").packWpnAry.Count(w => w != null && w.imgNumber < 100) > weapons);
+        int stones = Stones(101) + Stones(103) + Stones(102);
+        weapons = Save<PackData>("PackJosn.json").packWpnAry.Count(w => w != null && w.imgNumber < 100);
         Do("click " + End + "WinPanel/Box0");
         Assert.True(Shown(Canvas + "AwardWnd"));
+        string shown = Text(Canvas + "AwardWnd/CountText");
+        if (string.IsNullOrEmpty(shown))
+            Assert.Equal(weapons + 1, Save<PackData>("PackJosn.json").packWpnAry.Count(w => w != null && w.imgNumber < 100));
+        else
+            Assert.Equal(stones + int.Parse(shown), Stones(101) + Stones(103) + Stones(102));
         Assert.Equal("106", Img(End + "WinPanel/Box0").sprite.name);
         Do("click " + Canvas + "AwardWnd/ConfrimBtn");
         Do("click " + End + "WinPanel/WinNextBtn");
