@@ -195,4 +195,18 @@ public class MainCityRulesTests
         self.rotation = Quaternion.Euler(0, 180, 0);
         Assert.Equal(new[] { true, false }, new[] { Ahead(-1, 1), Ahead(1, 1) });
     }
+
+    [Fact]
+    public void AStoneStackMadeAgainHoldsOnlyWhatWasPickedUp()
+    {
+        Start();
+        Edit<PackData>("PackJosn.json", d => d.packWpnAry[2] = null);
+        World.Start();
+        MainCityUISys.Instance.GetPackObj(103, 5);
+        Edit<PackData>("PackJosn.json", d => d.packWpnAry.First(w => w != null && w.imgNumber == 103).StoneCount = 0);
+        Click(Canvas + "MainCityWnd/PackBtn");
+        Assert.DoesNotContain(Save<PackData>("PackJosn.json").packWpnAry, w => w != null && w.imgNumber == 103);
+        MainCityUISys.Instance.GetPackObj(103, 1);
+        Assert.Equal(1, Save<PackData>("PackJosn.json").packWpnAry.Single(w => w != null && w.imgNumber == 103).StoneCount);
+    }
 }
