@@ -133,6 +133,13 @@ public static class Program
             else if (c is Button b && !b.enabled) parts.Add("(disabled)");
         }
         sb.Append(new string(' ', depth * 2)).Append(go.name);
+        Transform parent = go.transform.parent;
+        if (parent != null)
+        {
+            int same = 0, index = 0;
+            foreach (Transform sib in parent) { if (sib == go.transform) index = same; if (sib.name == go.name) same++; }
+            if (same > 1) sb.Append("[" + index + "]");
+        }
         if (go.tag != "Untagged") sb.Append(" #" + go.tag);
         if (parts.Count > 0) sb.Append(": ").Append(string.Join(" ", parts));
         sb.AppendLine();

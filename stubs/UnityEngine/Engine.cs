@@ -167,17 +167,22 @@ namespace UnityHost
         {
             return objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
         }
-        /// <summary>The object at a path from a root, active or not (for the host's commands).</summary>
+        /// <summary>The object at a path from a root, active or not (for the host's commands). A part "Name[k]"
+        /// picks the k-th (from 0) of several siblings with that name, as the host's `show` numbers them.</summary>
         public static GameObject FindPath(string path)
         {
-            string[] parts = path.Trim('/').Split('/');
-            foreach (GameObject root in Roots())
+            IEnumerable<Transform> level = Roots().Select(r => r.transform);
+            Transform found = null;
+            foreach (string part in path.Trim('/').Split('/'))
             {
-                if (root.name != parts[0]) continue;
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null) return t.gameObject;
+                string name = part;
+                int k = 0, open = part.LastIndexOf('[');
+                if (part.EndsWith("]") && open > 0 && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out k)) name = part.Substring(0, open);
+                found = level.Where(t => t.name == name).Skip(k).FirstOrDefault();
+                if (found == null) return null;
+                level = found.children;
             }
-            return null;
+            return found?.gameObject;
         }
         public static string PathOf(GameObject go)
         {
