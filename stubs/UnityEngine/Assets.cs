@@ -123,7 +123,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public static Camera main
         {
             get
@@ -168,12 +167,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             path = Norm(path);
-            if (typeof(T) == typeof(TextAsset)) return LoadText(path) as T;
-            if (typeof(T) == typeof(GameObject)) return Engine.Prefab(path) as T;
-            if (typeof(T) == typeof(Texture2D)) return new Texture2D(64, 64) { name = Last(path) } as T;
-            if (typeof(T) == typeof(Sprite)) return Sprite.Create(new Texture2D(64, 64) { name = Last(path) }, new Rect(0, 0, 64, 64), Vector2.zero) as T;
-            if (typeof(T) == typeof(AudioClip)) return new AudioClip { name = Last(path) } as T;
-            return Load(path) as T;
+            return typeof(T) == typeof(TextAsset) ? LoadText(path) as T : Load(path) as T;
         }
 
         /// <summary>A sheet of blank sprites, large enough for the indices the game uses.</summary>
@@ -202,7 +196,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 }
 

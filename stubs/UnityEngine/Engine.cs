@@ -48,7 +48,6 @@ namespace UnityHost
         public static readonly List<string> Log = new List<string>();
         public static event Action AfterLateUpdate;
         public static event Action Resetting;
-        public static int FrameCount { get; private set; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Component> components = new List<Component>();
@@ -82,7 +81,7 @@ namespace UnityHost
             scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear();
             pendingScene = null; pendingOp = null; ActiveScene = null; buildingAssets = 0; holdAwake = 0; fixedAccum = 0;
             KeysHeld.Clear(); KeysDown.Clear(); KeysUp.Clear(); keyQueue.Clear(); pressed = null; MousePosition = Vector3.zero;
-            Time.timeScale = 1f; Time.time = 0; Time.realtimeSinceStartup = 0; FrameCount = 0;
+            Time.timeScale = 1f; Time.time = 0; Time.realtimeSinceStartup = 0;
             UnityEngine.Random.InitState(0);
             Physics2D.Reset();
             Errors.Clear(); Log.Clear();
@@ -184,13 +183,6 @@ namespace UnityHost
             }
             return found?.gameObject;
         }
-        public static string PathOf(GameObject go)
-        {
-            string p = go.name;
-            for (Transform t = go.transform.parent; t != null; t = t.parent) p = t.name + "/" + p;
-            return p;
-        }
-
         // ---------- cloning ----------
         internal static T Clone<T>(T original, Transform parent, bool place, Vector3 position, Quaternion rotation) where T : UnityEngine.Object
         {
@@ -384,7 +376,6 @@ namespace UnityHost
 
         static void Frame()
         {
-            FrameCount++;
             Time.realtimeSinceStartup += FrameTime;
             Time.time += FrameTime * Time.timeScale;
             foreach (var (key, down) in keyQueue)

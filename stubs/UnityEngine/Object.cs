@@ -88,7 +88,6 @@ namespace UnityEngine
         }
         public string tag { get { return tagValue; } set { tagValue = value; } }
         public int layer { get { return layerValue; } set { layerValue = value; } }
-        public bool CompareTag(string t) { return tagValue == t; }
 
         public void SetActive(bool value)
         {
@@ -141,13 +140,11 @@ namespace UnityEngine
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public bool CompareTag(string t) { return gameObjectRef.tag == t; }
     }
 
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObjectRef.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -184,7 +181,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Log.Add(message?.ToString()); }
-        public static void LogError(object message) { Engine.ReportError(message?.ToString()); }
     }
 
     public static class Application
@@ -216,7 +212,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float deltaTime { get { return Engine.InFixedStep ? fixedDeltaTime : Engine.FrameTime * timeScale; } }
     }
 
@@ -226,7 +221,6 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
     }
 
     public enum Space { World, Self }
