@@ -12,17 +12,11 @@ public class BattleRulesTests
 
     static void Battle(System.Action<PropData> edit = null)
     {
-        Start();
-        var prop = Save<PropData>("Property.json");
-        edit?.Invoke(prop);
-        Write(prop, "Property.json");
-        World.Start();
-        Do("click " + Canvas + "MainCityWnd/SelGameBtn");
-        Do("click " + Canvas + "SelGameWnd/Content/1");
-        Do("wait 0.2");
+        BattleTests.StartWith(edit ?? (p => { }));
+        BattleTests.EnterLevel();
     }
-    static GameObject Knight { get { return GameObject.Find("Knight"); } }
-    static PlayerControl Pc { get { return Knight.GetComponent<PlayerControl>(); } }
+    static GameObject Knight { get { return BattleTests.Knight; } }
+    static PlayerControl Pc { get { return BattleTests.Pc; } }
 
     static void Play(AniMngRoot ani, int clip)
     {

@@ -11,14 +11,14 @@ public class BattleTests
     const string Wnd = "GameRoot/Canvas/BattleWnd(Clone)/";
     const string End = "GameRoot/Canvas/BattleEndWnd(Clone)/";
 
-    static void EnterLevel(int level = 1)
+    internal static void EnterLevel(int level = 1)
     {
         Do("click " + Canvas + "MainCityWnd/SelGameBtn");
         Do("click " + Canvas + "SelGameWnd/Content/" + level);
         Do("wait 0.2");
     }
-    static GameObject Knight { get { return GameObject.Find("Knight"); } }
-    static PlayerControl Pc { get { return Knight.GetComponent<PlayerControl>(); } }
+    internal static GameObject Knight { get { return GameObject.Find("Knight"); } }
+    internal static PlayerControl Pc { get { return Knight.GetComponent<PlayerControl>(); } }
     static GameObject[] Foes()
     {
         return GameObject.FindGameObjectsWithTag("Monster").Concat(GameObject.FindGameObjectsWithTag("Boss"))
@@ -68,7 +68,7 @@ public class BattleTests
     {
         return Save<PackData>("PackJosn.json").packWpnAry.Where(w => w != null && w.imgNumber == id).Sum(w => w.StoneCount);
     }
-    static void StartWith(System.Action<PropData> edit, int seed = 0)
+    internal static void StartWith(System.Action<PropData> edit, int seed = 0)
     {
         Start(seed);
         var prop = Save<PropData>("Property.json");
