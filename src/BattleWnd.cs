@@ -346,11 +346,13 @@ public class BattleWnd : WindowRoot
         keyDic[skillName].transform.GetChild(0).GetComponent<Image>().fillAmount = 1;
         Text CDtext = keyDic[skillName].transform.GetChild(1).GetComponent<Text>();
         //设置触控使能
-        TimeTool.Instance.AddTimeTask(cd, ()=> { keyDic[skillName].GetComponent<MyEventSystem>().enabled = true; }, 0, 1);
-        // Ticks every 0.02 s until one second past cd; ticks after time exceeds cd do nothing.
+        TimeTool.Instance.AddTimeTask(cd, ()=> { if (keyDic[skillName] != null) keyDic[skillName].GetComponent<MyEventSystem>().enabled = true; }, 0, 1);
+        // Ticks every 0.02 s until one second past cd; once time exceeds cd the text is cleared.
         TimeTool.Instance.AddTimeTask(0, () =>
         {
             time += 0.02f;
+            if (keyDic[skillName] == null)
+                return;
             if (time <= cd)
             {
                 // Shows whole seconds until the last second, then tenths. For cd 6: at time 2.5
@@ -367,6 +369,8 @@ public class BattleWnd : WindowRoot
                 if ((cd - (int)(time * 10) * 1f / 10) < 0.1f)
                     CDtext.text = null;
             }
+            else
+                CDtext.text = null;
         }, 0.02f, (int)((cd + 1) / 0.02f));
         battleUISys.Kinght.GetComponent<PlayerControl>().currentMP -= spendMP;
     }

@@ -110,6 +110,7 @@ public class MainCityUISys : MonoBehaviour
     {
         PacksackWnd.Instance.gameObject.SetActive(false);
         mainCityEfct.SetActive(true);
+        MainCityWnd.Instance.UpdateMainPanel();
     }
 
     /// <summary>
@@ -160,6 +161,7 @@ public class MainCityUISys : MonoBehaviour
     {
         TaskWnd.Instance.gameObject.SetActive(false);
         mainCityEfct.SetActive(true);
+        MainCityWnd.Instance.UpdateMainPanel();
     }
     /// <summary>
     /// 商店界面的开启
@@ -175,6 +177,7 @@ public class MainCityUISys : MonoBehaviour
     {
         StroeWnd.Instance.gameObject.SetActive(false);
         mainCityEfct.SetActive(true);
+        MainCityWnd.Instance.UpdateMainPanel();
     }
     public void OpenChangeProp()
     {

@@ -139,6 +139,9 @@ public class TaskWnd : WindowRoot
 
         if (taskData.AwardState == "已领取")
         {
+            if (taskChild.GetChild(6).GetComponent<MyEventSystem>() != null)
+                UnityEngine.Object.Destroy(taskChild.GetChild(6).GetComponent<MyEventSystem>());
+
             taskChild.GetChild(6).GetComponent<Image>().sprite = resSrc.PackWpnImg(105);
 
             taskChild.GetChild(6).GetChild(0).GetComponent<Image>().enabled = true;

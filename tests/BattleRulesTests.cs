@@ -139,6 +139,17 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void AnEndedCooldownClearsItsCount()
+    {
+        Battle(p => p.Lv = 10);
+        Do("click " + Wnd + "SkillKey2");
+        Do("wait 1");
+        Assert.Equal("14", Text(Wnd + "SkillKey2/CDText"));
+        Do("wait 15");
+        Assert.True(string.IsNullOrEmpty(Text(Wnd + "SkillKey2/CDText")));
+    }
+
+    [Fact]
     public void MoveSpeedPropertyWalksFaster()
     {
         Battle(p => p.MoveSpeed = 0.5);

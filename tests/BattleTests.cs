@@ -345,6 +345,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void LeavingDuringACooldownLeavesTheNextBattleRunning()
+    {
+        Start();
+        EnterLevel();
+        Do("click " + Wnd + "SkillKey1");
+        Do("wait 1");
+        Do("click " + Wnd + "PauseBtn");
+        Do("click " + Wnd + "PausePanel/GoHomeBtn");
+        Do("wait 0.2");
+        EnterLevel();
+        int hp = Pc.currentHP;
+        Walk(1, 7.5f);
+        for (int i = 0; i < 60 && Pc.currentHP == hp; i++) Do("wait 0.5");
+        Assert.True(Pc.currentHP < hp);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void J21_PlayerTestControllerMovesTurnsAttacksAndJumps()
     {
         Start();

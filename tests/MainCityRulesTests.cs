@@ -126,6 +126,17 @@ public class MainCityRulesTests
     }
 
     [Fact]
+    public void AClaimedRowNoLongerClaims()
+    {
+        Start();
+        Edit<TaskData[]>("TaskJson.json", t => { foreach (TaskData d in t) d.AwardState = "已领取"; t[9].AwardState = "未领取"; });
+        World.Start();
+        string claim = Canvas + "TaskWnd/TaskFather/TaskPre(Clone)/ClaimBtn";
+        Click(Main + "TaskBtn", claim, Award, claim);
+        Assert.Equal(5300, Player().Money);
+    }
+
+    [Fact]
     public void StoreCooldownCountsDownFrom180Seconds()
     {
         Start();

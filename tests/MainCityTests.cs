@@ -141,6 +141,9 @@ public class MainCityTests
         Click(Item(4), Pack + "SellBtn", Cfm);
         Assert.True(Shown(Canvas + "AwardWnd") && !Shown(Item(4)));
         Assert.Equal(("350", 350), (Text(Pack + "CoinTxt"), Player().Money));
+        Click(Pack + "QuitBtn");
+        Assert.Equal("350", Text(Main + "CoinTxt"));
+        Click(Main + "PackBtn");
 
         // 神器 at Lv 10 splits into 20 洗练石.
         Click(Award, Item(5), Pack + "SplitBtn", Cfm, Award);
