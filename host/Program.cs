@@ -98,6 +98,12 @@ public static class Program
                 var pc = knight.GetComponent<PlayerControl>();
                 sb.AppendLine($"knight at {knight.transform.position} facing {(pc.PlayerDir() > 0 ? "right" : "left")} anim {KniAniMng.Instance?.CurrentAni} HP {pc.currentHP} MP {pc.currentMP}");
             }
+            GameObject panel = GameObject.Find("Camera/KnightPanel");
+            if (panel != null)
+            {
+                var a = panel.GetComponent<Animator>();
+                sb.AppendLine($"KnightPanel at {panel.transform.position} facing {(panel.transform.right.x > 0 ? "right" : "left")} isWalk {a.GetBool("isWalk")} isAttack {a.GetBool("isAttack")} isJump {a.GetBool("isJump")}");
+            }
             foreach (string tag in new[] { "Monster", "Boss" })
                 foreach (GameObject m in GameObject.FindGameObjectsWithTag(tag))
                 {

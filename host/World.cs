@@ -166,7 +166,7 @@ public static class World
         Obj("BattleSys", null, typeof(BattleSys), typeof(KniAniMng), typeof(BattleUISys), typeof(KniSkillEffect));
         GameObject cam = Obj("Main Camera", null, typeof(Camera));
         cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 3, -10);
+        cam.transform.position = new Vector3(0, GroundTop + 3, -10);
     }
 
     // ---------- prefabs ----------
@@ -188,12 +188,14 @@ public static class World
         Engine.RegisterPrefab(DataPath.BattleUIPre + "BattleEndWnd", BattleEndWndPrefab);
         foreach (string n in new[] { "Effect10_1", "Effect10_2", "Effect10_3", "Effect10_4", "Effect2", "Effect3", "Effect4_1", "Effect4_2",
                  "Effect5_1", "Effect5_2", "Effect5_3", "Effect5_4", "Effect6", "Effect7_1", "Effect7_2", "Effect7_3", "Effect8_1", "Effect8_2",
-                 "Effect8_3", "Effect8_4", "Effect8_5", "Effect9_1", "Effect9_2", "Effect9_3", "Effect9_4", "FlareLight", "FlareLightPink",
+                 "Effect8_3", "Effect8_4", "Effect8_5", "Effect9_2", "Effect9_3", "Effect9_4", "FlareLight", "FlareLightPink",
                  "GetSceneObj", "HurtStoneEfct", "KniAtkEfect", "MonAtkEfect", "MonDieEfct" })
         {
             string name = n;
             Engine.RegisterPrefab(DataPath.BattleEfctpre + name, () => Effect(name));
         }
+        // Mon9's drops fall through everything.
+        Engine.RegisterPrefab(DataPath.BattleEfctpre + "Effect9_1", () => { var go = Effect("Effect9_1"); go.AddComponent<Rigidbody2D>().gravityScale = 3; return go; });
         foreach (string n in new[] { "AttackEffect1", "AttackEffect2", "AttackEffect3", "DownAttack", "JumpEffect", "SkillEffect1", "SkillEffect2_1",
                  "SkillEffect2_2", "SkillEffect3", "SkillEffect4_1", "SkillEffect4_2", "SkillEffect5", "SkillEffect6", "SkillEffect7", "SkillEffect8" })
         {
@@ -259,17 +261,24 @@ public static class World
     {
         var t = new AnimatorTable { parameter = DataMsg.Condition };
         t.Add(0, "Idle", 1f).Add(1, "Walk", 0.8f).Add(2, "Jump", 0.8f).Add(3, "Attack1", 0.4f).Add(4, "Attack2", 0.4f).Add(5, "Attack3", 0.5f);
-        for (int i = 1; i <= 8; i++) t.Add(5 + i, "Skill" + i, 1f);
+        // The skill clips play to their end (exit time), as long as KniSkillEffect's timers use them.
+        float[] skillLengths = { 2.2f, 0.7f, 1.5f, 1.5f, 2f, 0.4f, 1f, 1.4f };
+        for (int i = 1; i <= 8; i++) t.toEnd.Add(t.Add(5 + i, "Skill" + i, skillLengths[i - 1]).clips[5 + i]);
         t.Add(14, "Hurt", 0.4f).Add(15, "HurtFly", 0.6f).Add(16, "Die", 1f).Add(17, "DwonAttak", 0.5f);
         foreach (string clip in new[] { "Attack1", "Attack2", "Attack3", "DwonAttak" }) t.events[clip] = new[] { "heroAttack", "HeroHeadAttack" };
         return t;
     }
 
-    public static AnimatorTable MonsterAnimator()
+    /// <summary>Longer clips where a kind's code checks its attack clip later (MonAniMng leaves a clip past 90%).</summary>
+    static readonly (int mon, string clip, float length)[] LongClips =
+        { (7, "Attack1", 3.5f), (7, "Attack2", 1.5f), (9, "Attack2", 5.5f), (10, "Attack2", 1.5f), (10, "Attack3", 3f) };
+
+    public static AnimatorTable MonsterAnimator(int n)
     {
         var t = new AnimatorTable { parameter = DataMsg.Condition };
         t.Add(0, "Walk", 1f).Add(1, "Attack1", 0.8f).Add(2, "Hurt", 0.4f).Add(3, "HurtFly", 0.8f).Add(4, "Die", 1f)
          .Add(5, "Attack2", 1f).Add(6, "Attack3", 1f);
+        foreach (var (mon, clip, length) in LongClips) if (mon == n) t.lengths[clip] = length;
         t.events["Attack1"] = new[] { "heroAttack" };
         return t;
     }
@@ -281,7 +290,7 @@ public static class World
                     typeof(MyWeaponTrail), typeof(MyWeaponTrai2), typeof(MyWeapHeadTrail));
         k.tag = "Knight";
         k.layer = 9;
-        k.transform.position = new Vector3(0, 1, 0);
+        k.transform.position = new Vector3(0, GroundTop + 1, 0);
         k.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
         k.GetComponent<Rigidbody2D>().gravityScale = 6;
         k.GetComponent<Animator>().runtimeAnimatorController = KnightAnimator();
@@ -310,7 +319,9 @@ public static class World
         m.layer = 10;
         m.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
         m.GetComponent<Rigidbody2D>().gravityScale = 6;
-        m.GetComponent<Animator>().runtimeAnimatorController = MonsterAnimator();
+        m.GetComponent<Animator>().runtimeAnimatorController = MonsterAnimator(n);
+        // Mon8's body lies one unit below its pivot (SkillReleaser takes its hit point there).
+        if (n == 8) m.GetComponent<BoxCollider2D>().offset = new Vector2(0, -1);
         for (int i = 0; i < 11; i++) Obj("point", Obj("part" + i, m.transform, typeof(SpriteRenderer)).transform);
         if (n == 1 || n == 2 || n == 6)
         {
@@ -319,11 +330,15 @@ public static class World
         return m;
     }
 
-    /// <summary>Level N: ground, five wave triggers ahead, a step, a grave, hidden hp/mp/103 objects and a wooden wall.</summary>
+    /// <summary>The top of the levels' ground: low enough that a standing Mon8 is below y -1.8 (mon8.cs).</summary>
+    public const float GroundTop = -5;
+
+    /// <summary>Level N: ground walled at both ends, five wave triggers ahead, a step, a grave, hidden hp/mp/103 objects and a wooden wall.</summary>
     static GameObject Level(int n)
     {
         var level = Obj(n.ToString(), null, Type.GetType("Scene_" + n + ", Game"));
         level.tag = DataMsg.CurrentBattleScene;
+        level.transform.position = new Vector3(0, GroundTop, 0);
         GameObject Box(string name, string tag, float x, float y, float w, float h, bool trigger = false)
         {
             var go = Obj(name, level.transform, typeof(BoxCollider2D), typeof(SpriteRenderer));
@@ -335,12 +350,14 @@ public static class World
             return go;
         }
         Box("Ground", "Ground", 60, -0.5f, 160, 1);
+        Box("WallLeft", "Untagged", -20.5f, 10, 1, 20);
+        Box("WallRight", "Untagged", 140.5f, 10, 1, 20);
         for (int i = 1; i <= 5; i++) Obj("Collision" + i, level.transform).transform.localPosition = new Vector3(15 + 15 * i, 0, 0);
-        Box("Step", "Step", 24, 2, 3, 0.5f);
-        Box("Grave", "grave", 6, 0.5f, 1, 1);
+        Box("Step", "Step", 24, 2.5f, 3, 0.5f);
+        Box("Grave", "grave", -6, 0.5f, 1, 1);
         foreach (var (tag, x) in new[] { ("hp", 10f), ("mp", 12f), ("103", 14f) })
             Box(tag, tag, x, 1, 0.6f, 0.6f, true).GetComponent<SpriteRenderer>().enabled = false;
-        Box("WoodenWall", "wooden", 50, 0.5f, 0.5f, 1);
+        Box("WoodenWall", "wooden", 50, 0.25f, 0.5f, 0.5f);
         Obj("MapLeft", level.transform).tag = "MapCollision";
         level.transform.Find("MapLeft").localPosition = new Vector3(-9, 0, 0);
         Obj("MapRight", level.transform).tag = "MapCollision";

@@ -25,7 +25,7 @@ public class BattleRulesTests
     }
     static GameObject Spawn(string mon, string tag, int hp, float x)
     {
-        GameObject m = Object.Instantiate(Resources.Load<GameObject>(DataPath.MonsterPre + mon), new Vector3(x, 1, 0), Quaternion.identity);
+        GameObject m = Object.Instantiate(Resources.Load<GameObject>(DataPath.MonsterPre + mon), new Vector3(x, World.GroundTop + 1, 0), Quaternion.identity);
         m.tag = tag;
         m.GetComponent<MonsterConRoot>().HP = hp;
         m.GetComponent<MonsterConRoot>().Lv = 1;
@@ -164,10 +164,33 @@ public class BattleRulesTests
     public void Mon1AttacksTheKnightInFrontOnEitherSide()
     {
         Battle();
-        Knight.transform.position = new Vector3(29.2f, 1, 0);
+        Knight.transform.position = new Vector3(29.2f, World.GroundTop + 1, 0);
         GameObject m = Spawn("Mon1", "Monster", 1000, 30);
         m.transform.Rotate(new Vector3(0, 180, 0));
         Do("wait 0.8");
         Assert.Equal("Attack1", m.GetComponent<MonAniMng>().CurrentAni);
+    }
+
+    [Fact]
+    public void Skill3LandsItsHitOnAMonsterInItsArea()
+    {
+        Battle(p => p.Lv = 25);
+        GameObject m = Spawn("Mon1", "Monster", 100000, 3);
+        Do("click " + Wnd + "SkillKey3");
+        Do("wait 0.5");
+        Assert.Equal(100000, m.GetComponent<MonsterConRoot>().currentHP);
+        Do("wait 1");
+        Assert.True(m.GetComponent<MonsterConRoot>().currentHP < 100000);
+    }
+
+    [Fact]
+    public void Mon7TrapFixesTheKnight()
+    {
+        Battle();
+        Knight.transform.position = new Vector3(29, World.GroundTop + 1, 0);
+        // Its fire waves come first (they run rightward, away from the knight); the trap 8 s later.
+        Spawn("Mon7", "Monster", 100000, 30);
+        Do("wait 10");
+        Assert.Equal(RoleState.Fixed, Pc.CurrentState);
     }
 }

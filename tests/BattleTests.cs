@@ -31,13 +31,13 @@ public class BattleTests
         Do("press " + Wnd + key);
         Do("release " + Wnd + key);
     }
-    /// <summary>Walks one way, jumping the wooden wall when it stands just ahead.</summary>
+    /// <summary>Walks one way, double-jumping the wooden wall when it stands just ahead.</summary>
     static void Walk(float dir, float seconds)
     {
         string key = dir > 0 ? "RightKey" : "LeftKey";
         float wall = (GameObject.FindWithTag("wooden").transform.position.x - Knight.transform.position.x) * dir;
         Do("press " + Wnd + key);
-        if (wall > 0 && wall < 1.5f) { Do("click " + Wnd + "JumpKey"); seconds = 0.8f; }
+        if (wall > 0 && wall < 2.4f) { Do("click " + Wnd + "JumpKey"); Do("wait 0.3"); Do("click " + Wnd + "JumpKey"); seconds = 0.9f; }
         Do("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Do("release " + Wnd + key);
     }
@@ -119,7 +119,7 @@ public class BattleTests
 
         Do("click " + Wnd + "JumpKey");
         Do("wait 0.1");
-        Assert.True(Knight.transform.position.y > 1.5f);
+        Assert.True(Knight.transform.position.y > World.GroundTop + 2.5f);
         Do("click " + Wnd + "JumpKey");
         Assert.Equal(2, Pc.jumpCount);
         Do("wait 0.1");
@@ -215,7 +215,7 @@ public class BattleTests
     {
         Start();
         EnterLevel();
-        Walk(1, 1.6f);
+        Walk(-1, 1.6f);
         Do("click " + Wnd + "AttackKey");
         Do("wait 0.1");
         Assert.Null(GameObject.FindWithTag("grave"));
@@ -234,11 +234,11 @@ public class BattleTests
         Assert.Null(GameObject.FindWithTag("hp"));
         Assert.Equal(7250, Pc.currentHP);
 
-        Pc.transform.position = new Vector3(48, 1, 0);
-        Walk(1, 0.6f);
+        Pc.transform.position = new Vector3(48, World.GroundTop + 1, 0);
+        Do("key D down"); Do("wait 0.6"); Do("key D up");
         Do("wait 0.1");
         Assert.Equal(7250 - 375, Pc.currentHP);
-        Assert.True(Knight.transform.position.y > 1.1f);
+        Assert.True(Knight.transform.position.y > World.GroundTop + 2.1f);
         Assert.Empty(Engine.Errors);
     }
 

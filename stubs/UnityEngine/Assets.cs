@@ -103,12 +103,15 @@ namespace UnityEngine
             return Current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = Current } };
         }
 
-        /// <summary>After the Update pass: switch to the clip the int parameter names, else advance the clip.</summary>
+        /// <summary>After the Update pass: switch to the clip the int parameter names, else advance the clip.
+        /// A clip marked toEnd goes back to the start clip only once it has run its length; other
+        /// changes take it at once, as Unity's Any State transitions.</summary>
         internal void Advance(float dt)
         {
             if (!(runtimeAnimatorController is AnimatorTable table)) return;
             AnimationClip c = Current;
-            if (table.parameter != null && table.clips.TryGetValue(GetInteger(table.parameter), out string next) && (c == null || c.name != next))
+            if (table.parameter != null && table.clips.TryGetValue(GetInteger(table.parameter), out string next) && (c == null || c.name != next)
+                && !(c != null && next == table.startClip && table.toEnd.Contains(c.name) && clipTime < c.length))
             {
                 current = table.Clip(next);
                 clipTime = 0;

@@ -21,6 +21,8 @@ namespace UnityHost
         public readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
         /// <summary>Animation events: methods sent to the object's scripts when a clip starts.</summary>
         public readonly Dictionary<string, string[]> events = new Dictionary<string, string[]>();
+        /// <summary>Clips that play to their end before going back to the start clip (Unity's exit time).</summary>
+        public readonly HashSet<string> toEnd = new HashSet<string>();
         readonly Dictionary<string, AnimationClip> made = new Dictionary<string, AnimationClip>();
 
         public AnimatorTable Add(int value, string clip, float length)

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: a minimal 2D physics step (gravity, landing on boxes, raycasts, contact
-// messages). Not Unity's solver: no pushing, friction or rotation.
+// Stand-in for the Unity engine: a minimal 2D physics step (gravity, landing on boxes, ground friction,
+// solid sides, raycasts, contact messages). Not Unity's solver: no pushing between bodies, no rotation.
 using System;
 using System.Collections.Generic;
 using UnityHost;
@@ -145,12 +145,40 @@ namespace UnityEngine
                     if (top > float.NegativeInfinity)
                     {
                         rb.transform.position = rb.transform.position + new Vector3(0, top - min.y, 0);
-                        v = Vector2.zero;
+                        // Unity's default friction (0.4) slows a grounded body's horizontal speed.
+                        float slow = 0.4f * -gravity * rb.gravityScale * dt;
+                        v = new Vector2(Math.Abs(v.x) <= slow ? 0 : v.x - Math.Sign(v.x) * slow, 0);
                     }
                 }
+                if (own != null) v = PushOut(rb, own, cols, v);
                 rb.velocity = v;
             }
             Contacts(Colliders());
+        }
+
+        /// <summary>A body inside a solid box leaves it by the shorter way: walls stop it, ceilings stop its rise.</summary>
+        static Vector2 PushOut(Rigidbody2D rb, Collider2D own, List<Collider2D> cols, Vector2 v)
+        {
+            foreach (Collider2D g in cols)
+            {
+                if (g.isTrigger || g.gameObject == rb.gameObject || IsDynamic(g.gameObject) || ignored[g.gameObject.layer, rb.gameObject.layer]) continue;
+                own.Bounds(out Vector2 min, out Vector2 max);
+                g.Bounds(out Vector2 gmin, out Vector2 gmax);
+                float px = Math.Min(max.x - gmin.x, gmax.x - min.x), py = Math.Min(max.y - gmin.y, gmax.y - min.y);
+                if (px <= 1e-3f || py <= 1e-3f) continue;
+                bool before = min.x + max.x < gmin.x + gmax.x, below = min.y + max.y < gmin.y + gmax.y;
+                if (px < py)
+                {
+                    rb.transform.position += new Vector3(before ? gmin.x - max.x : gmax.x - min.x, 0, 0);
+                    if (before ? v.x > 0 : v.x < 0) v.x = 0;
+                }
+                else if (below)
+                {
+                    rb.transform.position += new Vector3(0, gmin.y - max.y, 0);
+                    if (v.y > 0) v.y = 0;
+                }
+            }
+            return v;
         }
 
         static void Contacts(List<Collider2D> cols)
