@@ -261,7 +261,7 @@ public static class World
     {
         var t = new AnimatorTable { parameter = DataMsg.Condition };
         t.Add(0, "Idle", 1f).Add(1, "Walk", 0.8f).Add(2, "Jump", 0.8f).Add(3, "Attack1", 0.4f).Add(4, "Attack2", 0.4f).Add(5, "Attack3", 0.5f);
-        // The skill clips play to their end (exit time), as long as KniSkillEffect's timers use them.
+        // The skill clips play to their end (exit time), each as long as KniSkillEffect's timers for it.
         float[] skillLengths = { 2.2f, 0.7f, 1.5f, 1.5f, 2f, 0.4f, 1f, 1.4f };
         for (int i = 1; i <= 8; i++) t.toEnd.Add(t.Add(5 + i, "Skill" + i, skillLengths[i - 1]).clips[5 + i]);
         t.Add(14, "Hurt", 0.4f).Add(15, "HurtFly", 0.6f).Add(16, "Die", 1f).Add(17, "DwonAttak", 0.5f);
@@ -333,7 +333,7 @@ public static class World
     /// <summary>The top of the levels' ground: low enough that a standing Mon8 is below y -1.8 (mon8.cs).</summary>
     public const float GroundTop = -5;
 
-    /// <summary>Level N: ground walled at both ends, five wave triggers ahead, a step, a grave, hidden hp/mp/103 objects and a wooden wall.</summary>
+    /// <summary>Level N: ground walled at both ends, five wave triggers ahead, a step to walk under, a grave behind the start, hidden hp/mp/103 objects and a low wooden wall.</summary>
     static GameObject Level(int n)
     {
         var level = Obj(n.ToString(), null, Type.GetType("Scene_" + n + ", Game"));
