@@ -87,6 +87,12 @@ namespace UnityEngine
             return rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
         }
 
+        /// <summary>A box the body stands on or is stopped by: not a trigger, not its own, not a dynamic body's, layers not ignored.</summary>
+        static bool SolidFor(Rigidbody2D rb, Collider2D g)
+        {
+            return !g.isTrigger && g.gameObject != rb.gameObject && !IsDynamic(g.gameObject) && !ignored[g.gameObject.layer, rb.gameObject.layer];
+        }
+
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
             Vector2 d = direction.magnitude > 0 ? direction * (1f / direction.magnitude) : Vector2.zero;
@@ -136,8 +142,7 @@ namespace UnityEngine
                     float top = float.NegativeInfinity;
                     foreach (Collider2D g in cols)
                     {
-                        if (g.isTrigger || g.gameObject == rb.gameObject || IsDynamic(g.gameObject)) continue;
-                        if (ignored[g.gameObject.layer, rb.gameObject.layer]) continue;
+                        if (!SolidFor(rb, g)) continue;
                         g.Bounds(out Vector2 gmin, out Vector2 gmax);
                         if (gmax.x <= min.x || gmin.x >= max.x) continue;
                         if (gmax.y <= oldBottom + 1e-4f && gmax.y >= min.y && gmax.y > top) top = gmax.y;
@@ -161,7 +166,7 @@ namespace UnityEngine
         {
             foreach (Collider2D g in cols)
             {
-                if (g.isTrigger || g.gameObject == rb.gameObject || IsDynamic(g.gameObject) || ignored[g.gameObject.layer, rb.gameObject.layer]) continue;
+                if (!SolidFor(rb, g)) continue;
                 own.Bounds(out Vector2 min, out Vector2 max);
                 g.Bounds(out Vector2 gmin, out Vector2 gmax);
                 float px = Math.Min(max.x - gmin.x, gmax.x - min.x), py = Math.Min(max.y - gmin.y, gmax.y - min.y);
