@@ -256,7 +256,7 @@ public class BattleWnd : WindowRoot
         bool isSkillSuccee = false;
         TimeTool.Instance.AddTimeTask(delayTime, () =>
         {
-            if (!isSkillSuccee)
+            if (!isSkillSuccee && battleUISys.Kinght != null)
             {
                 if ((battleUISys.Kinght.GetComponent<PlayerControl>().isGronud) && (KniAniMng.Instance.CurrentAni == skillAniName))
                 {

@@ -180,7 +180,13 @@ public class BattleRulesTests
         Do("wait 0.5");
         Assert.Equal(100000, m.GetComponent<MonsterConRoot>().currentHP);
         Do("wait 1");
-        Assert.True(m.GetComponent<MonsterConRoot>().currentHP < 100000);
+        float hp = m.GetComponent<MonsterConRoot>().currentHP;
+        Assert.True(hp < 100000);
+        // A second cast after the 80 s cooldown lands its hit too.
+        Do("wait 80");
+        Do("click " + Wnd + "SkillKey3");
+        Do("wait 1.5");
+        Assert.True(m.GetComponent<MonsterConRoot>().currentHP < hp);
     }
 
     [Fact]

@@ -354,6 +354,13 @@ public class BattleTests
         Do("click " + Wnd + "PauseBtn");
         Do("click " + Wnd + "PausePanel/GoHomeBtn");
         Do("wait 0.2");
+        // A skill pressed in the air waits for the ground; leave before it lands.
+        EnterLevel();
+        Do("click " + Wnd + "JumpKey");
+        Do("click " + Wnd + "SkillKey1");
+        Do("click " + Wnd + "PauseBtn");
+        Do("click " + Wnd + "PausePanel/GoHomeBtn");
+        Do("wait 0.2");
         EnterLevel();
         int hp = Pc.currentHP;
         Walk(1, 7.5f);
