@@ -197,13 +197,11 @@ public static class World
         // Mon9's drops fall through everything.
         Engine.RegisterPrefab(DataPath.BattleEfctpre + "Effect9_1", () => { var go = Effect("Effect9_1"); go.AddComponent<Rigidbody2D>().gravityScale = 3; return go; });
         foreach (string n in new[] { "AttackEffect1", "AttackEffect2", "AttackEffect3", "DownAttack", "JumpEffect", "SkillEffect1", "SkillEffect2_1",
-                 "SkillEffect2_2", "SkillEffect4_1", "SkillEffect4_2", "SkillEffect5", "SkillEffect6", "SkillEffect7", "SkillEffect8" })
+                 "SkillEffect2_2", "SkillEffect3", "SkillEffect4_1", "SkillEffect4_2", "SkillEffect5", "SkillEffect6", "SkillEffect7", "SkillEffect8" })
         {
             string name = n;
             Engine.RegisterPrefab(DataPath.SkillEffPre + name, () => Effect(name));
         }
-        // Skill3's landing effect removes itself once played, as a particle effect set to destroy itself when it stops.
-        Engine.RegisterPrefab(DataPath.SkillEffPre + "SkillEffect3", () => { var go = Effect("SkillEffect3"); go.AddComponent<DestroyAfter>(); return go; });
         Engine.RegisterPrefab(DataPath.UIpre + "AwardEffect", () => Effect("AwardEffect"));
         Engine.RegisterPrefab(DataPath.UIpre + "levelup", () => Effect("levelup"));
         Engine.RegisterPrefab(DataPath.UIpre + "TipsImg", () => { var go = UI("TipsImg", null, typeof(Image)); Add<Text>("Text", go.transform); return go; });
@@ -425,11 +423,4 @@ public static class World
         Fill(w, "Box");
         return go;
     }
-}
-
-/// <summary>Destroys its object life seconds after it starts.</summary>
-public class DestroyAfter : MonoBehaviour
-{
-    public float life = 1f;
-    void Start() { Destroy(gameObject, life); }
 }

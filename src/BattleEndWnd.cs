@@ -80,7 +80,7 @@ public class BattleEndWnd : WindowRoot
             // boxes open only through AdsBugComplete.
             if (i == 0)
             {
-                BoxImg[i].gameObject.GetComponent<MyEventSystem>().ClickBox += ClickBox;
+                BoxImg[i].gameObject.GetComponent<MyEventSystem>().ClickBox += (go, n) => ClickBox(go, n);
                 BoxImg[i].gameObject.GetComponent<MyEventSystem>().CloseRay += CloseRay;
             }
             else if (i > 0)
@@ -99,7 +99,9 @@ public class BattleEndWnd : WindowRoot
     }
     public void AdsBugComplete()
     {
-        ClickBox(Box, BoxNumber);
+        // A full pack gives nothing, so the box stays open to another try.
+        if (!ClickBox(Box, BoxNumber))
+            return;
         Box.GetComponent<Image>().raycastTarget = false;
         Box.transform.GetChild(0).GetComponent<Image>().raycastTarget = false;
     }
@@ -114,7 +116,7 @@ public class BattleEndWnd : WindowRoot
         resSrc.EnterBattle(int.Parse(index.Replace("(Clone)", "")));
         battleUISys.CloseBattleEnd();
     }
-    public void ClickBox(GameObject go, int BoxNumber)
+    public bool ClickBox(GameObject go, int BoxNumber)
     {
 
         PackData pack = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
@@ -132,7 +134,7 @@ public class BattleEndWnd : WindowRoot
         {
             mainCityUISys.Tips("背包已满，无法领取");
             audioSrc.UIPlayAudio("ErrorTips");
-            return;
+            return false;
         }
         if (BoxNumber == 0)
         {
@@ -152,11 +154,13 @@ public class BattleEndWnd : WindowRoot
         mainCityUISys.OpenAward();
         BoxLevel(index);
         ObjectProb(lvRange, minWpn, maxWpn);
+        awardWnd.ConfrimBtn.onClick.RemoveAllListeners();
         awardWnd.ConfrimBtn.onClick.AddListener(() =>
         {
             mainCityUISys.CloseAward();
             audioSrc.UIPlayAudio("Click");
         });
+        return true;
     }
     public void CloseRay(GameObject go)
     {

@@ -46,7 +46,7 @@ public class KniAniMng : AniMngRoot
         {
             if(playerCrl.isGronud)
             {
-                TimeTool.Instance.AddTimeTask(0.04f, () => {  Ani.SetInteger("ConditionCvt",ConditionCvt["Idle"]); }, 0f, 1);
+                TimeTool.Instance.AddTimeTask(0.04f, () => { if (CurrentAni == "DwonAttak") Ani.SetInteger("ConditionCvt",ConditionCvt["Idle"]); }, 0f, 1);
             }
         }
 

@@ -415,7 +415,7 @@ public class KniSkillEffect : MonoBehaviour
     private void SkillEffect3Pre()
     {
         // Fires on landing: Skill3 is playing, more than 0.5 s into it, the knight is grounded,
-        // and goSkill3 is still null.
+        // and goSkill3 is null; the 1 s Destroy below clears it for the next cast.
         if (KniAniMng.Instance.CurrentAni == "Skill3" && this.goSkill3 == null && KniAniMng.Instance.CurrentAniTime > 0.5f && this.playerCrl.isGronud)
         {
             AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio , "Skill3_2");
@@ -437,6 +437,7 @@ public class KniSkillEffect : MonoBehaviour
 
                 }
             }
+            GameObject.Destroy(this.goSkill3, 1f);
         }
     }
     /// <summary>

@@ -44,8 +44,12 @@ public class Mon2 : MonsterConRoot
             isWalk = false;
             isToObj = false;
             isAttack = false;
+            // Only while the swing from 0.5 s still plays, so it neither starts a second swing nor
+            // overrides another state.
             TimeTool.Instance.AddTimeTask(1.2f, ()=> 
             {
+                if (currentAni != "Attack1")
+                    return;
                 monAni.AniConvert("Attack1");
                 AudioSrc.Instance.RoleClip(MonAudio, "Mon2_1");//发出锁定的音效
             },0,1);

@@ -697,7 +697,7 @@ public class PacksackWnd : WindowRoot
         Sequence s2 = DOTween.Sequence();
 
         GameObject eventObj = eventData.pointerCurrentRaycast.gameObject;
-        if(eventObj.tag == "slot")
+        if(eventObj != null && eventObj.tag == "slot")
         {
             go.transform.SetParent(eventObj.transform);
             go.transform.localPosition = new Vector3(0, 0, 0);
@@ -726,7 +726,7 @@ public class PacksackWnd : WindowRoot
             //显示
             UpdatePack();
         }
-        else if (eventObj.tag == "PackObj")
+        else if (eventObj != null && eventObj.tag == "PackObj")
         {
             Transform parent = eventObj.transform.parent;
             go.transform.SetParent(parent);
@@ -769,7 +769,7 @@ public class PacksackWnd : WindowRoot
             //显示
             UpdatePack();
         }
-        else if (eventObj.tag == "Pack")
+        else if (eventObj != null && eventObj.tag == "Pack")
         {
             go.transform.SetParent(OriginParent);
             go.transform.localPosition = new Vector3(0, 0, 0);

@@ -4,9 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Prefabs from the skill, UI, drop and effect folders share one cache keyed by bare name, so the
-/// same name in two folders returns whichever loaded first. A missing asset is cached as null and
-/// never retried.
+/// Prefabs from the skill, UI, drop and effect folders share one cache keyed by their path. A
+/// missing asset is cached as null and never retried.
 /// </summary>
 public class ResSrc : MonoBehaviour {
 
@@ -132,17 +131,18 @@ public class ResSrc : MonoBehaviour {
     public GameObject SkillEffect(string SkillName)
     {
         GameObject SkillObj;
+        string path = "ResSkills\\SkillEffect\\" + SkillName;
         //如果有这个对象；----加载
-        if (LoadPreDic.TryGetValue(SkillName, out SkillObj))
+        if (LoadPreDic.TryGetValue(path, out SkillObj))
         {
             return SkillObj;
         }
         //创一个技能对象加载这个名字；
-        SkillObj = Resources.Load("ResSkills\\SkillEffect\\" + SkillName) as GameObject;
+        SkillObj = Resources.Load(path) as GameObject;
         //加载这个对象，设置为字典对象；
-        LoadPreDic.Add(SkillName, SkillObj);
+        LoadPreDic.Add(path, SkillObj);
         //返回该字典中该项的值；
-        return LoadPreDic[SkillName];
+        return LoadPreDic[path];
     }
 
     /// <summary>
@@ -153,13 +153,14 @@ public class ResSrc : MonoBehaviour {
     public GameObject LoadUIPre(string UIPreName)
     {
         GameObject UiObj;
-        if (LoadPreDic.TryGetValue(UIPreName, out UiObj))
+        string path = "ResPrefabs\\UIPre\\" + UIPreName;
+        if (LoadPreDic.TryGetValue(path, out UiObj))
         {
             return UiObj;
         }
-        UiObj = Resources.Load("ResPrefabs\\UIPre\\" + UIPreName) as GameObject;
-        LoadPreDic.Add(UIPreName, UiObj);    
-        return LoadPreDic[UIPreName];
+        UiObj = Resources.Load(path) as GameObject;
+        LoadPreDic.Add(path, UiObj);    
+        return LoadPreDic[path];
     }
     
     /// <summary>
@@ -170,13 +171,14 @@ public class ResSrc : MonoBehaviour {
     public GameObject LoadFallPre(string FallPreName)
     {
         GameObject FallObj;
-        if (LoadPreDic.TryGetValue(FallPreName, out FallObj))
+        string path = "ResPrefabs\\BattlePrefs\\FallObjPre\\" + FallPreName;
+        if (LoadPreDic.TryGetValue(path, out FallObj))
         {
             return FallObj;
         }
-        FallObj = Resources.Load("ResPrefabs\\BattlePrefs\\FallObjPre\\" + FallPreName) as GameObject;
-        LoadPreDic.Add(FallPreName, FallObj);
-        return LoadPreDic[FallPreName];
+        FallObj = Resources.Load(path) as GameObject;
+        LoadPreDic.Add(path, FallObj);
+        return LoadPreDic[path];
     }
 
     /// <summary>
@@ -187,13 +189,14 @@ public class ResSrc : MonoBehaviour {
     public GameObject BattleEfctPre(string EfctPreName)
     {
         GameObject EfctPre;
-        if (LoadPreDic.TryGetValue(EfctPreName, out EfctPre))
+        string path = "ResPrefabs\\BattlePrefs\\AttackEffct\\" + EfctPreName;
+        if (LoadPreDic.TryGetValue(path, out EfctPre))
         {
             return EfctPre;
         }
-        EfctPre = Resources.Load("ResPrefabs\\BattlePrefs\\AttackEffct\\" + EfctPreName) as GameObject;
-        LoadPreDic.Add(EfctPreName, EfctPre);
-        return LoadPreDic[EfctPreName];
+        EfctPre = Resources.Load(path) as GameObject;
+        LoadPreDic.Add(path, EfctPre);
+        return LoadPreDic[path];
     }
 
     /// <summary>

@@ -63,8 +63,8 @@ public class Scene_22 : SceneRoot
             // The int cast drops the fraction: an HP of 99 times 1.5f is 148.5, stored as 148.
             Monster(4, //モンスターのスタートID
                     "Mon1", (int)(Mon1HP * 1.5f), (int)(Mon1Attack * 1.5f),
-                    "Mon2", (int)(Mon4HP * 1.5f), (int)(Mon4Attack * 1.5f),
-                    "Mon2", (int)(Mon6HP * 1.5f), (int)(Mon6Attack * 1.5f),
+                    "Mon4", (int)(Mon4HP * 1.5f), (int)(Mon4Attack * 1.5f),
+                    "Mon6", (int)(Mon6HP * 1.5f), (int)(Mon6Attack * 1.5f),
                     "Monster"
                    );
         }

@@ -95,12 +95,13 @@ public class StroeWnd : WindowRoot
     }
 
     /// <summary>
-    /// The ad path skips both the coin check and the coin deduction. It then stores the current
-    /// time in memory and in the save file, which starts the 180-second cooldown.
+    /// The ad path skips both the coin check and the coin deduction. When a chest was given it
+    /// stores the current time in memory and in the save file, which starts the 180-second cooldown.
     /// </summary>
     public void AdsBugComplete()
     {
-        CfmBuy(true);
+        if (!CfmBuy(true))
+            return;
 
         PropData propData = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
 
@@ -139,7 +140,7 @@ public class StroeWnd : WindowRoot
     }
 
     //数值交互
-    public void CfmBuy(bool isAdsBug = false)
+    public bool CfmBuy(bool isAdsBug = false)
     {
         // The check parses the two displayed texts, so UpdateStroe must already have filled them
         // with plain integers.
@@ -149,7 +150,7 @@ public class StroeWnd : WindowRoot
 
             audioSrc.UIPlayAudio("ErrorTips");
 
-            return;
+            return false;
         }
 
         PackData packData = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
@@ -171,7 +172,7 @@ public class StroeWnd : WindowRoot
             mainCityUISys.Tips("背包已满，请清理背包");
 
             audioSrc.UIPlayAudio("ErrorTips");
-            return;
+            return false;
         }
 
         mainCityUISys.CloseConfirm();
@@ -191,11 +192,13 @@ public class StroeWnd : WindowRoot
             analysisJson.WriteJson<PropData>(propData, DataPath.PropertyJs);
         }
 
+        awardWnd.ConfrimBtn.onClick.RemoveAllListeners();
         awardWnd.ConfrimBtn.onClick.AddListener(() =>
         {
             mainCityUISys.CloseAward();
             audioSrc.UIPlayAudio("Click");
         });
+        return true;
     }
 
     //概率处理

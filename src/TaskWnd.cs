@@ -126,7 +126,8 @@ public class TaskWnd : WindowRoot
         {
             taskChild.GetChild(6).GetComponent<Image>().color = DataMsg.White;
 
-            taskChild.GetChild(6).gameObject.AddComponent<MyEventSystem>();
+            if (taskChild.GetChild(6).GetComponent<MyEventSystem>() == null)
+                taskChild.GetChild(6).gameObject.AddComponent<MyEventSystem>();
 
             taskChild.GetChild(6).GetComponent<MyEventSystem>().TaskNumber = taskData.TaskNumber;
 
@@ -223,6 +224,7 @@ public class TaskWnd : WindowRoot
 
         UpdateTask();
 
+        awardWnd.ConfrimBtn.onClick.RemoveAllListeners();
         awardWnd.ConfrimBtn.onClick.AddListener(() =>
         {
             mainCityUISys.CloseAward();

@@ -49,20 +49,29 @@ public class Mon6 : MonsterConRoot
             isToObj = false;
             isAttack1 = false;
             // The combo starts 0.4 s after the trigger and replays Attack1 at 0.4, 0.8 and 1.2 s
-            // after that, four swings in all. Only the last swing checks isDie.
+            // after that, four swings in all. Each swing checks isDie.
             TimeTool.Instance.AddTimeTask(0.4f, () =>
             {
-                AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
-                monAni.AniConvert("Attack1");
+                if (!isDie)
+                {
+                    AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
+                    monAni.AniConvert("Attack1");
+                }
                 TimeTool.Instance.AddTimeTask(0.4f, () =>
                 {
-                    monAni.AniConvert("Attack1");
-                    AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
+                    if (!isDie)
+                    {
+                        monAni.AniConvert("Attack1");
+                        AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
+                    }
                 }, 0, 1);
                 TimeTool.Instance.AddTimeTask(0.8f, () =>
                 {
-                    monAni.AniConvert("Attack1");
-                    AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
+                    if (!isDie)
+                    {
+                        monAni.AniConvert("Attack1");
+                        AudioSrc.Instance.RoleClip(MonAudio, "Mon6_1");
+                    }
                 }, 0, 1);
                 TimeTool.Instance.AddTimeTask(1.2f, () =>
                 {

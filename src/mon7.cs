@@ -43,6 +43,8 @@ public class Mon7 : MonsterConRoot
                  {
                      AudioSrc.Instance.RoleClip(MonAudio, "Mon7_1");
                      GameObject fires = Instantiate(ResSrc.Instance.BattleEfctPre("Effect7_3"), transform);
+                     // The sign of the facing: the flames run the way the monster faces.
+                     float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                      fires.transform.localPosition = new Vector3(0, -0.4f, 0);
                      for (int i = 0; i < fires.transform.childCount; i++)
                      {
@@ -55,14 +57,14 @@ public class Mon7 : MonsterConRoot
                          {
                              fire.SetParent(null);
                          }, 0, 1);
-                         // Each flame moves 0.1 per tick along world right for 300 ticks (6 s).
+                         // Each flame moves 0.1 per tick along the facing for 300 ticks (6 s).
                          // Flames are destroyed at 5 s, and the null checks use Unity's
                          // destroyed-object equality to stop touching them.
                          TimeTool.Instance.AddTimeTask(0f, () =>
                          {
                              if (fire != null)
                              {
-                                 fire.Translate(Vector3.right * 0.02f * 5f, Space.World);
+                                 fire.Translate(Vector3.right * dir * 0.02f * 5f, Space.World);
                              }
                          }, 0.02f, 300);
                          TimeTool.Instance.AddTimeTask(0f, () =>

@@ -190,13 +190,39 @@ public class BattleRulesTests
     }
 
     [Fact]
-    public void Mon7TrapFixesTheKnight()
+    public void Mon7FireRunsAheadAndItsTrapFixesTheKnight()
     {
         Battle();
-        Knight.transform.position = new Vector3(29, World.GroundTop + 1, 0);
-        // Its fire waves come first (they run rightward, away from the knight); the trap 8 s later.
-        Spawn("Mon7", "Monster", 100000, 30);
-        Do("wait 10");
+        // Past the wave triggers. It turns to the knight on its left; its fire waves run that way and burn him, the trap comes 8 s later.
+        Knight.transform.position = new Vector3(117, World.GroundTop + 1, 0);
+        Spawn("Mon7", "Monster", 100000, 120).GetComponent<MonsterConRoot>().Attack = 1000;
+        Do("wait 3");
+        Assert.True(Pc.currentHP < 7500);
+        Knight.transform.position = new Vector3(119, World.GroundTop + 1, 0);
+        Do("wait 7");
         Assert.Equal(RoleState.Fixed, Pc.CurrentState);
+    }
+
+    [Fact]
+    public void Mon6KilledInItsComboSwingsNoMore()
+    {
+        Battle();
+        Knight.transform.position = new Vector3(31, World.GroundTop + 1, 0);
+        MonsterConRoot m = Spawn("Mon6", "Monster", 100000, 30).GetComponent<MonsterConRoot>();
+        for (int i = 0; i < 120 && m.MonAudio.clip?.name != "Mon6_1"; i++) Engine.Step();
+        m.currentHP = 0;
+        Do("wait 0.9");
+        Assert.Equal("MonsterDie", m.MonAudio.clip.name);
+    }
+
+    [Fact]
+    public void Level22SummonsItsFirstTimedLineupByName()
+    {
+        BattleTests.StartWith(p => p.GameLevel = 22);
+        BattleTests.EnterLevel(22);
+        Knight.transform.position = new Vector3(88, World.GroundTop + 1, 0);
+        Engine.Step(2);
+        var lineup = GameObject.FindGameObjectsWithTag("Monster").Where(m => m.transform.position.x > 74).OrderBy(m => m.transform.position.x);
+        Assert.Equal(new[] { "Mon1(Clone) 10500", "Mon4(Clone) 8400", "Mon6(Clone) 15750" }, lineup.Select(m => m.name + " " + m.GetComponent<MonsterConRoot>().HP));
     }
 }

@@ -285,6 +285,14 @@ public class BattleTests
         Assert.Equal("107", Img(End + "WinPanel/Box1").sprite.name);
         Assert.False(Img(End + "WinPanel/Box1").raycastTarget);
         Do("click " + Canvas + "AwardWnd/ConfrimBtn");
+        // With the pack full the video for box 2 gives nothing and leaves the box to click.
+        var pack = Save<PackData>("PackJosn.json");
+        for (int i = 0; i < 32; i++) pack.packWpnAry[i] ??= pack.packWpnAry[0];
+        Write(pack, "PackJosn.json");
+        MintegralHost.AdService.MakeVideoReady("YOUR_REWARDED_VIDEO_UNIT_ID");
+        Do("click " + End + "WinPanel/Box2");
+        Assert.Contains("背包已满，无法领取", Texts(Obj(Canvas + "TipsWnd").transform));
+        Assert.True(Img(End + "WinPanel/Box2").raycastTarget);
         Do("click " + End + "WinPanel/WinGoHomeBtn");
         Do("wait 0.2");
         Assert.Equal("MainScene", Engine.ActiveScene);

@@ -134,7 +134,8 @@ public class MainCityTests
     {
         StartWith(Weapon(5), Weapon(11), Weapon(6));
         Click(Main + "PackBtn", Item(0), Pack + "SellBtn", Pack + "SplitBtn");
-        Play("drag " + Item(0) + " " + Canvas + "PacksackWnd");
+        // Dropped where no UI is under the pointer (the hidden store).
+        Play("drag " + Item(0) + " " + Canvas + "StroeWnd");
         Assert.True(Tipped("装备武器不能出售") && Tipped("装备武器不能分解") && Tipped("装备武器不允许丢弃"));
         Assert.True(Shown(Item(0)) && !Shown(Canvas + "ConfirmWnd"));
 
@@ -293,5 +294,14 @@ public class MainCityTests
         MintegralHost.AdService.MakeVideoReady("YOUR_REWARDED_VIDEO_UNIT_ID");
         Click(Store + "AdsBtn", Main + "ShowWall");
         Assert.Equal((1, 1), (MintegralHost.AdService.VideosShown, MintegralHost.AdService.AppWallShows));
+
+        // With the pack full the video gives no chest and starts no countdown.
+        Edit<PackData>("PackJosn.json", p => { for (int i = 0; i < 32; i++) p.packWpnAry[i] ??= Weapon(6); });
+        Edit<PropData>("Property.json", p => p.ClickBoxTime = 0);
+        World.Start();
+        MintegralHost.AdService.MakeVideoReady("YOUR_REWARDED_VIDEO_UNIT_ID");
+        Click(Main + "StoreBtn", Store + "AdsBtn");
+        Assert.True(Tipped("背包已满，请清理背包") && Shown(Store + "AdsBtn/Free"));
+        Assert.Equal(0u, Player().ClickBoxTime);
     }
 }
