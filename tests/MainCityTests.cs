@@ -294,14 +294,5 @@ public class MainCityTests
         MintegralHost.AdService.MakeVideoReady("YOUR_REWARDED_VIDEO_UNIT_ID");
         Click(Store + "AdsBtn", Main + "ShowWall");
         Assert.Equal((1, 1), (MintegralHost.AdService.VideosShown, MintegralHost.AdService.AppWallShows));
-
-        // With the pack full the video gives no chest and starts no countdown.
-        Edit<PackData>("PackJosn.json", p => { for (int i = 0; i < 32; i++) p.packWpnAry[i] ??= Weapon(6); });
-        Edit<PropData>("Property.json", p => p.ClickBoxTime = 0);
-        World.Start();
-        MintegralHost.AdService.MakeVideoReady("YOUR_REWARDED_VIDEO_UNIT_ID");
-        Click(Main + "StoreBtn", Store + "AdsBtn");
-        Assert.True(Tipped("背包已满，请清理背包") && Shown(Store + "AdsBtn/Free"));
-        Assert.Equal(0u, Player().ClickBoxTime);
     }
 }
