@@ -330,7 +330,7 @@ public static class World
         return m;
     }
 
-    /// <summary>The top of the levels' ground: low enough that a standing Mon8 is below y -1.8 (mon8.cs).</summary>
+    /// <summary>The top of the levels' ground: low enough that a standing Mon8 is below y -1.8 (Mon8.cs).</summary>
     public const float GroundTop = -5;
 
     /// <summary>Level N: ground walled at both ends, five wave triggers ahead, a step to walk under, a grave behind the start, hidden hp/mp/103 objects and a low wooden wall.</summary>
