@@ -172,7 +172,7 @@ public static class World
     // ---------- prefabs ----------
     static void RegisterPrefabs()
     {
-        Engine.RegisterPrefab(DataPath.KinghtPre, Knight);
+        Engine.RegisterPrefab(DataPath.KnightPre, Knight);
         for (int i = 1; i <= 10; i++)
         {
             int n = i;

@@ -32,7 +32,7 @@ public class AnalysisJson
     /// Copies each bundled default from Resources only when the file is absent, so existing saves
     /// and configs are never overwritten.
     /// </summary>
-    public void ConvertAndriod()
+    public void ConvertAndroid()
     {
         if ( !File.Exists(DataPath.PropertyJs))
         {

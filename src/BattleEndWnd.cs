@@ -77,7 +77,7 @@ public class BattleEndWnd : WindowRoot
             BoxImg[i].gameObject.AddComponent<MyEventSystem>();
             BoxImg[i].gameObject.GetComponent<MyEventSystem>().BoxNumber = i;
             // Only box 0 opens directly and also disables its own raycasts via CloseRay; the other
-            // boxes open only through AdsBugComplete.
+            // boxes open only through AdsBuyComplete.
             if (i == 0)
             {
                 BoxImg[i].gameObject.GetComponent<MyEventSystem>().ClickBox += (go, n) => ClickBox(go, n);
@@ -85,19 +85,19 @@ public class BattleEndWnd : WindowRoot
             }
             else if (i > 0)
             {
-                BoxImg[i].gameObject.GetComponent<MyEventSystem>().ClickBox += AdsBug;
+                BoxImg[i].gameObject.GetComponent<MyEventSystem>().ClickBox += AdsBuy;
             }
         }
     }
-    public void AdsBug(GameObject go, int boxNumber)
+    public void AdsBuy(GameObject go, int boxNumber)
     {
-        // Kept so AdsBugComplete opens the same box the player clicked.
+        // Kept so AdsBuyComplete opens the same box the player clicked.
         Box = go;
         BoxNumber = boxNumber;
         DataMsg.AdsName = "BattleEndWnd";
         MyAds.Instance.ClickAdsBtn();
     }
-    public void AdsBugComplete()
+    public void AdsBuyComplete()
     {
         // A full pack gives nothing, so the box stays open to another try.
         if (!ClickBox(Box, BoxNumber))
@@ -169,7 +169,7 @@ public class BattleEndWnd : WindowRoot
     }
     private void UpdateBox()
     {
-        // Re-enables clicks on every box and its first child, which CloseRay and AdsBugComplete
+        // Re-enables clicks on every box and its first child, which CloseRay and AdsBuyComplete
         // turned off.
         for (int i = 0; i < BoxImg.Length; i++)
         {

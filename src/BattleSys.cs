@@ -35,7 +35,7 @@ public class BattleSys : MonoBehaviour
     private void Init()
     {
         battleSceIns();
-        KinghtIns();
+        KnightIns();
         Knight.GetComponent<PlayerControl>().Init();
         BattleUIIns();
         BattleEndUIIns();
@@ -62,9 +62,9 @@ public class BattleSys : MonoBehaviour
         Instantiate(ResSrc.Instance.LevelLoad);
         AudioSrc.Instance.BGMPlayAudio("Monster");
     }
-    private void KinghtIns()//骑士实例化
+    private void KnightIns()//骑士实例化
     {
-        Knight = Instantiate(ResSrc.Instance.KinghtLoad());
+        Knight = Instantiate(ResSrc.Instance.KnightLoad());
         Knight.name = "Knight";
         PropData prop = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
         PackData wpnList = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);

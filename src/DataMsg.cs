@@ -22,7 +22,7 @@ public class DataMsg  {
     public const string MainSceneName= "MainScene";
     public static string AdsName = null;
     public const float MoveSpeed = 3f;
-    public const float JumpSpeeed = 20f;
+    public const float JumpSpeed = 20f;
     //Cvt枚举
     public const string Condition = "ConditionCvt";
     public const string IdleOrWalk = "IdleOrWalk";
@@ -63,7 +63,7 @@ public class DataMsg  {
     public const string KniAttack2 = "Attack2";
     public const string KniAttack3 = "Attack3";
     public const string KniDie = "Die";
-    public const string KniDwonAttak = "DwonAttak";
+    public const string KniDownAttack = "DwonAttak";
     public const string KniHurt = "Hurt";
     public const string KniHurtFly = "HurtFly";
     public const string KniIdle = "Idle";
@@ -122,7 +122,7 @@ public class DataMsg  {
     public const string ErrorTipsClip= "ErrorTips";
     public const string ChangeClip= "Change";
     public const string KnirunningClip= "Knirunning";
-    public const string PropComfrimClip= "PropComfrim";
+    public const string PropConfirmClip= "PropComfrim";
     public const string OpenBoxClip = "OpenBox";
     #endregion
 
@@ -169,7 +169,7 @@ public class DataPath
     public static string TaskJs = Application.persistentDataPath + "/TaskJson.json";
 
     public const string BattleScenePre = "ResPrefabs\\BattlePrefs\\BattleScenes\\";
-    public const string KinghtPre = "ResPrefabs\\Knight";
+    public const string KnightPre = "ResPrefabs\\Knight";
     public const string SkillEffPre = "ResSkills\\SkillEffect\\";
     public const string MonsterPre = "ResPrefabs\\BattlePrefs\\MonsterPre\\";
     public const string BattleUIPre = "ResPrefabs\\BattlePrefs\\BattleUIWnd\\";
@@ -644,7 +644,7 @@ public class WpnData
         }
     }
 
-    public void PropKind(int i, string propKind, int maxValue, int extraValue,bool isPropChge)
+    public void PropKind(int i, string propKind, int maxValue, int extraValue,bool isPropChange)
     {
 
         // maxValue 20, PropProb 0.5 and wpnProp 1 give Min 10, Max 20 and Value 10 to 19.
@@ -676,7 +676,7 @@ public class WpnData
 
         // IsRed 97 to 99 is a 3 in 100 chance. Red pushes Value past Max: maxValue 20, extraValue
         // 10 and wpnProp 1 give 30.
-        if (IsRed >= 97 || (i == 0 && isPropChge ==false))
+        if (IsRed >= 97 || (i == 0 && isPropChange ==false))
         {
             Value = Max + (int)(extraValue * wpnProp);
             ExtraProp[i] = "红色*" + propKind + "*" + Value.ToString();

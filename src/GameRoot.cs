@@ -22,7 +22,7 @@ public class GameRoot : MonoBehaviour
     //跟目录执行加载启动函数
     private void Start()    
     {
-        analysisJson.ConvertAndriod();
+        analysisJson.ConvertAndroid();
         Init();
     }
 

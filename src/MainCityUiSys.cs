@@ -140,7 +140,7 @@ public class MainCityUISys : MonoBehaviour
     }
 
     //关闭属性界面
-    public void CloseRolePro()
+    public void CloseRoleProp()
     {
         PropertyWnd.Instance.gameObject.SetActive(false);
         mainCityEfct.SetActive(true);
@@ -166,14 +166,14 @@ public class MainCityUISys : MonoBehaviour
     /// <summary>
     /// 商店界面的开启
     /// </summary>
-    public void OpenStroe()
+    public void OpenStore()
     {
         StroeWnd.Instance.gameObject.SetActive(true);
-        StroeWnd.Instance.UpdateStroe();//数据模型层的方法；
+        StroeWnd.Instance.UpdateStore();//数据模型层的方法；
         mainCityEfct.SetActive(false);
     }
     //关闭商店面板
-    public void CloseStroe()
+    public void CloseStore()
     {
         StroeWnd.Instance.gameObject.SetActive(false);
         mainCityEfct.SetActive(true);
@@ -253,12 +253,12 @@ public class MainCityUISys : MonoBehaviour
     /// <summary>
     /// 替换武器
     /// </summary>
-    /// <param name="soltNbr"></param>
-    public void UpdateChangeWpn(int soltNbr)
+    /// <param name="slotNbr"></param>
+    public void UpdateChangeWpn(int slotNbr)
     {
         // The pack is rebuilt before the slot's values are written to the panel.
         PacksackWnd.Instance.UpdatePack();
-        PacksackWnd.Instance.ValueToPanel(soltNbr);
+        PacksackWnd.Instance.ValueToPanel(slotNbr);
     }
     /// <summary>
     /// 获取武器或者道具--->外循环套内循环

@@ -26,7 +26,7 @@ public class MainCityWnd : WindowRoot
         SelfUIBtn[2].onClick.AddListener(() => { mainCityUISys.OpenSkill(); audioSrc.UIPlayAudio("Click"); });
         SelfUIBtn[3].onClick.AddListener(() => { mainCityUISys.OpenRoleProp(); audioSrc.UIPlayAudio("Click"); });
         SelfUIBtn[4].onClick.AddListener(() => { mainCityUISys.OpenTask(); audioSrc.UIPlayAudio("Click"); });
-        SelfUIBtn[5].onClick.AddListener(() => { mainCityUISys.OpenStroe(); audioSrc.UIPlayAudio("Click"); });
+        SelfUIBtn[5].onClick.AddListener(() => { mainCityUISys.OpenStore(); audioSrc.UIPlayAudio("Click"); });
         UpdateMainPanel();
     }
 

@@ -90,9 +90,9 @@ public class MyAds : MonoBehaviour
     {
         // The reward goes to the window that asked for the video.
         if (DataMsg.AdsName == "StoreWnd")
-            StroeWnd.Instance.AdsBugComplete();
+            StroeWnd.Instance.AdsBuyComplete();
         else if (DataMsg.AdsName == "BattleEndWnd")
-            BattleEndWnd.Instance.AdsBugComplete();
+            BattleEndWnd.Instance.AdsBuyComplete();
     }
 
     public void LoadVideoAds()

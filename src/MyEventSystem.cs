@@ -35,7 +35,7 @@ public class MyEventSystem : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
     public delegate void myEvent_2(GameObject obj);
 
-    public delegate void myEvent_3(int soltNumber);
+    public delegate void myEvent_3(int slotNumber);
 
     public delegate void myEvent_4(PointerEventData eventData, GameObject go);
 

@@ -72,8 +72,8 @@ public class PacksackWnd : WindowRoot
     {
         SelfUIBtn[0].onClick.AddListener(OnclickQuit);
         SelfUIBtn[1].onClick.AddListener(OnclickWear);
-        SelfUIBtn[2].onClick.AddListener(OnclkChngeProp);
-        SelfUIBtn[3].onClick.AddListener(OnClkQutyChage);
+        SelfUIBtn[2].onClick.AddListener(OnclkChangeProp);
+        SelfUIBtn[3].onClick.AddListener(OnClkQutyChange);
         SelfUIBtn[4].onClick.AddListener(OnclkSplit);
         SelfUIBtn[5].onClick.AddListener(OnclkSellWpn);
     }
@@ -124,14 +124,14 @@ public class PacksackWnd : WindowRoot
         AlysWpnJs.WriteJson<PropData>(propData, DataPath.PropertyJs);
     }
     //点击更换属性
-    void OnclkChngeProp()
+    void OnclkChangeProp()
     {
         audioSrc.UIPlayAudio("Click");
         mainCityUISys.OpenChangeProp();
     }
 
     //点击提升槽品质
-    void OnClkQutyChage()
+    void OnClkQutyChange()
     {
         audioSrc.UIPlayAudio("Click");
         
@@ -583,22 +583,22 @@ public class PacksackWnd : WindowRoot
     /// <summary>
     /// 点击武器信息数值到面板
     /// </summary>
-    public void ValueToPanel(int soltNbr)
+    public void ValueToPanel(int slotNbr)
     {
         audioSrc.UIPlayAudio("Click");
         
         // The clicked index is kept even for an empty slot. The weapon branch below expects a
         // non-null entry.
-        CurrentClkObj = soltNbr;
+        CurrentClkObj = slotNbr;
         //如果是宝石
-        if (PackWpnAry[soltNbr] != null && PackWpnAry[soltNbr].imgNumber > 100)
+        if (PackWpnAry[slotNbr] != null && PackWpnAry[slotNbr].imgNumber > 100)
         {
             WpnItemProp.SetActive(false);
             StoneItemProp.SetActive(true);
-            StoneNameTxt.text = PackWpnAry[soltNbr].wpnName;
-            StoneIntroduceTxt.text = PackWpnAry[soltNbr].wpnContent;
-            StoneTipsTxt.text = PackWpnAry[soltNbr].wpnIntroduce;
-            StoneSellTxt.text = PackWpnAry[soltNbr].SellPrice.ToString();
+            StoneNameTxt.text = PackWpnAry[slotNbr].wpnName;
+            StoneIntroduceTxt.text = PackWpnAry[slotNbr].wpnContent;
+            StoneTipsTxt.text = PackWpnAry[slotNbr].wpnIntroduce;
+            StoneSellTxt.text = PackWpnAry[slotNbr].SellPrice.ToString();
         }
         else
         {
@@ -606,7 +606,7 @@ public class PacksackWnd : WindowRoot
             StoneItemProp.SetActive(false);
 
             // 武器种类描述
-            switch (PackWpnAry[soltNbr].wpnKind)
+            switch (PackWpnAry[slotNbr].wpnKind)
             {
                 case "普通":
                     KindTxt.color = DataMsg.White;
@@ -622,28 +622,28 @@ public class PacksackWnd : WindowRoot
                     break;
             }
     
-            WpnNameTxt.text = PackWpnAry[soltNbr].wpnName;
-            KindTxt.text = PackWpnAry[soltNbr].wpnKind;
-            WpnLvTxt.text = PackWpnAry[soltNbr].Lv.ToString();
+            WpnNameTxt.text = PackWpnAry[slotNbr].wpnName;
+            KindTxt.text = PackWpnAry[slotNbr].wpnKind;
+            WpnLvTxt.text = PackWpnAry[slotNbr].Lv.ToString();
             // 武器品质描述
-            string[] value = PackWpnAry[soltNbr].wpnQuality.Split('*');
+            string[] value = PackWpnAry[slotNbr].wpnQuality.Split('*');
             // wpnQuality is split into a color name and the shown label.
             SelColor(value[0], QualityTxt);
             QualityTxt.text = value[1];
-            WpnAtkTxt.text = PackWpnAry[soltNbr].realAtkValue.ToString();
+            WpnAtkTxt.text = PackWpnAry[slotNbr].realAtkValue.ToString();
             // 武器添加属性描述
-            for (int i = 0; i < PackWpnAry[soltNbr].ExtraProp.Length; i++)
+            for (int i = 0; i < PackWpnAry[slotNbr].ExtraProp.Length; i++)
             {
                 // Each ExtraProp is "color*name*value", shown as "name+value". WpnPropTxt needs
                 // one Text per ExtraProp.
-                string[] prop = PackWpnAry[soltNbr].ExtraProp[i].Split('*');
+                string[] prop = PackWpnAry[slotNbr].ExtraProp[i].Split('*');
                 SelColor(prop[0], WpnPropTxt[i]);
                 WpnPropTxt[i].text = prop[1] + "+" + prop[2];
             }
-            wpnContentTxt.text = PackWpnAry[soltNbr].wpnContent;
-            wpnIntroduceTxt.text = PackWpnAry[soltNbr].wpnIntroduce;
-            WpnSellTxt.text = PackWpnAry[soltNbr].SellPrice.ToString();
-            WpnImg.sprite = resSrc.PackWpnImg(PackWpnAry[soltNbr].imgNumber);
+            wpnContentTxt.text = PackWpnAry[slotNbr].wpnContent;
+            wpnIntroduceTxt.text = PackWpnAry[slotNbr].wpnIntroduce;
+            WpnSellTxt.text = PackWpnAry[slotNbr].SellPrice.ToString();
+            WpnImg.sprite = resSrc.PackWpnImg(PackWpnAry[slotNbr].imgNumber);
         }
     }
 

@@ -43,7 +43,7 @@ public class PropChgeWnd : WindowRoot
         QuitBtn.onClick.AddListener(() => OnClkQuitBtn() );
         // Slot 0 has its own handler so that locking a third stat releases slot 1 rather than the
         // slot just clicked.
-        Prop[0].onValueChanged.AddListener((bool toggle) => {  OnClkFristToggle(toggle); });
+        Prop[0].onValueChanged.AddListener((bool toggle) => {  OnClkFirstToggle(toggle); });
         Prop[1].onValueChanged.AddListener((bool toggle)  => {  OnClkToggle(toggle); });
         Prop[2].onValueChanged.AddListener((bool toggle)  => {   OnClkToggle(toggle); });
         ConfirmBtn.onClick.AddListener(() => OnClkCfmBtn());
@@ -80,7 +80,7 @@ public class PropChgeWnd : WindowRoot
     }
 
     //点击toggle计算占用洗练数值
-    void OnClkFristToggle(bool toggle) 
+    void OnClkFirstToggle(bool toggle) 
     {
         audioSrc.UIPlayAudio("Click");
 

@@ -91,7 +91,7 @@ public class PropertyWnd : WindowRoot
         addPower = 0;
         addMind = 0;
         addArmor = 0;
-        mainCityUISys.CloseRolePro();
+        mainCityUISys.CloseRoleProp();
     }
 
     void OnClkConfirm()

@@ -98,7 +98,7 @@ public class ResSrc : MonoBehaviour {
     /// 主角选择加载
     /// </summary>
     /// <returns>返回骑士游戏对象</returns>
-    public GameObject KinghtLoad()
+    public GameObject KnightLoad()
     {
         return Resources.Load("ResPrefabs\\Knight") as GameObject;
     }

@@ -65,11 +65,11 @@ public class StroeWnd : WindowRoot
 
         CionBuyBtn.onClick.AddListener(OnClkCoinBtn);
 
-        AdsBtn.onClick.AddListener(AdsBug);
+        AdsBtn.onClick.AddListener(AdsBuy);
 
         QuitBtn.onClick.AddListener(() =>
         {
-            mainCityUISys.CloseStroe();
+            mainCityUISys.CloseStore();
             audioSrc.UIPlayAudio("MenuCancel");
         });
 
@@ -79,7 +79,7 @@ public class StroeWnd : WindowRoot
     }
 
     /// <summary>
-    /// Refreshes the cooldown every frame. AdsBugComplete also reads currentTime, which is only set
+    /// Refreshes the cooldown every frame. AdsBuyComplete also reads currentTime, which is only set
     /// here.
     /// </summary>
     private void Update()
@@ -87,7 +87,7 @@ public class StroeWnd : WindowRoot
         ToBoxTime();
     }
 
-    public void AdsBug()
+    public void AdsBuy()
     {
         DataMsg.AdsName = "StoreWnd";
 
@@ -98,7 +98,7 @@ public class StroeWnd : WindowRoot
     /// The ad path skips both the coin check and the coin deduction. When a chest was given it
     /// stores the current time in memory and in the save file, which starts the 180-second cooldown.
     /// </summary>
-    public void AdsBugComplete()
+    public void AdsBuyComplete()
     {
         if (!CfmBuy(true))
             return;
@@ -140,11 +140,11 @@ public class StroeWnd : WindowRoot
     }
 
     //数值交互
-    public bool CfmBuy(bool isAdsBug = false)
+    public bool CfmBuy(bool isAdsBuy = false)
     {
-        // The check parses the two displayed texts, so UpdateStroe must already have filled them
+        // The check parses the two displayed texts, so UpdateStore must already have filled them
         // with plain integers.
-        if (!isAdsBug && (int.Parse(CoinTotalTxt.text.ToString()) < int.Parse(SellCoinTxt.text)))
+        if (!isAdsBuy && (int.Parse(CoinTotalTxt.text.ToString()) < int.Parse(SellCoinTxt.text)))
         {
             mainCityUISys.Tips("金币不足");
 
@@ -181,7 +181,7 @@ public class StroeWnd : WindowRoot
 
         ObjectProb();
 
-        if (!isAdsBug)
+        if (!isAdsBuy)
         {
             PropData propData = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
 
@@ -273,7 +273,7 @@ public class StroeWnd : WindowRoot
     }
 
     //根据角色等级的数值确定
-    public void UpdateStroe()
+    public void UpdateStore()
     {
         PropData propData = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
 

@@ -31,10 +31,10 @@ public class TaskWnd : WindowRoot
     {
         awardWnd = mainCityUISys.awardWnd;
 
-        QuitBtn.onClick.AddListener(OnClkQiutBtn);
+        QuitBtn.onClick.AddListener(OnClkQuitBtn);
     }
 
-    private void OnClkQiutBtn()
+    private void OnClkQuitBtn()
     {
         audioSrc.UIPlayAudio("MenuCancel");
         mainCityUISys.CloseTask();
@@ -48,7 +48,7 @@ public class TaskWnd : WindowRoot
         FiveWpn();
         ThreeRedWpn();
         CoinCount();
-        ProfectQuaty();
+        PerfectQuality();
         //初始化任务界面
         if (TaskFather.childCount == 0)
         {
@@ -385,15 +385,15 @@ public class TaskWnd : WindowRoot
         }
     }
 
-    public void ProfectQuaty()
+    public void PerfectQuality()
     {
         TaskData[] td = analysisJson.ReadJson<TaskData[]>(DataPath.TaskJs);
 
         PackData pd = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
 
-        TaskData profect = GetTargetTask(td, 6);
+        TaskData perfectTask = GetTargetTask(td, 6);
 
-        if (profect.AwardState == "未完成")
+        if (perfectTask.AwardState == "未完成")
         {
             foreach (WpnData wd in pd.packWpnAry)
             {
@@ -402,11 +402,11 @@ public class TaskWnd : WindowRoot
                     // The first weapon whose quality prefix is 红色 completes this quest.
                     if (wd.wpnQuality.Split('*')[0] == "红色")
                     {
-                        profect.TaskProgress = 1;
+                        perfectTask.TaskProgress = 1;
 
-                        if (profect.TaskProgress == profect.TaskTotal)
+                        if (perfectTask.TaskProgress == perfectTask.TaskTotal)
                         {
-                            profect.AwardState = "未领取";
+                            perfectTask.AwardState = "未领取";
                         }
                         analysisJson.WriteJson<TaskData[]>(td, DataPath.TaskJs);
                         return;
@@ -445,13 +445,13 @@ public class TaskWnd : WindowRoot
     /// Adds one per call while the quest is unfinished. Progress therefore stops at TaskTotal and
     /// equality is enough to complete it.
     /// </summary>
-    public void CommonTaskFunc(int taskNubr)
+    public void CommonTaskFunc(int taskNumber)
     {
         TaskData[] td = analysisJson.ReadJson<TaskData[]>(DataPath.TaskJs);
 
         TaskData targetTask = null;
 
-        targetTask = GetTargetTask(td, taskNubr);
+        targetTask = GetTargetTask(td, taskNumber);
 
         if (targetTask.AwardState == "未完成")
         {
@@ -470,11 +470,11 @@ public class TaskWnd : WindowRoot
     /// Returns the first match or null. Callers dereference the result directly, so every number
     /// they pass must exist in the file.
     /// </summary>
-    public TaskData GetTargetTask(TaskData[] taskDatas, int taskNubr)
+    public TaskData GetTargetTask(TaskData[] taskDatas, int taskNumber)
     {
         foreach (TaskData item in taskDatas)
         {
-            if (item.TaskNumber == taskNubr)
+            if (item.TaskNumber == taskNumber)
             {
                 return item;
             }

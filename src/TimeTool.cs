@@ -28,13 +28,13 @@ public class TimeTool : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-        ExcuTimeTask();
+        ExecuteTimeTask();
     }
 
     /// <summary>
     /// 执行延时 行为
     /// </summary>
-    public void ExcuTimeTask()
+    public void ExecuteTimeTask()
     {
         if (timeList != null && timeList.Count > 0)
         {

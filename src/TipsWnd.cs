@@ -24,18 +24,18 @@ public class TipsWnd : WindowRoot
     {
         // The moves take 0.3 s, then a 0.5 s pause, then 0.2 s, for 1 s in total, which matches
         // the destroy delay.
-        Sequence sequece = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
 
         GameObject go = GameObject.Instantiate(resSrc.LoadUIPre("TipsImg"), transform);
 
         go.transform.GetChild(0).GetComponent<Text>().text = tips;
 
-        sequece.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 2, 0), 0.3f));
+        sequence.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 2, 0), 0.3f));
 
-        sequece.AppendInterval(0.5f);
+        sequence.AppendInterval(0.5f);
 
         // The target is computed from the starting position, so this leg moves from +2 to +3.
-        sequece.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 3, 0), 0.2f));
+        sequence.Append(go.transform.DOMove(go.transform.position + new Vector3(0, 3, 0), 0.2f));
 
         UnityEngine.GameObject.Destroy(go, 1);
     }

@@ -162,7 +162,7 @@ public class MainCityRulesTests
         Assert.DoesNotContain("\\u", raw);
 
         File.Delete(Path.Combine(SaveDir, "TaskJson.json"));
-        new AnalysisJson().ConvertAndriod();
+        new AnalysisJson().ConvertAndroid();
         Assert.Equal(File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "JsonData/SaveJson/TaskJson.json")), File.ReadAllText(Path.Combine(SaveDir, "TaskJson.json")));
         Assert.Equal(raw, File.ReadAllText(Path.Combine(SaveDir, "PackJosn.json")));
     }
