@@ -23,5 +23,5 @@ public abstract class AniMngRoot: MonoBehaviour
 
     public abstract void AddAniState();
 
-    public abstract bool AniConvert(string tagetAni);
+    public abstract bool AniConvert(string targetAni);
 }

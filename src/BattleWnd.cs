@@ -244,7 +244,7 @@ public class BattleWnd : WindowRoot
     /// <summary>
     /// Plays the skill animation, then after delayTime polls every 0.02 s for continueTime (default
     /// 0.5 s = 25 polls). The first poll that finds the knight grounded and still in skillAniName
-    /// fires the effect and starts the cooldown; isSkillSuccee keeps that to once. If no poll
+    /// fires the effect and starts the cooldown; isSkillSucceeded keeps that to once. If no poll
     /// succeeds, no effect plays, no MP is spent and no cooldown starts.
     /// </summary>
     void Skill( System.Action action,
@@ -253,17 +253,17 @@ public class BattleWnd : WindowRoot
                 float delayTime = 0, float continueTime = 0.5f)
     {
         KniAniMng.Instance.AniConvert(skillAniName);
-        bool isSkillSuccee = false;
+        bool isSkillSucceeded = false;
         TimeTool.Instance.AddTimeTask(delayTime, () =>
         {
-            if (!isSkillSuccee && battleUISys.Kinght != null)
+            if (!isSkillSucceeded && battleUISys.Kinght != null)
             {
                 if ((battleUISys.Kinght.GetComponent<PlayerControl>().isGronud) && (KniAniMng.Instance.CurrentAni == skillAniName))
                 {
                     KniAniMng.Instance.ToIdle();
                     action.Invoke();
                     SkillCD(cd, mp, skillKeyName);
-                    isSkillSuccee = true;
+                    isSkillSucceeded = true;
                 }
             }
         }, 0.02f, (int)(continueTime / 0.02f));
@@ -578,7 +578,7 @@ public class BattleWnd : WindowRoot
     }
     #endregion
     #region 更新怪物与BOSS血量
-    public void UPdateMsterHP(GameObject go, float hurtValue)
+    public void UpdateMonsterHP(GameObject go, float hurtValue)
     {
         if (go.tag == "Monster")//小怪
         {

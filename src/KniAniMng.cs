@@ -88,39 +88,39 @@ public class KniAniMng : AniMngRoot
     }
 
     /// <summary>
-    /// Returns whether the request was accepted. tagetAni must be a ConditionCvt key and the
+    /// Returns whether the request was accepted. targetAni must be a ConditionCvt key and the
     /// current clip an aniState key, or the lookup throws.
     /// </summary>
-    public override bool AniConvert (string tagetAni)
+    public override bool AniConvert (string targetAni)
     {
         switch (aniState[CurrentAni])
         {
             case AniState.FreeBreak:
-                Ani.SetInteger("ConditionCvt",ConditionCvt[tagetAni]);
+                Ani.SetInteger("ConditionCvt",ConditionCvt[targetAni]);
                 return true;
             case AniState.PartBreak:
                 // Hits and death break any PartBreak move; Skill2 does so only on the ground.
-                if (tagetAni == "Hurt" || tagetAni == "HurtFly" || tagetAni == "Die" || (tagetAni == "Skill2" && playerCrl.isGronud)) 
+                if (targetAni == "Hurt" || targetAni == "HurtFly" || targetAni == "Die" || (targetAni == "Skill2" && playerCrl.isGronud)) 
                 {
-                    Ani.SetInteger("ConditionCvt",ConditionCvt[tagetAni]);
+                    Ani.SetInteger("ConditionCvt",ConditionCvt[targetAni]);
                     return true;
                 }
 
                 // Asking for Attack1 mid-combo advances the chain: Attack1 leads to Attack2,
                 // Attack2 to Attack3; during Attack3 the request is refused.
-                if (CurrentAni == "Attack1" && tagetAni == "Attack1" && CurrentAniTime > 0)
+                if (CurrentAni == "Attack1" && targetAni == "Attack1" && CurrentAniTime > 0)
                 {
                     Ani.SetInteger("ConditionCvt",ConditionCvt["Attack2"]);
                 }
-                else if (CurrentAni == "Attack2" && tagetAni == "Attack1" && CurrentAniTime > 0)
+                else if (CurrentAni == "Attack2" && targetAni == "Attack1" && CurrentAniTime > 0)
                 {
                     Ani.SetInteger("ConditionCvt",ConditionCvt["Attack3"]);
                 }
-                else if(CurrentAni == "Jump" && tagetAni == "Jump")
+                else if(CurrentAni == "Jump" && targetAni == "Jump")
                 {
                     Ani.SetInteger("ConditionCvt",ConditionCvt["Jump"]);
                 }
-                else if(CurrentAni == "Jump" && tagetAni == "DwonAttak")
+                else if(CurrentAni == "Jump" && targetAni == "DwonAttak")
                 {
                     Ani.SetInteger("ConditionCvt",ConditionCvt["DwonAttak"]);
                 }
@@ -134,7 +134,7 @@ public class KniAniMng : AniMngRoot
                 // HurtFly.
                 if(CurrentAni == "Hurt" || CurrentAni == "HurtFly")
                 {
-                    if(tagetAni == "HurtFly")
+                    if(targetAni == "HurtFly")
                     {
                         Ani.SetInteger("ConditionCvt",ConditionCvt["HurtFly"]);
                         return true;

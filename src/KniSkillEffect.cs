@@ -264,11 +264,11 @@ public class KniSkillEffect : MonoBehaviour
             },0, 1);
             AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio , "DownAttackEfct");
             this.knight.GetComponent<MyWeaponTrail>().heroIdle();
-            GameObject goDwonAttack = GameObject.Instantiate(ResSrc.Instance.SkillEffect("DownAttack"), this.knight.transform);
-            goDwonAttack.transform.localPosition = new Vector2(0, -0.3f);
-            goDwonAttack.transform.SetParent(null);
+            GameObject goDownAttack = GameObject.Instantiate(ResSrc.Instance.SkillEffect("DownAttack"), this.knight.transform);
+            goDownAttack.transform.localPosition = new Vector2(0, -0.3f);
+            goDownAttack.transform.SetParent(null);
             // The hit centre is 0.6 units above the effect.
-            Vector3 attckFlyPos = goDwonAttack.transform.position + new Vector3(0, 0.6f, 0);
+            Vector3 attackFlyPos = goDownAttack.transform.position + new Vector3(0, 0.6f, 0);
             if (MonstersAll != null)
             {
                 bool isDouble = this.playerCrl.AttackValue();
@@ -278,10 +278,10 @@ public class KniSkillEffect : MonoBehaviour
                     {
                         break;
                     }
-                    skillRele.HitTheTarget(attckFlyPos, Monster, 2.8f, 1.2f,(int)(this.playerCrl.currentAttack * 1.5f), "HurtFly", this.playerDir, isDouble);
+                    skillRele.HitTheTarget(attackFlyPos, Monster, 2.8f, 1.2f,(int)(this.playerCrl.currentAttack * 1.5f), "HurtFly", this.playerDir, isDouble);
                 }
             }
-            GameObject.Destroy(goDwonAttack, 1f);
+            GameObject.Destroy(goDownAttack, 1f);
         }
     }
 

@@ -117,7 +117,7 @@ public class Mon10 : MonsterConRoot
                 {
                     // All child flames share this flag, so a hit from any one blocks every flame
                     // for 0.5 s.
-                    bool isAttack3Count = true;
+                    bool isAttack2Count = true;
                     // Cached so every 0.5 s reset reuses one delegate instead of building a new
                     // lambda per hit.
                     System.Action TopFork = null;
@@ -145,11 +145,11 @@ public class Mon10 : MonsterConRoot
                         // continue after the flames stop moving.
                         TimeTool.Instance.AddTimeTask(0, ()=> 
                         {
-                            if (isAttack3Count && fire != null && skillRele.HitTheTarget(fire.transform.position, knight,
+                            if (isAttack2Count && fire != null && skillRele.HitTheTarget(fire.transform.position, knight,
                           2f, 2.6f, (int)(Attack * 0.2f), "Hurt", 1, false, 0, 0))
                             {
-                                isAttack3Count = false;
-                                TimeTool.Instance.AddTimeTask(0.5f, TopFork ?? (TopFork = () => { isAttack3Count = true; } ),0,1);
+                                isAttack2Count = false;
+                                TimeTool.Instance.AddTimeTask(0.5f, TopFork ?? (TopFork = () => { isAttack2Count = true; } ),0,1);
                             }
 
                         },0.02f,500);
@@ -171,8 +171,8 @@ public class Mon10 : MonsterConRoot
     public void Attack3()
     {
 
-        float Flip = Vector3.Dot(knight.transform.position - this.transform.position, this.transform.right);
-        if (Mathf.Abs(yOffset) < 3f && xOffset < 10f && currentAni=="Walk" && Flip > 0 &&isAttack && isAttack3 )
+        float Dir = Vector3.Dot(knight.transform.position - this.transform.position, this.transform.right);
+        if (Mathf.Abs(yOffset) < 3f && xOffset < 10f && currentAni=="Walk" && Dir > 0 &&isAttack && isAttack3 )
         {
             isWalk = false;
             isToObj = false;
@@ -188,36 +188,36 @@ public class Mon10 : MonsterConRoot
                 {
                     if (!isDie && currentAni == "Attack3")
                     {
-                        bool isAttack2Count = true;
+                        bool isAttack3Count = true;
                         AudioSrc.Instance.RoleClip(MonAudio, "Mon10_2");//技能吟诵的音效
-                        float Filp = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
-                        GameObject attack2Efct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect10_3"), transform);
-                        attack2Efct.transform.localPosition = Vector3.zero;
-                        attack2Efct.transform.SetParent(null);
-                        attack2Efct.transform.position += new Vector3(0.5f * Filp, -0.5f, 0);
+                        float Flip = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                        GameObject attack3Efct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect10_3"), transform);
+                        attack3Efct.transform.localPosition = Vector3.zero;
+                        attack3Efct.transform.SetParent(null);
+                        attack3Efct.transform.position += new Vector3(0.5f * Flip, -0.5f, 0);
                         // Each orb drifts 17 units ahead and 0 to 7 units up over 20 s; the int
                         // overload of Random.Range excludes 8.
-                        attack2Efct.transform.DOMove(attack2Efct.transform.position + new Vector3(17f * Filp, Random.Range(0, 8), 0), 20);
+                        attack3Efct.transform.DOMove(attack3Efct.transform.position + new Vector3(17f * Flip, Random.Range(0, 8), 0), 20);
                         // 1000 ticks span the whole 20 s tween, and the orb is destroyed at 20.1
                         // s.
                         TimeTool.Instance.AddTimeTask(0, ()=> 
                         {
-                            if (isAttack2Count && attack2Efct != null && skillRele.HitTheTarget(attack2Efct.transform.position, knight,
+                            if (isAttack3Count && attack3Efct != null && skillRele.HitTheTarget(attack3Efct.transform.position, knight,
                             1.6f, 2f, (int)(Attack * 2), "HurtFly", 1, false, 0, 0))
                             {
                                 // Once the orb is destroyed on a hit, later ticks also stop at the
                                 // null test.
-                                Destroy(attack2Efct);
+                                Destroy(attack3Efct);
                                 AudioSrc.Instance.RoleClip(MonAudio, "Boom");
                                 GameObject attackEfct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect10_2"), knight.transform.GetChild(7));
                                 attackEfct.transform.localPosition = Vector3.zero;
                                 attackEfct.transform.localScale *= 1.5f;
 
-                                isAttack2Count = false;
+                                isAttack3Count = false;
                             }
                         },0.02f,1000);
-                        if (attack2Efct != null)
-                            Destroy(attack2Efct, 20.1f);
+                        if (attack3Efct != null)
+                            Destroy(attack3Efct, 20.1f);
                     }
                 },1,3);
                 isReadyAttack = true;

@@ -53,7 +53,7 @@ public class Mon5 : MonsterConRoot
                     TimeTool.Instance.AddTimeTask(0, ()=> 
                     {
                         if (isFireCount && heart != null && skillRele.HitTheTarget(heart.transform.position, knight,
-             1.4f, 1.3f, (int)(Attack * 0.5f), "Idle", 1, false, 0, 0, ()=> { StateToSleeep(); }))
+             1.4f, 1.3f, (int)(Attack * 0.5f), "Idle", 1, false, 0, 0, ()=> { StateToSleep(); }))
                         {
                             isFireCount = false;
                             Destroy(heart, 0.2f);
@@ -79,7 +79,7 @@ public class Mon5 : MonsterConRoot
     /// Sleep is applied only from Normal, StreamBlood or Fixed; any other state is left as it is.
     /// The effect and sound play either way.
     /// </summary>
-    public void StateToSleeep()
+    public void StateToSleep()
     {
         GameObject attackEfct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect5_2"), knight.transform.GetChild(7));
         attackEfct.transform.localPosition = new Vector3(0, 0, 0);

@@ -162,7 +162,7 @@ public class Mon8 : MonsterConRoot
                   {
                       // One flag covers all three blasts: a hit from any of them pauses every
                       // blast for 0.5 s. This keeps 30% Attack hits to about two per second.
-                      bool isAttack2Count = true;
+                      bool isAttack3Count = true;
                       AudioSrc.Instance.RoleClip(MonAudio, "Mon8_3");
                       // Three blasts at 3.5, 7 and 10.5 units ahead, 1.6 below the monster.
                       for (int i = 1; i <= 3; i++)
@@ -174,14 +174,14 @@ public class Mon8 : MonsterConRoot
                           Attack3Efct.transform.position += new Vector3(3.5f * i * dic, 0, 0);
                           TimeTool.Instance.AddTimeTask(0, () =>
                           {
-                              if (Attack3Efct != null & isAttack2Count)
+                              if (Attack3Efct != null & isAttack3Count)
                               {
                                   if (skillRele.HitTheTarget(Attack3Efct.transform.position, knight, 2.4f, 2.4f, (int)(Attack * 0.3f), "Hurt", 1, false, 0, 0, null))
                                   {
-                                      isAttack2Count = false;
+                                      isAttack3Count = false;
                                       TimeTool.Instance.AddTimeTask(0.5f, () =>
                                       {
-                                          isAttack2Count = true;
+                                          isAttack3Count = true;
                                       }, 0, 1);
                                   }
                               }

@@ -159,9 +159,9 @@ public class Mon9 : MonsterConRoot
                 knight.GetComponent<PlayerControl>().CurrentState = RoleState.Normal;
             }
         }, 0, 1);
-        GameObject electricitysEffect = Instantiate(ResSrc.Instance.BattleEfctPre("Effect9_3"), knight.transform.GetChild(7));
-        electricitysEffect.transform.localPosition = Vector3.zero;
-        Destroy(electricitysEffect, 3);
+        GameObject electricityEffect = Instantiate(ResSrc.Instance.BattleEfctPre("Effect9_3"), knight.transform.GetChild(7));
+        electricityEffect.transform.localPosition = Vector3.zero;
+        Destroy(electricityEffect, 3);
     }
     public void Attack3()
     {

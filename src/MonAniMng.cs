@@ -52,27 +52,27 @@ public class MonAniMng : AniMngRoot
     /// <summary>
     /// Always returns true, even when the request changed nothing, unlike the knight's version.
     /// </summary>
-    public override bool AniConvert(string tagetAni)
+    public override bool AniConvert(string targetAni)
     {
         switch(aniState[CurrentAni])
         {
             case AniState.FreeBreak:
-                Ani.SetInteger("ConditionCvt", ConditionCvt[tagetAni]);
+                Ani.SetInteger("ConditionCvt", ConditionCvt[targetAni]);
                 break;
             case AniState.PartBreak:
-                if (tagetAni == "Die")
+                if (targetAni == "Die")
                 {
-                    Ani.SetInteger("ConditionCvt", ConditionCvt[tagetAni]);
+                    Ani.SetInteger("ConditionCvt", ConditionCvt[targetAni]);
                 }
                 // A HurtFly still moving vertically (|velocity.y| > 0.2) stays HurtFly when hit
                 // again.
-                if (CurrentAni == "HurtFly" && tagetAni == "Hurt" && Mathf.Abs(rig.velocity.y) > 0.2f)
+                if (CurrentAni == "HurtFly" && targetAni == "Hurt" && Mathf.Abs(rig.velocity.y) > 0.2f)
                 {
                     Ani.SetInteger("ConditionCvt", ConditionCvt["HurtFly"]);
                 }
-                else if (CurrentAni == "Hurt" && tagetAni == "HurtFly")
+                else if (CurrentAni == "Hurt" && targetAni == "HurtFly")
                 {
-                    Ani.SetInteger("ConditionCvt", ConditionCvt[tagetAni]);
+                    Ani.SetInteger("ConditionCvt", ConditionCvt[targetAni]);
                 }
                 break;
             case AniState.NeverBreak:

@@ -223,16 +223,16 @@ public class MonsterConRoot : MonoBehaviour {
                         // A step must lie in the rectangle ahead. The inner loop then looks for
                         // any step close beside the body, and one found there cancels this jump.
                         if (range.PosRectRng(transform.position, item.transform.position, 2.2f, 2.6f, 1.6f, transform)) {
-                            bool isDobule = false;
+                            bool isDouble = false;
                             foreach (var m in stepList)
                             {
-                                isDobule = range.SideRectRng(transform.position, m.transform.position, 0.6f, 1.5f, transform);
-                                if (isDobule)
+                                isDouble = range.SideRectRng(transform.position, m.transform.position, 0.6f, 1.5f, transform);
+                                if (isDouble)
                                 {
                                     break;
                                 }
                             }
-                            if (!isDobule)
+                            if (!isDouble)
                             {
                                 AddForce();
                                 isJumpOneTime = false;

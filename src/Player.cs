@@ -8,7 +8,7 @@ public class Player : MonoBehaviour {
 
     private Transform pivotPoint;
     private Animator animator;
-    private Rigidbody2D playerrigi;
+    private Rigidbody2D playerRig;
     private bool isRight = true;
     private bool isLeft;
 
@@ -19,7 +19,7 @@ public class Player : MonoBehaviour {
         // Requires an object named PivotPoint in the scene.
         pivotPoint = GameObject.Find("PivotPoint").GetComponent<Transform>();
         animator = GetComponent<Animator>();
-        playerrigi = GetComponent<Rigidbody2D>();
+        playerRig = GetComponent<Rigidbody2D>();
     }
 
 	void Update()
@@ -67,7 +67,7 @@ public class Player : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.C))
         {
             // Sets velocity outright, zeroing horizontal speed. Each press restarts the rise.
-            playerrigi.velocity = new Vector2(0,JumpValue);
+            playerRig.velocity = new Vector2(0,JumpValue);
             animator.SetBool("isJump", true);
         }
         if (Input.GetKeyUp(KeyCode.C))
@@ -82,7 +82,7 @@ public class Player : MonoBehaviour {
     }
     public void ClickJump()
     {
-        playerrigi.velocity = new Vector2(0, JumpValue);
+        playerRig.velocity = new Vector2(0, JumpValue);
         animator.SetBool("isJump", true);
     }
 

@@ -21,7 +21,7 @@ public class PlayerControl : MonoBehaviour
     Transform mainCamera;
     Transform UICamera;
     public Transform pivotPoint;
-    bool isCameraFlowX;
+    bool isCameraFollowX;
     float CamYOffset;
 
     public bool isGronud;
@@ -59,7 +59,7 @@ public class PlayerControl : MonoBehaviour
         // action, skill effect.
         KniWalkAudio = aus[0]; KniAniAudio = aus[1]; SklEfctAudio = aus[2];
         CurrentState = RoleState.Normal;
-        isCameraFlowX = false;        
+        isCameraFollowX = false;        
         isMove = false; isRotate = true; isDie = false; isFixed = false;
         jumpCount = 0;
         BloodTime = 0; SleepTime = 0; FixedTime = 0; ElectricityTime = 0; 
@@ -114,7 +114,7 @@ public class PlayerControl : MonoBehaviour
         if (KniAniMng.Instance.CurrentAni != "Walk")
             KniWalkAudio.Stop();
 
-        CameraFlow();
+        CameraFollow();
 
         //WASD来控制角色移动还有空格键控制角色跃起
         if (Input.GetKeyDown(KeyCode.A))
@@ -386,7 +386,7 @@ public class PlayerControl : MonoBehaviour
     /// <summary>
     /// 屏蔽遮罩和摄像机跟随出界
     /// </summary>
-    public void CameraFlow()
+    public void CameraFollow()
     { 
         //找特定Tag数组
         var maps = GameObject.FindGameObjectsWithTag("MapCollision");
@@ -400,13 +400,13 @@ public class PlayerControl : MonoBehaviour
             //还回摄像机距离
             if (Mathf.Abs(posOne.x - posTwo.x) < Screen.width / 2)
             {
-                isCameraFlowX = false;
+                isCameraFollowX = false;
                 break;
             }            
             else
-                isCameraFlowX = true;
+                isCameraFollowX = true;
         }
-        if (isCameraFlowX)
+        if (isCameraFollowX)
             mainCamera.DOMoveX(pivotPoint.position.x, 1f);
         // Camera Y moves only while grounded. Above y = 3 it keeps the starting offset; for
         // example, offset 2 and hero y 5 give camera y 3. At or below 3 it returns to the starting
@@ -646,9 +646,9 @@ public class PlayerControl : MonoBehaviour
             // direction.
             currentHP -= (int)(propData.HP*0.05f);
             TipsWnd.Instance.HurtValue(gameObject, (int)(propData.HP * 0.05f), false);
-            var effct = Instantiate(ResSrc.Instance.BattleEfctPre("MonAtkEfect"), transform);
-            effct.transform.localPosition = new Vector3(0,0,0);
-            effct.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
+            var effect = Instantiate(ResSrc.Instance.BattleEfctPre("MonAtkEfect"), transform);
+            effect.transform.localPosition = new Vector3(0,0,0);
+            effect.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
             KniAniMng.Instance.AniConvert("HurtFly");
             GetComponent<Rigidbody2D>().velocity = new Vector2(-3 * PlayerDir(), 15);
         }
@@ -666,15 +666,15 @@ public class PlayerControl : MonoBehaviour
         // and a later collision picks it up.
         if(collision.transform.tag == "hp")
         {
-            ScecneObjOne(collision);
+            SceneObjOne(collision);
         }
         if (collision.transform.tag == "mp")
         {
-            ScecneObjOne(collision);
+            SceneObjOne(collision);
         }
         if (collision.transform.tag == "103")
         {
-            ScecneObjOne(collision);
+            SceneObjOne(collision);
         }
     }
     
@@ -682,7 +682,7 @@ public class PlayerControl : MonoBehaviour
     /// 场景效果
     /// </summary>
     /// <param name="collision"></param>
-    public void ScecneObjOne(Collider2D collision)
+    public void SceneObjOne(Collider2D collision)
     {
         AudioSrc.Instance.UIPlayAudio("TriggerObj");
         var sceneObj = collision.gameObject;

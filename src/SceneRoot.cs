@@ -19,7 +19,7 @@ public class SceneRoot : MonoBehaviour
     protected GameObject[] Monsters;
     protected GameObject Boss;
 
-    protected int curntProgress;
+    protected int currentProgress;
     protected bool isBoss;
     protected bool isWin;
     protected bool isMonsterTimes;
@@ -66,7 +66,7 @@ public class SceneRoot : MonoBehaviour
         isMonsters[2] = true;
         isMonsters[3] = true;
         isMonsters[4] = true;
-        curntProgress = 0;
+        currentProgress = 0;
         isBoss = false;
         isWin = false;
         isMonsterTimes = false;
@@ -77,7 +77,7 @@ public class SceneRoot : MonoBehaviour
     }
     protected virtual void Update()
     {
-        CurreentProgress();
+        CurrentProgress();
         BattleWin();
     }
     /// <summary>
@@ -164,7 +164,7 @@ public class SceneRoot : MonoBehaviour
             ConfigMonster(mon3.transform, Mon3, HP3, Atk3, tag);
             // This counts spawned waves, not cleared ones. Each repeat round of wave 4 adds one as
             // well.
-            curntProgress += 1;
+            currentProgress += 1;
             // Cleared so the wave does not spawn again next frame. Only the re-arm timers set it
             // back.
             isMonsters[number] = false;
@@ -217,7 +217,7 @@ public class SceneRoot : MonoBehaviour
     /// the trigger of the last spawned wave (progress 1 to 4) is switched off. Collisions[4] is
     /// never toggled here.
     /// </summary>
-    protected void CurreentProgress()
+    protected void CurrentProgress()
     {
         Monsters = GameObject.FindGameObjectsWithTag("Monster");
         foreach (GameObject Monster in Monsters)
@@ -233,19 +233,19 @@ public class SceneRoot : MonoBehaviour
         }
 
         //相关表现
-        if (curntProgress > 0 && curntProgress < 5)
+        if (currentProgress > 0 && currentProgress < 5)
         {
             for (int i = 0; i < 4; i++)
             {
                 Collisions[i].SetActive(true);
             }
-            Collisions[curntProgress - 1].SetActive(false);
+            Collisions[currentProgress - 1].SetActive(false);
         }
     }
     public void BattleWin()
     {
         // Waits for at least five spawned waves. isWin makes the win run only once.
-        if (curntProgress >= 5 && !isWin)
+        if (currentProgress >= 5 && !isWin)
         {
             Monsters = GameObject.FindGameObjectsWithTag("Monster");
             Boss = GameObject.FindWithTag("Boss");
@@ -264,11 +264,11 @@ public class SceneRoot : MonoBehaviour
                         Monster.GetComponent<MonsterConRoot>().currentHP = 0;
                 }
                 PropData prop = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
-                GameObject Crntlevel = GameObject.FindWithTag("CurrentBattleScene");
+                GameObject currentLevel = GameObject.FindWithTag("CurrentBattleScene");
                 // The next level unlocks only when the saved GameLevel equals this level's number,
                 // so replaying an earlier level does not advance progress. The name must parse as
                 // an integer once "(Clone)" is removed, or int.Parse throws.
-                if (prop.GameLevel == int.Parse(Crntlevel.name.Replace("(Clone)", "")))
+                if (prop.GameLevel == int.Parse(currentLevel.name.Replace("(Clone)", "")))
                 {
                     prop.GameLevel += 1;
                     analysisJson.WriteJson<PropData>(prop, DataPath.PropertyJs);

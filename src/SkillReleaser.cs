@@ -102,7 +102,7 @@ public class SkillReleaser
                 }
                 AudioSrc.Instance.RoleClip(
                     targetGo.GetComponent<MonsterConRoot>().MonAudio, "MonHurt");
-                BattleWnd.Instance.UPdateMsterHP(targetGo, skillMu);
+                BattleWnd.Instance.UpdateMonsterHP(targetGo, skillMu);
                 TipsWnd.Instance.HurtValue(targetGo,skillMu, isDouble);
                 GameObject effect = UnityEngine.Object.Instantiate(
                       ResSrc.Instance.BattleEfctPre("KniAtkEfect"), targetGo.transform);
@@ -159,7 +159,7 @@ public class SkillReleaser
                 AudioSrc.Instance.RoleClip(
                     targetGo.GetComponent<MonsterConRoot>().MonAudio, "MonHurt");
                 TipsWnd.Instance.HurtValue(targetGo, skillMu, isDouble);
-                BattleWnd.Instance.UPdateMsterHP(targetGo, skillMu);
+                BattleWnd.Instance.UpdateMonsterHP(targetGo, skillMu);
                 GameObject effect = UnityEngine.Object.Instantiate(
                       ResSrc.Instance.BattleEfctPre("KniAtkEfect"), targetGo.transform);
                 effect.transform.localPosition = new Vector3(0, -0.5f, 0);

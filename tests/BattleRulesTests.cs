@@ -117,11 +117,11 @@ public class BattleRulesTests
     {
         Battle();
         GameObject boss = Spawn("Mon1", "Boss", 1000, 30);
-        BattleWnd.Instance.UPdateMsterHP(boss, 500);
+        BattleWnd.Instance.UpdateMonsterHP(boss, 500);
         Do("wait 1");
         Assert.Equal("×3", Text(Wnd + "BossHP/HPBarCountTxt"));
         Assert.True(Shown(Wnd + "BossHP"));
-        BattleWnd.Instance.UPdateMsterHP(boss, 500);
+        BattleWnd.Instance.UpdateMonsterHP(boss, 500);
         Do("wait 5");
         Assert.Equal("×1", Text(Wnd + "BossHP/HPBarCountTxt"));
         Assert.False(Shown(Wnd + "BossHP"));
