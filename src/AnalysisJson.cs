@@ -5,11 +5,11 @@ using System.Text.RegularExpressions;
 
 public class AnalysisJson
 {
-    public void WriteJson<T>(T Type,string path)
+    public void WriteJson<T>(T data,string path)
     {
         // StreamWriter(path) overwrites the file and writes UTF-8.
         StreamWriter sw =new StreamWriter(path);
-        var json = JsonMapper.ToJson(Type);
+        var json = JsonMapper.ToJson(data);
         string strOutput = new Regex(@"(?i)\\[uU]([0-9a-f]{4})").Replace(json,
                delegate (Match m) { return ((char)System.Convert.ToInt32(m.Groups[1].Value, 16)).ToString(); });
         sw.Write(strOutput);

@@ -22,11 +22,11 @@ public class AudioSrc : MonoBehaviour
     public void Init()
     {
         //GetComponents,获取到该对象组件的组件数(,)数组；
-        AudioSource[] AudClip = GetComponents<AudioSource>();
+        AudioSource[] audioSources = GetComponents<AudioSource>();
         //数组中第一个元素
-        BGMAudio = AudClip[0];
+        BGMAudio = audioSources[0];
         //数组中第二个元素
-        UIAudio = AudClip[1];
+        UIAudio = audioSources[1];
         // Boss is put in the clip cache now so switching to it later skips the load.
         BGMPlayAudio("MainCity");
         //预加载Boss战的音乐；

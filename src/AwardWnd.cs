@@ -31,17 +31,17 @@ public class AwardWnd : WindowRoot
     /// <summary>
     /// 获取奖励
     /// </summary>
-    /// <param name="imgName"></param>
+    /// <param name="imgNumber"></param>
     /// <param name="count"></param>
     /// <param name="isEffect"></param>
-    public void GetAward(int imgName, int count = 0, bool isEffect = true, bool isWhiteWpn = false)
+    public void GetAward(int imgNumber, int count = 0, bool isEffect = true, bool isWhiteWpn = false)
     {
         //播放特效
         if (isEffect)
         {
             // Ids 101, 103, 104 and any white weapon get the UI award effect; 102 gets a pink
             // flare; every other id gets the plain flare.
-            if (imgName == 101 || imgName == 103 || imgName == 104 || isWhiteWpn)
+            if (imgNumber == 101 || imgNumber == 103 || imgNumber == 104 || isWhiteWpn)
             {
                 GameObject awardEffect = Instantiate<GameObject>(resSrc.LoadUIPre("AwardEffect"), AwardSoltImg.transform);
                 awardEffect.transform.localPosition = Vector3.zero;
@@ -50,7 +50,7 @@ public class AwardWnd : WindowRoot
                 // Each effect is destroyed one second after it is spawned.
                 Destroy(awardEffect, 1);
             }
-            else if (imgName == 102)
+            else if (imgNumber == 102)
             {
                 GameObject awardEffect = Instantiate<GameObject>(resSrc.BattleEfctPre("FlareLightPink"), AwardSoltImg.transform);
                 awardEffect.transform.localPosition = Vector3.zero;
@@ -77,7 +77,7 @@ public class AwardWnd : WindowRoot
                 Destroy(awardEffect, 1);
             }
         }
-        PackWeap.GetComponent<Image>().sprite = resSrc.PackWpnImg(imgName);
+        PackWeap.GetComponent<Image>().sprite = resSrc.PackWpnImg(imgNumber);
         // A count of 0 shows no number.
         if (count == 0)
             CountText.text = null;

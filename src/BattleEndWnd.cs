@@ -120,17 +120,16 @@ public class BattleEndWnd : WindowRoot
     {
 
         PackData pack = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
-        bool full = false;
-        // full becomes true when any pack slot is null, so the early return below happens only
-        // when every slot is occupied.
+        bool hasFreeSlot = false;
+        // The early return below happens only when every slot is occupied.
         foreach (var item in pack.packWpnAry)
         {
             if (item == null)
             {
-                full = true;
+                hasFreeSlot = true;
             }
         }
-        if (!full)
+        if (!hasFreeSlot)
         {
             mainCityUISys.Tips("背包已满，无法领取");
             audioSrc.UIPlayAudio("ErrorTips");

@@ -179,7 +179,7 @@ public class DataPath
     public const string Fallpre= "ResPrefabs\\BattlePrefs\\FallObjPre\\";
     public const string BattleEfctpre= "ResPrefabs\\BattlePrefs\\AttackEffct\\";
     public const string BattleWpnImg= "ResWeapon\\";
-    public const string Monster1 = "ResPrefabs\\BattlePrefs\\MonsterImg\\";
+    public const string MonsterImg = "ResPrefabs\\BattlePrefs\\MonsterImg\\";
     public const string AudioClip = "Audio\\";
 
 }
@@ -301,38 +301,38 @@ public class PropData {
         // by 100, so "15%" adds 0.15. Unknown kinds are ignored.
         for (int i = 0; i < wpnData.ExtraProp.Length; i++)
         {
-            string[] splice = wpnData.ExtraProp[i].Split('*');
-            switch (splice[1])
+            string[] parts = wpnData.ExtraProp[i].Split('*');
+            switch (parts[1])
             {
                 case "武器攻击力":
-                    Attack += int.Parse(splice[2]);
+                    Attack += int.Parse(parts[2]);
                     break;
                 case "力量":
-                    StrengthPlane += int.Parse(splice[2]);
+                    StrengthPlane += int.Parse(parts[2]);
                     break;
                 case "体力":
-                    PowerPlane += int.Parse(splice[2]);
+                    PowerPlane += int.Parse(parts[2]);
                     break;
                 case "精神":
-                    MindPlane += int.Parse(splice[2]);
+                    MindPlane += int.Parse(parts[2]);
                     break;
                 case "护甲":
-                    ArmorPlane += int.Parse(splice[2]);
+                    ArmorPlane += int.Parse(parts[2]);
                     break;
                 case "暴击率":
-                    DoubleAtk += double.Parse(splice[2].Replace("%", string.Empty)) / 100.0;
+                    DoubleAtk += double.Parse(parts[2].Replace("%", string.Empty)) / 100.0;
                     break;
                 case "暴击伤害":
-                    DoubleValue += double.Parse(splice[2].Replace("%", string.Empty)) / 100.0;
+                    DoubleValue += double.Parse(parts[2].Replace("%", string.Empty)) / 100.0;
                     break;
                 case "移动速度":
-                    MoveSpeed += double.Parse(splice[2].Replace("%", string.Empty)) / 100.0;
+                    MoveSpeed += double.Parse(parts[2].Replace("%", string.Empty)) / 100.0;
                     break;
                 case "闪避":
-                    Dodge += double.Parse(splice[2].Replace("%", string.Empty)) / 100.0;
+                    Dodge += double.Parse(parts[2].Replace("%", string.Empty)) / 100.0;
                     break;
                 case "技能伤害":
-                    SkillValue += double.Parse(splice[2].Replace("%", string.Empty)) / 100.0;
+                    SkillValue += double.Parse(parts[2].Replace("%", string.Empty)) / 100.0;
                     break;
                 default:
                     break;

@@ -110,17 +110,14 @@ public class PacksackWnd : WindowRoot
         
         CurrentWearWpn = CurrentClkObj;
         
-        int i = CurrentWearWpn;
-        
         // The badge is parented to the item object, not the slot, so it moves with the item when
         // dragged or swapped.
-        Transform  tf = PackSolts.GetChild(i).GetChild(0);
-        WearWpnImg.SetParent(tf);
+        WearWpnImg.SetParent(PackSolts.GetChild(CurrentWearWpn).GetChild(0));
         WearWpnImg.GetComponent<RectTransform>().anchoredPosition = new Vector2(-25, 25);
 
         // The wear index and the recomputed attack are saved together in one write.
-        propData.CurrentWearWpn = i;
-        propData.UpdateAtk(packData.packWpnAry[i]);
+        propData.CurrentWearWpn = CurrentWearWpn;
+        propData.UpdateAtk(packData.packWpnAry[CurrentWearWpn]);
         AlysWpnJs.WriteJson<PropData>(propData, DataPath.PropertyJs);
     }
     //点击更换属性
@@ -338,11 +335,11 @@ public class PacksackWnd : WindowRoot
         });
     }
     
-    public void CfmSplit(int imgName, int count)
+    public void CfmSplit(int imgNumber, int count)
     {
         //获得奖励
         mainCityUISys.OpenAward();
-        mainCityUISys.awardWnd.GetAward(imgName, count, false, false);
+        mainCityUISys.awardWnd.GetAward(imgNumber, count, false, false);
         //将武器销毁
         Destroy(PackSolts.GetChild(CurrentClkObj).GetChild(0).gameObject);
         WpnItemProp.SetActive(false);
@@ -626,10 +623,10 @@ public class PacksackWnd : WindowRoot
             KindTxt.text = PackWpnAry[slotNbr].wpnKind;
             WpnLvTxt.text = PackWpnAry[slotNbr].Lv.ToString();
             // 武器品质描述
-            string[] value = PackWpnAry[slotNbr].wpnQuality.Split('*');
+            string[] quality = PackWpnAry[slotNbr].wpnQuality.Split('*');
             // wpnQuality is split into a color name and the shown label.
-            SelColor(value[0], QualityTxt);
-            QualityTxt.text = value[1];
+            SelColor(quality[0], QualityTxt);
+            QualityTxt.text = quality[1];
             WpnAtkTxt.text = PackWpnAry[slotNbr].realAtkValue.ToString();
             // 武器添加属性描述
             for (int i = 0; i < PackWpnAry[slotNbr].ExtraProp.Length; i++)
@@ -683,8 +680,8 @@ public class PacksackWnd : WindowRoot
         // slot while it is dragged.
         go.transform.SetParent(GameObject.Find("PacksackWnd").transform);
         go.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector3 go_anchoredPosition3D = go.GetComponent<RectTransform>().anchoredPosition3D;
-        go.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(go_anchoredPosition3D.x, go_anchoredPosition3D.y, 0);
+        Vector3 anchoredPos = go.GetComponent<RectTransform>().anchoredPosition3D;
+        go.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(anchoredPos.x, anchoredPos.y, 0);
 
         // Raycasts must pass through the dragged item so the drop reads the slot or item under the
         // pointer. DragEndPackObj turns this back on.
@@ -693,16 +690,16 @@ public class PacksackWnd : WindowRoot
 
     public void DragEndPackObj(PointerEventData eventData, GameObject go)
     {
-        Sequence s1 = DOTween.Sequence();
-        Sequence s2 = DOTween.Sequence();
+        Sequence goSeq = DOTween.Sequence();
+        Sequence eventObjSeq = DOTween.Sequence();
 
         GameObject eventObj = eventData.pointerCurrentRaycast.gameObject;
         if(eventObj != null && eventObj.tag == "slot")
         {
             go.transform.SetParent(eventObj.transform);
             go.transform.localPosition = new Vector3(0, 0, 0);
-            s1.Append(go.transform.DOScale(new Vector3(1.5f, 1.5f, 1f), 0.3f));
-            s1.Append(go.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
+            goSeq.Append(go.transform.DOScale(new Vector3(1.5f, 1.5f, 1f), 0.3f));
+            goSeq.Append(go.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
 
             int nbr = go.GetComponent<MyEventSystem>().SoltNumber;
             // Slot objects are named by their index, so the name parses to the PackWpnAry
@@ -728,22 +725,21 @@ public class PacksackWnd : WindowRoot
         }
         else if (eventObj != null && eventObj.tag == "PackObj")
         {
-            Transform parent = eventObj.transform.parent;
-            go.transform.SetParent(parent);
+            go.transform.SetParent(eventObj.transform.parent);
             go.transform.localPosition = new Vector3(0, 0, 0);
-            s1.Append(go.transform.DOScale(new Vector3(1.3f, 1.3f, 1f), 0.2f));
-            s1.Append(go.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
+            goSeq.Append(go.transform.DOScale(new Vector3(1.3f, 1.3f, 1f), 0.2f));
+            goSeq.Append(go.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
 
             eventObj.transform.SetParent(OriginParent);
             eventObj.transform.localPosition = new Vector3(0, 0, 0);
-            s2.Append(eventObj.transform.DOScale(new Vector3(1.3f, 1.3f, 1f), 0.2f));
-            s2.Append(eventObj.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
+            eventObjSeq.Append(eventObj.transform.DOScale(new Vector3(1.3f, 1.3f, 1f), 0.2f));
+            eventObjSeq.Append(eventObj.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f));
 
             int nbr = go.GetComponent<MyEventSystem>().SoltNumber;
             int eventObjNbr = eventObj.GetComponent<MyEventSystem>().SoltNumber;
 
             // Kept before PackWpnAry[nbr] is overwritten, so the swap can be completed.
-            WpnData nbrUnit = PackWpnAry[nbr];
+            WpnData nbrWpn = PackWpnAry[nbr];
 
             // Whichever of the two items was worn, the worn index moves with it.
             if (CurrentWearWpn == go.GetComponent<MyEventSystem>().SoltNumber)
@@ -758,11 +754,10 @@ public class PacksackWnd : WindowRoot
             PackWpnAry[nbr] = PackWpnAry[eventObjNbr];
             go.GetComponent<MyEventSystem>().SoltNumber = eventObjNbr;
 
-            PackWpnAry[eventObjNbr] = nbrUnit;
+            PackWpnAry[eventObjNbr] = nbrWpn;
             eventObj.GetComponent<MyEventSystem>().SoltNumber = nbr;
 
             CurrentClkObj = eventObjNbr;
-            go.GetComponent<MyEventSystem>().SoltNumber = eventObjNbr;
             
             //写入文件
             UpdateObjAry(PackWpnAry);
@@ -848,10 +843,8 @@ public class PacksackWnd : WindowRoot
     {
         PropData propData = AlysWpnJs.ReadJson<PropData>(DataPath.PropertyJs);
         // The saved index must point to a slot that already holds an item object.
-        int i = propData.CurrentWearWpn;
-        CurrentWearWpn = i;
-        Transform tf = PackSolts.GetChild(i).GetChild(0);
-        WearWpnImg.SetParent(tf);
+        CurrentWearWpn = propData.CurrentWearWpn;
+        WearWpnImg.SetParent(PackSolts.GetChild(CurrentWearWpn).GetChild(0));
         WearWpnImg.GetComponent<RectTransform>().anchoredPosition = new Vector2(-25, 25);
         
         //刷新金币

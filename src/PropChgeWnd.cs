@@ -153,15 +153,15 @@ public class PropChgeWnd : WindowRoot
                     // The effect goes under child 1 of the toggle and is removed after 2 seconds.
                     // Layer 5 is Unity's UI layer; only the root and its direct children are moved
                     // to it.
-                    GameObject eftMsk = Instantiate(resSrc.BattleEfctPre("FlareLight"), Prop[i].transform.GetChild(1));
-                    eftMsk.transform.localPosition = Vector3.zero;
-                    eftMsk.transform.localScale = new Vector3(300, 300, 300);
-                    eftMsk.layer = 5;
-                    for (int j = 0; j < eftMsk.transform.childCount; j++)
+                    GameObject effect = Instantiate(resSrc.BattleEfctPre("FlareLight"), Prop[i].transform.GetChild(1));
+                    effect.transform.localPosition = Vector3.zero;
+                    effect.transform.localScale = new Vector3(300, 300, 300);
+                    effect.layer = 5;
+                    for (int j = 0; j < effect.transform.childCount; j++)
                     {
-                        eftMsk.transform.GetChild(j).gameObject.layer = 5;
+                        effect.transform.GetChild(j).gameObject.layer = 5;
                     }
-                    Destroy(eftMsk, 2f);
+                    Destroy(effect, 2f);
                 }
                 /***************************************************************/ 
             }

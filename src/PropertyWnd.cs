@@ -205,13 +205,13 @@ public class PropertyWnd : WindowRoot
     /// Takes back one point added this session and returns it to Talent. The text turns blue again
     /// once the stat is back to its starting value.
     /// </summary>
-    void OnClkLeft( Text text, ref int add, ref int kind)
+    void OnClkLeft( Text text, ref int add, ref int stat)
     {
         if( add > 0 )
         {
             audioSrc.UIPlayAudio("Click");
 
-            kind = kind - 1;
+            stat = stat - 1;
             add = add - 1;
             propData.Talent ++;
             // false redraws from the in-memory values; reloading the file would drop the pending
@@ -224,7 +224,7 @@ public class PropertyWnd : WindowRoot
         }
     }
 
-    void OnClkRight(Text text, ref int add, ref int kind)
+    void OnClkRight(Text text, ref int add, ref int stat)
     {
         // Talent is the only limit on raising a stat. A stat shows cyan while it has pending
         // points.
@@ -232,7 +232,7 @@ public class PropertyWnd : WindowRoot
         {
             audioSrc.UIPlayAudio("Click");
 
-            kind = kind + 1;
+            stat = stat + 1;
             add = add + 1;
             text.color = DataMsg.Cyan;
             propData.Talent--;

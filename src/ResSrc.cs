@@ -51,20 +51,20 @@ public class ResSrc : MonoBehaviour {
     /// <summary>
     /// 异步加载战斗区域
     /// </summary>
-    /// <param name="name"></param>
-    public void EnterBattle(int name)
+    /// <param name="level"></param>
+    public void EnterBattle(int level)
     {
         //角色切换
         GameRoot.Instance.DisableWnd(0);
         //打开场景切换进度条--->加载场景
         MainCityUISys.Instance.OpenLoadPanel();
         //异步加载战斗地图
-        AsyncOperation nameOperation = SceneManager.LoadSceneAsync("PlayGameScene");
+        AsyncOperation loadOperation = SceneManager.LoadSceneAsync("PlayGameScene");
         //设置进度条加载参数，this是关卡加载；
         UpdateLoadBar = () =>
         {
             //将当前加载的进度赋值给barValue
-            float barValue = nameOperation.progress;
+            float barValue = loadOperation.progress;
 
             //UI组件赋值，给战斗场景为barValue,
             LoadWnd.Instance.LoadBarImg.fillAmount = barValue;
@@ -79,7 +79,7 @@ public class ResSrc : MonoBehaviour {
             }
         };//更新加载战斗地图速度
         //加载的名字为名字
-        LevelLoad = Resources.Load("ResPrefabs\\BattlePrefs\\BattleScenes\\" + name) as GameObject;
+        LevelLoad = Resources.Load("ResPrefabs\\BattlePrefs\\BattleScenes\\" + level) as GameObject;
     }
     /// <summary>
     /// 进入主城
@@ -202,48 +202,48 @@ public class ResSrc : MonoBehaviour {
     /// <summary>
     /// 背包图片
     /// </summary>
-    /// <param name="ImgName"></param>
+    /// <param name="imgNumber"></param>
     /// <returns></returns>
-    public Sprite PackWpnImg(int ImgName)
+    public Sprite PackWpnImg(int imgNumber)
     {
-        Texture2D tmpTxe = Resources.Load("ResImage\\UI\\Packsack\\" + ImgName) as Texture2D;
+        Texture2D texture = Resources.Load("ResImage\\UI\\Packsack\\" + imgNumber) as Texture2D;
         // Builds a new sprite over the whole texture on every call, with a bottom-left pivot; a
-        // missing texture throws at tmpTxe.width.
-        return Sprite.Create(tmpTxe, new Rect(0, 0, tmpTxe.width, tmpTxe.height), Vector2.zero);
+        // missing texture throws at texture.width.
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
     }
     /// <summary>
     /// 战斗中加载武器图片
     /// </summary>
-    /// <param name="ImgName"></param>
+    /// <param name="imgNumber"></param>
     /// <returns></returns>
-    public Sprite BattleWpnImg(int ImgName)
+    public Sprite BattleWpnImg(int imgNumber)
     {
-        Texture2D tmpTxe = Resources.Load("ResWeapon\\" +ImgName) as Texture2D;
+        Texture2D texture = Resources.Load("ResWeapon\\" +imgNumber) as Texture2D;
         // Same as PackWpnImg but pivoted at the centre.
-        return Sprite.Create(tmpTxe, new Rect(0, 0, tmpTxe.width, tmpTxe.height), new Vector2(0.5f, 0.5f));
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
     /// 战斗选择人物界面加载头部图片
     /// </summary>
-    /// <param name="ImgName"></param>
+    /// <param name="imgNumber"></param>
     /// <returns></returns>
-    public Sprite BattleMstrImg(string monNumber, int ImgName)
+    public Sprite BattleMstrImg(string monNumber, int imgNumber)
     {
-        // ImgName indexes every sprite found under the monster folder, in the order they are
+        // imgNumber indexes every sprite found under the monster folder, in the order they are
         // returned; an index past the end throws.
-        return Resources.LoadAll<Sprite>("ResPrefabs\\BattlePrefs\\MonsterImg\\"+ monNumber)[ImgName];
+        return Resources.LoadAll<Sprite>("ResPrefabs\\BattlePrefs\\MonsterImg\\"+ monNumber)[imgNumber];
     }
     /// <summary>
     /// 选择关卡界面读取图片
     /// </summary>
-    /// <param name="ImgName"></param>
+    /// <param name="imgNumber"></param>
     /// <returns></returns>
-    public Sprite SelectLevelImg(int ImgName)
+    public Sprite SelectLevelImg(int imgNumber)
     {
         // Bottom-left pivot and no caching, as in PackWpnImg.
-        Texture2D tmpTxe = Resources.Load("ResImage\\UI\\Select\\" + ImgName) as Texture2D;
-        return Sprite.Create(tmpTxe, new Rect(0, 0, tmpTxe.width, tmpTxe.height), Vector2.zero);
+        Texture2D texture = Resources.Load("ResImage\\UI\\Select\\" + imgNumber) as Texture2D;
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
     }
 
     /// <summary>

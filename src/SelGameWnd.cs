@@ -44,20 +44,20 @@ public class SelGameWnd : WindowRoot
 
         for (int i = 0; i < Content.childCount; i++)
         {
-            Transform temp = Content.GetChild(i);
+            Transform levelBtn = Content.GetChild(i);
             // A level counts as open when its sprite is no longer "button_lock". The null check
             // stops a second handler from being added when EnableLevel runs again.
-            if (temp.GetComponent<Image>().sprite.name != "button_lock" )
+            if (levelBtn.GetComponent<Image>().sprite.name != "button_lock" )
             {
-                if( temp.GetComponent<MyEventSystem>() == null )
+                if( levelBtn.GetComponent<MyEventSystem>() == null )
                 {
-                    MyEventSystem sys = temp.gameObject.AddComponent<MyEventSystem>();
+                    MyEventSystem levelEvent = levelBtn.gameObject.AddComponent<MyEventSystem>();
                     // Copied per loop so each closure keeps its own level number, which is the
                     // child index + 1.
-                    int who = i + 1;
-                    sys.SelLevel += () => 
+                    int level = i + 1;
+                    levelEvent.SelLevel += () => 
                     {
-                        resSrc.EnterBattle(who);
+                        resSrc.EnterBattle(level);
                         audioSrc.UIPlayAudio("Click");
                     };
                 }

@@ -155,19 +155,18 @@ public class StroeWnd : WindowRoot
 
         PackData packData = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
 
-        bool isFull = false;
+        bool hasFreeSlot = false;
 
-        // The flag becomes true when at least one slot is null, meaning there is a free slot. The
-        // purchase continues only in that case.
+        // The purchase continues only when at least one slot is null.
         foreach (WpnData item in packData.packWpnAry)
         {
             if (item == null)
             {
-                isFull = true;
+                hasFreeSlot = true;
             }
         }
 
-        if (!isFull)
+        if (!hasFreeSlot)
         {
             mainCityUISys.Tips("背包已满，请清理背包");
 
@@ -246,11 +245,11 @@ public class StroeWnd : WindowRoot
         {
             audioSrc.UIPlayAudio("OpenBox");
 
-            int PinkWpn = UnityEngine.Random.Range(minPinkWpn, maxPinkWpn + 1);
+            int pinkWpn = UnityEngine.Random.Range(minPinkWpn, maxPinkWpn + 1);
 
-            awardWnd.GetAward(PinkWpn, 0, true, true);
+            awardWnd.GetAward(pinkWpn, 0, true, true);
 
-            mainCityUISys.GetPackObj(PinkWpn, 0);
+            mainCityUISys.GetPackObj(pinkWpn, 0);
         }
         else if (probNumber >= 92 && probNumber < 99)
         {

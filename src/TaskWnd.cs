@@ -293,10 +293,10 @@ public class TaskWnd : WindowRoot
     {
         TaskData[] td = analysisJson.ReadJson<TaskData[]>(DataPath.TaskJs);
         PackData pd = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
-        TaskData fiveWpn = GetTargetTask(td, 7);
+        TaskData fiveWpnTask = GetTargetTask(td, 7);
 
 
-        if (fiveWpn.AwardState == "未完成")
+        if (fiveWpnTask.AwardState == "未完成")
         {
             // Each of the five image numbers counts once however many copies are held, so progress
             // ranges from 0 to 5.
@@ -330,11 +330,11 @@ public class TaskWnd : WindowRoot
                 }
             }
 
-            fiveWpn.TaskProgress = guandao1 + guandaoali + guandaoyuan + guandaolong + guandaomoshou;
+            fiveWpnTask.TaskProgress = guandao1 + guandaoali + guandaoyuan + guandaolong + guandaomoshou;
 
-            if (fiveWpn.TaskProgress == td[7].TaskTotal)
+            if (fiveWpnTask.TaskProgress == td[7].TaskTotal)
             {
-                fiveWpn.AwardState = "未领取";
+                fiveWpnTask.AwardState = "未领取";
             }
 
             analysisJson.WriteJson<TaskData[]>(td, DataPath.TaskJs);

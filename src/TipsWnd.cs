@@ -43,50 +43,50 @@ public class TipsWnd : WindowRoot
     //伤害数值
     public void HurtValue(GameObject go, int Value, bool isDouble)
     {
-        GameObject go1 = GameObject.Instantiate(resSrc.LoadUIPre("HurtValue"), transform);
+        GameObject hurtTxt = GameObject.Instantiate(resSrc.LoadUIPre("HurtValue"), transform);
 
-        go1.GetComponent<Text>().text = Value.ToString();
+        hurtTxt.GetComponent<Text>().text = Value.ToString();
 
         if (go.tag == "Knight")
         {
             // Knight-tagged objects need at least eight children. The text sits 0.6 above child 7.
-            go1.transform.position = go.transform.GetChild(7).position + new Vector3(0, 0.6f, 0);
+            hurtTxt.transform.position = go.transform.GetChild(7).position + new Vector3(0, 0.6f, 0);
 
-            Vector3 vec = go1.GetComponent<RectTransform>().anchoredPosition3D;
+            Vector3 vec = hurtTxt.GetComponent<RectTransform>().anchoredPosition3D;
 
             // Setting a world position can give a non-zero local z. It is reset so the text stays
             // on the canvas plane.
-            go1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+            hurtTxt.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
 
-            go1.GetComponent<Text>().color = DataMsg.Red;
+            hurtTxt.GetComponent<Text>().color = DataMsg.Red;
         }
         else
         {
-            go1.transform.position = go.transform.position;
+            hurtTxt.transform.position = go.transform.position;
 
-            Vector3 vec = go1.GetComponent<RectTransform>().anchoredPosition3D;
+            Vector3 vec = hurtTxt.GetComponent<RectTransform>().anchoredPosition3D;
 
-            go1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+            hurtTxt.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
         }
 
         //暴击时候的视觉效果
         if (isDouble)
         {
             // The crit styling runs last, so yellow overrides the Knight red.
-            go1.GetComponent<Text>().fontStyle = FontStyle.Bold;
+            hurtTxt.GetComponent<Text>().fontStyle = FontStyle.Bold;
 
-            go1.GetComponent<Text>().color = DataMsg.Yellow;
+            hurtTxt.GetComponent<Text>().color = DataMsg.Yellow;
 
-            go1.GetComponent<Text>().fontSize = 80;
+            hurtTxt.GetComponent<Text>().fontSize = 80;
         }
 
-        go1.transform.DOMove(go1.transform.position + new Vector3(0, 2, 0), 1f);
+        hurtTxt.transform.DOMove(hurtTxt.transform.position + new Vector3(0, 2, 0), 1f);
 
-        UnityEngine.GameObject.Destroy(go1, 1);
+        UnityEngine.GameObject.Destroy(hurtTxt, 1);
     }
 
     //状态效果
-    public void RoleState(GameObject role, string state, float dic)
+    public void RoleState(GameObject role, string state, float dir)
     {
         GameObject go = GameObject.Instantiate(resSrc.LoadUIPre("RoleState"), transform);
 
@@ -98,8 +98,8 @@ public class TipsWnd : WindowRoot
 
         go.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
 
-        // The sign of dic sets the sideways drift of half a unit. Zero drifts straight up.
-        go.transform.DOMove(go.transform.position + new Vector3(0.5f * dic, 2, 0), 1f);
+        // The sign of dir sets the sideways drift of half a unit. Zero drifts straight up.
+        go.transform.DOMove(go.transform.position + new Vector3(0.5f * dir, 2, 0), 1f);
 
         UnityEngine.GameObject.Destroy(go, 1);
     }
@@ -107,30 +107,30 @@ public class TipsWnd : WindowRoot
     //掉落武器名称
     public void FallWpnName(GameObject go, WpnData wpnData, float time)
     {
-        GameObject name = GameObject.Instantiate(resSrc.LoadUIPre("FallWpnTxt"), transform);
+        GameObject nameTxt = GameObject.Instantiate(resSrc.LoadUIPre("FallWpnTxt"), transform);
 
         //跟随目标移动
         TimeTool.Instance.AddTimeTask(0, () =>
         {
             // Once either object is gone, the label is destroyed instead of moved.
-            if (go != null && name != null)
+            if (go != null && nameTxt != null)
             {
-                name.transform.position = go.transform.position + new Vector3(0, 0.3f, 0);
+                nameTxt.transform.position = go.transform.position + new Vector3(0, 0.3f, 0);
 
-                Vector3 vec = name.GetComponent<RectTransform>().anchoredPosition3D;
+                Vector3 vec = nameTxt.GetComponent<RectTransform>().anchoredPosition3D;
 
-                name.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
+                nameTxt.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(vec.x, vec.y, 0);
             }
             else
             {
-                GameObject.Destroy(name);
+                GameObject.Destroy(nameTxt);
             }
         }, 0.02f, 500);
 
-        Text outLine = name.transform.GetChild(0).GetChild(0).GetComponent<Text>();
+        Text outLine = nameTxt.transform.GetChild(0).GetChild(0).GetComponent<Text>();
 
         // Both texts get the same padded string so the outline child lines up with the main text.
-        name.GetComponent<Text>().text = "   " + wpnData.wpnName + "   ";
+        nameTxt.GetComponent<Text>().text = "   " + wpnData.wpnName + "   ";
         
         outLine.text = "   " + wpnData.wpnName + "   ";
 
@@ -149,6 +149,6 @@ public class TipsWnd : WindowRoot
             default:
                 break;
         }
-        Destroy(name, time);
+        Destroy(nameTxt, time);
     }
 }
