@@ -59,16 +59,16 @@ public class BattleEndWnd : WindowRoot
         });
         WinNextBtn.onClick.AddListener(() =>
         {
-            string index = GameObject.FindGameObjectWithTag("CurrentBattleScene").name;
+            string sceneName = GameObject.FindGameObjectWithTag("CurrentBattleScene").name;
             // Stage 40 is the last one; Next does nothing there.
-            if (int.Parse(index.Replace("(Clone)", "")) == 40)
+            if (int.Parse(sceneName.Replace("(Clone)", "")) == 40)
             {
                 return;
             }
             audioSrc.UIPlayAudio("Click");
             audioSrc.BGMPlayAudio("Monster");
             battleUISys.DeleteUIWnd();
-            resSrc.EnterBattle(int.Parse(index.Replace("(Clone)", "")) + 1);
+            resSrc.EnterBattle(int.Parse(sceneName.Replace("(Clone)", "")) + 1);
             battleUISys.CloseBattleEnd();
             UpdateBox();
         });
@@ -111,12 +111,12 @@ public class BattleEndWnd : WindowRoot
         Time.timeScale = 1;
         audioSrc.UIPlayAudio("Click");
         audioSrc.BGMPlayAudio("Monster");
-        string index = GameObject.FindGameObjectWithTag("CurrentBattleScene").name;
+        string sceneName = GameObject.FindGameObjectWithTag("CurrentBattleScene").name;
         battleUISys.DeleteUIWnd();
-        resSrc.EnterBattle(int.Parse(index.Replace("(Clone)", "")));
+        resSrc.EnterBattle(int.Parse(sceneName.Replace("(Clone)", "")));
         battleUISys.CloseBattleEnd();
     }
-    public bool ClickBox(GameObject go, int BoxNumber)
+    public bool ClickBox(GameObject go, int boxNumber)
     {
 
         PackData pack = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
@@ -135,23 +135,23 @@ public class BattleEndWnd : WindowRoot
             audioSrc.UIPlayAudio("ErrorTips");
             return false;
         }
-        if (BoxNumber == 0)
+        if (boxNumber == 0)
         {
-            BoxImg[BoxNumber].sprite = resSrc.PackWpnImg(106);
+            BoxImg[boxNumber].sprite = resSrc.PackWpnImg(106);
         }
-        else if (BoxNumber == 1)
+        else if (boxNumber == 1)
         {
-            BoxImg[BoxNumber].sprite = resSrc.PackWpnImg(107);
+            BoxImg[boxNumber].sprite = resSrc.PackWpnImg(107);
         }
-        else if (BoxNumber == 2)
+        else if (boxNumber == 2)
         {
-            BoxImg[BoxNumber].sprite = resSrc.PackWpnImg(108);
+            BoxImg[boxNumber].sprite = resSrc.PackWpnImg(108);
         }
         // Stage number comes from the tagged scene object's name with "(Clone)" removed, so that
         // name must parse as an integer or int.Parse throws.
-        int index = int.Parse(GameObject.FindGameObjectWithTag("CurrentBattleScene").name.Replace("(Clone)", ""));
+        int level = int.Parse(GameObject.FindGameObjectWithTag("CurrentBattleScene").name.Replace("(Clone)", ""));
         mainCityUISys.OpenAward();
-        BoxLevel(index);
+        BoxLevel(level);
         ObjectProb(lvRange, minWpn, maxWpn);
         awardWnd.ConfrimBtn.onClick.RemoveAllListeners();
         awardWnd.ConfrimBtn.onClick.AddListener(() =>
@@ -248,29 +248,29 @@ public class BattleEndWnd : WindowRoot
     }
     public void ExpAndCoin()
     {
-        int index = int.Parse(GameObject.FindWithTag("CurrentBattleScene").name.Replace("(Clone)", ""));
+        int level = int.Parse(GameObject.FindWithTag("CurrentBattleScene").name.Replace("(Clone)", ""));
         int exp = 0;
         int coin = 0;
         // A stage above 40 matches no branch and leaves coin at 0.
-        if (index <= 10)
+        if (level <= 10)
         {
             coin = 300;
         }
-        else if (index > 10 && index <= 20)
+        else if (level > 10 && level <= 20)
         {
             coin = 500;
         }
-        else if (index > 20 && index <= 30)
+        else if (level > 20 && level <= 30)
         {
             coin = 800;
         }
-        else if (index > 30 && index <= 40)
+        else if (level > 30 && level <= 40)
         {
             coin = 1000;
         }
         // Example: stage 15 gives 500 coins and 4500 exp; with weapon 21 exp becomes 9000, the
         // bonus text shows +4500, and UpdateKniEXP receives 450.
-        exp = index * 300;
+        exp = level * 300;
         ExpTxt.text = "+" + exp;
         CoinTxt.text = "+" + coin;
         PropData propData = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);

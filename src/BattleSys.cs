@@ -67,29 +67,29 @@ public class BattleSys : MonoBehaviour
         Knight = Instantiate(ResSrc.Instance.KnightLoad());
         Knight.name = "Knight";
         PropData prop = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
-        PackData wpnList = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
+        PackData packData = analysisJson.ReadJson<PackData>(DataPath.SvPckWpnJs);
         // CurrentWearWpn is an index into packWpnAry and must be in range.
-        int WpnID = wpnList.packWpnAry[prop.CurrentWearWpn].imgNumber;
+        int WpnID = packData.packWpnAry[prop.CurrentWearWpn].imgNumber;
         Knight.transform.GetChild(1).GetChild(0).GetComponent<SpriteRenderer>().sprite = ResSrc.Instance.BattleWpnImg(WpnID);
         BattleUISys.Instance.Kinght = Knight;
     }
     private void BattleUIIns()//战斗UI实例化
     {
         GameObject canvas = GameObject.Find("Canvas");
-        GameObject BattleWnd = Instantiate(ResSrc.Instance.LoadBattleUI("BattleWnd"), canvas.transform);
+        GameObject battleWnd = Instantiate(ResSrc.Instance.LoadBattleUI("BattleWnd"), canvas.transform);
         // Later siblings draw on top, so the end window at index 9 covers the battle window at 8.
-        BattleWnd.transform.SetSiblingIndex(8);
-        BattleWnd.GetComponent<BattleWnd>().AwakeInstance();
+        battleWnd.transform.SetSiblingIndex(8);
+        battleWnd.GetComponent<BattleWnd>().AwakeInstance();
     }
     private void BattleEndUIIns()//战斗结束UI实例化
     {
         GameObject canvas = GameObject.Find("Canvas");
-        GameObject BattleWnd = Instantiate(ResSrc.Instance.LoadBattleUI("BattleEndWnd"), canvas.transform);
-        BattleWnd.transform.SetSiblingIndex(9);
-        BattleWnd.GetComponent<BattleEndWnd>().AwakeInstance();
+        GameObject battleEndWnd = Instantiate(ResSrc.Instance.LoadBattleUI("BattleEndWnd"), canvas.transform);
+        battleEndWnd.transform.SetSiblingIndex(9);
+        battleEndWnd.GetComponent<BattleEndWnd>().AwakeInstance();
         // Hidden only after AwakeInstance, so its Instance is set even while the window is
         // inactive.
-        BattleWnd.SetActive(false);
+        battleEndWnd.SetActive(false);
     }
     /// <summary>
     /// Forwards to the level object tagged CurrentBattleScene, which must carry a SceneRoot.

@@ -339,19 +339,19 @@ public class BattleWnd : WindowRoot
     /// Blocks the key for cd seconds and shows a shrinking mask with a countdown. The MP is spent
     /// at once, not when the cooldown ends.
     /// </summary>
-    public void SkillCD(int cd, int spendMP, string skillName)
+    public void SkillCD(int cd, int spendMP, string skillKeyName)
     {
         float time = 0;
-        keyDic[skillName].GetComponent<MyEventSystem>().enabled = false;
-        keyDic[skillName].transform.GetChild(0).GetComponent<Image>().fillAmount = 1;
-        Text CDtext = keyDic[skillName].transform.GetChild(1).GetComponent<Text>();
+        keyDic[skillKeyName].GetComponent<MyEventSystem>().enabled = false;
+        keyDic[skillKeyName].transform.GetChild(0).GetComponent<Image>().fillAmount = 1;
+        Text CDtext = keyDic[skillKeyName].transform.GetChild(1).GetComponent<Text>();
         //设置触控使能
-        TimeTool.Instance.AddTimeTask(cd, ()=> { if (keyDic[skillName] != null) keyDic[skillName].GetComponent<MyEventSystem>().enabled = true; }, 0, 1);
+        TimeTool.Instance.AddTimeTask(cd, ()=> { if (keyDic[skillKeyName] != null) keyDic[skillKeyName].GetComponent<MyEventSystem>().enabled = true; }, 0, 1);
         // Ticks every 0.02 s until one second past cd; once time exceeds cd the text is cleared.
         TimeTool.Instance.AddTimeTask(0, () =>
         {
             time += 0.02f;
-            if (keyDic[skillName] == null)
+            if (keyDic[skillKeyName] == null)
                 return;
             if (time <= cd)
             {
@@ -365,7 +365,7 @@ public class BattleWnd : WindowRoot
                 {
                     CDtext.text = (cd - (int)(time * 10) * 1f / 10).ToString();
                 }
-                keyDic[skillName].transform.GetChild(0).GetComponent< Image>().fillAmount = 1 - time / cd;
+                keyDic[skillKeyName].transform.GetChild(0).GetComponent< Image>().fillAmount = 1 - time / cd;
                 if ((cd - (int)(time * 10) * 1f / 10) < 0.1f)
                     CDtext.text = null;
             }
@@ -556,19 +556,19 @@ public class BattleWnd : WindowRoot
             playerControl.currentMP = prData.MP;
         }
         analysisJson.WriteJson(prData, DataPath.PropertyJs);
-        // The bar is split into ten segments. With 37 of 100 exp: i = 3, segments 0–2 are full,
-        // segment 3 is at 0.7 and the rest are empty.
-        int i = (playerControl.currentEXP * 10) / currentLvEXP;
+        // The bar is split into ten segments. With 37 of 100 exp: fullSegments = 3, segments 0–2 are
+        // full, segment 3 is at 0.7 and the rest are empty.
+        int fullSegments = (playerControl.currentEXP * 10) / currentLvEXP;
         for (int j = 0; j < ExpBar.childCount; j++)
         {
             Image curImg = ExpBar.GetChild(j).GetComponent<Image>();
-            if (j < i)
+            if (j < fullSegments)
             {
                 curImg.fillAmount = 1;
             }
-            else if (j == i)
+            else if (j == fullSegments)
             {
-                curImg.fillAmount = playerControl.currentEXP * 1.0f / currentLvEXP * 10 - i;
+                curImg.fillAmount = playerControl.currentEXP * 1.0f / currentLvEXP * 10 - fullSegments;
             }
             else
             {
@@ -582,21 +582,21 @@ public class BattleWnd : WindowRoot
     {
         if (go.tag == "Monster")//小怪
         {
-            MonsterConRoot monster_1 = go.GetComponent<MonsterConRoot>();
+            MonsterConRoot monster = go.GetComponent<MonsterConRoot>();
             MonsterHP.SetActive(true);
             BossHP.SetActive(false);
             // Only one Fade may drive the shared lower bar. Fade never ends on its own; the next
             // hit stops it.
             if (coroutine != null)//保证只有一个协程开启
                 StopCoroutine(coroutine);
-            MonsterUpHP.fillAmount = (monster_1.currentHP) / monster_1.HP;//更新上层
+            MonsterUpHP.fillAmount = (monster.currentHP) / monster.HP;//更新上层
             // The lower layer is pinned to the pre-hit value so it can trail the upper layer down
             // after the damage.
             MonsterDownHP.fillAmount = MonsterUpHP.fillAmount;//更新下层
-            MonsterImg.sprite = resSrc.BattleMstrImg(monster_1.MonBigImg, monster_1.ImgNumber);//更新img
-            monster_1.currentHP -= (int)hurtValue;
-            MonsterUpHP.fillAmount = (monster_1.currentHP) / monster_1.HP;//重新更新上层
-            coroutine = StartCoroutine(Fade(monster_1));
+            MonsterImg.sprite = resSrc.BattleMstrImg(monster.MonBigImg, monster.ImgNumber);//更新img
+            monster.currentHP -= (int)hurtValue;
+            MonsterUpHP.fillAmount = (monster.currentHP) / monster.HP;//重新更新上层
+            coroutine = StartCoroutine(Fade(monster));
             // The bar hides once HP reaches about zero.
             if (go.GetComponent<MonsterConRoot>().currentHP <= .01f)
             {

@@ -8,9 +8,9 @@ using UnityEngine;
 /// </summary>
 public class KniSkillEffect : MonoBehaviour
 {
-    private GameObject goOne;
-    private GameObject goTwo;
-   private GameObject goThree;
+    private GameObject goAttack1;
+    private GameObject goAttack2;
+   private GameObject goAttack3;
     public bool isDownAttack;
     private GameObject goSkill1;
     private GameObject goSkill3;
@@ -92,21 +92,21 @@ public class KniSkillEffect : MonoBehaviour
 
     private void AttackEffect1()
      {
-         // goOne is the once-per-play latch. The effect spawns and hits only while it is null.
+         // goAttack1 is the once-per-play latch. The effect spawns and hits only while it is null.
          // Destroying it when the animation leaves Attack1 lets the next Attack1 fire again.
-         if (KniAniMng.Instance.CurrentAni == "Attack1" && this.goOne == null)
+         if (KniAniMng.Instance.CurrentAni == "Attack1" && this.goAttack1 == null)
          {
             AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio, "AttackEfct1");
-            this.goOne = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect1"),this.knight.transform);
+            this.goAttack1 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect1"),this.knight.transform);
              // 0.5 units ahead, scaled by playerDir so it flips with facing.
-             this.goOne.transform.position = this.knight.transform.position + new Vector3(0.5f * playerDir ,  0, 0);
+             this.goAttack1.transform.position = this.knight.transform.position + new Vector3(0.5f * playerDir ,  0, 0);
 
              if (Graves != null)
              {
                  foreach (var Grave in Graves)
                  {
                      // Graves always take 1 damage, with no hurt animation and no double roll.
-                     skillRele.HitTheTarget(this.goOne.transform.position, Grave, 1.8f, 2f, 1, null, this.playerDir, false);
+                     skillRele.HitTheTarget(this.goAttack1.transform.position, Grave, 1.8f, 2f, 1, null, this.playerDir, false);
                  }
              }
 
@@ -124,38 +124,38 @@ public class KniSkillEffect : MonoBehaviour
                     if (playerCrl.CurrentWpn.imgNumber == 36)
                     {
                         // Weapon imgNumber 36 quadruples damage: currentAttack 10 deals 40.
-                        skillRele.HitTheTarget(this.goOne.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack * 4, "Hurt", this.playerDir, isDouble);
+                        skillRele.HitTheTarget(this.goAttack1.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack * 4, "Hurt", this.playerDir, isDouble);
                     }
                     else
                     {
-                        skillRele.HitTheTarget(this.goOne.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack, "Hurt", this.playerDir, isDouble);
+                        skillRele.HitTheTarget(this.goAttack1.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack, "Hurt", this.playerDir, isDouble);
                     }
                     
 
                 }
              }   
         }
-         else if (KniAniMng.Instance.CurrentAni != "Attack1" && this.goOne != null)
+         else if (KniAniMng.Instance.CurrentAni != "Attack1" && this.goAttack1 != null)
          {
-             GameObject.Destroy(this.goOne);
+             GameObject.Destroy(this.goAttack1);
          }
 
      }
 
     private void AttackEffect2()
     {
-        // Same latch pattern as Attack1, keyed on goTwo.
-        if (KniAniMng.Instance.CurrentAni == "Attack2"  &&  this.goTwo == null)
+        // Same latch pattern as Attack1, keyed on goAttack2.
+        if (KniAniMng.Instance.CurrentAni == "Attack2"  &&  this.goAttack2 == null)
         {
             AudioSrc.Instance.RoleClip(this.playerCrl.KniAniAudio, "KniAttack2");
             AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio, "AttackEfct2");
-            this.goTwo = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect2"), this.knight.transform);
-            this.goTwo.transform.position = this.knight.transform.position + new Vector3(0.5f * playerDir , 0 , 0);
+            this.goAttack2 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect2"), this.knight.transform);
+            this.goAttack2.transform.position = this.knight.transform.position + new Vector3(0.5f * playerDir , 0 , 0);
              if (Graves != null)
              {
                  foreach (var Grave in Graves)
                  {
-                    skillRele.HitTheTarget(this.goTwo.transform.position, Grave, 1.8f, 2f, 1, null, this.playerDir, false);
+                    skillRele.HitTheTarget(this.goAttack2.transform.position, Grave, 1.8f, 2f, 1, null, this.playerDir, false);
                 }
              }
 
@@ -170,20 +170,20 @@ public class KniSkillEffect : MonoBehaviour
                     }
                     if (playerCrl.CurrentWpn.imgNumber == 36)
                     {
-                        skillRele.HitTheTarget(this.goTwo.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack * 4, "Hurt", this.playerDir, isDouble);
+                        skillRele.HitTheTarget(this.goAttack2.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack * 4, "Hurt", this.playerDir, isDouble);
                     }
                     else
                     {
-                        skillRele.HitTheTarget(this.goTwo.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack, "Hurt", this.playerDir, isDouble);
+                        skillRele.HitTheTarget(this.goAttack2.transform.position, Monster, 1.8f, 2f, this.playerCrl.currentAttack, "Hurt", this.playerDir, isDouble);
                     }
                     
 
                 }
              }
         }
-        else if (KniAniMng.Instance.CurrentAni != "Attack2" && this.goTwo != null)
+        else if (KniAniMng.Instance.CurrentAni != "Attack2" && this.goAttack2 != null)
         {
-             GameObject.Destroy(this.goTwo);
+             GameObject.Destroy(this.goAttack2);
         }
 
 
@@ -191,19 +191,19 @@ public class KniSkillEffect : MonoBehaviour
 
     private void AttackEffect3()
     {
-        // The latch clears when the 0.6 s Destroy below removes goThree, not when the animation
+        // The latch clears when the 0.6 s Destroy below removes goAttack3, not when the animation
         // changes.
-        if (KniAniMng.Instance.CurrentAni == "Attack3"  &&  this.goThree == null)
+        if (KniAniMng.Instance.CurrentAni == "Attack3"  &&  this.goAttack3 == null)
         {
             AudioSrc.Instance.RoleClip(this.playerCrl.KniAniAudio, "KniAttack3");
             AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio, "AttackEfct3");
-            this.goThree = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect3"), this.knight.transform);
+            this.goAttack3 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("AttackEffect3"), this.knight.transform);
             // The offset is applied relative to the knight. Detaching then keeps that world
             // position, so the effect stops following the knight.
-            this.goThree.transform.localPosition = new Vector2(1.5f, 0.8f);
-            this.goThree.transform.SetParent(null);
+            this.goAttack3.transform.localPosition = new Vector2(1.5f, 0.8f);
+            this.goAttack3.transform.SetParent(null);
             // The hit centre sits 0.4 units behind the effect, toward the knight.
-            Vector3 magicPos = this.goThree.transform.position - new Vector3(0.4f * playerDir, 0, 0);
+            Vector3 magicPos = this.goAttack3.transform.position - new Vector3(0.4f * playerDir, 0, 0);
              if (Graves != null)
              {
                  foreach (var Grave in Graves)
@@ -235,7 +235,7 @@ public class KniSkillEffect : MonoBehaviour
 
                 }
              }
-             GameObject.Destroy(this.goThree, 0.6f);
+             GameObject.Destroy(this.goAttack3, 0.6f);
             
         }
 
@@ -346,13 +346,13 @@ public class KniSkillEffect : MonoBehaviour
         //无敌
         Physics2D.IgnoreLayerCollision(9, 12);
         Physics2D.IgnoreLayerCollision(9, 14);
-        GameObject go = GameObject.Instantiate(ResSrc.Instance.SkillEffect("SkillEffect2_1"), this.knight.transform);
-        go.transform.localPosition = new Vector2(-1.1f, -0.2f);
-        go.transform.SetParent(null);
-        GameObject.Destroy(go, 0.66f);
+        GameObject goSkill2_1 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("SkillEffect2_1"), this.knight.transform);
+        goSkill2_1.transform.localPosition = new Vector2(-1.1f, -0.2f);
+        goSkill2_1.transform.SetParent(null);
+        GameObject.Destroy(goSkill2_1, 0.66f);
         AudioSrc.Instance.RoleClip(this.playerCrl.SklEfctAudio, "Skill2");
-        GameObject go1 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("SkillEffect2_2"), this.knight.transform);
-        go1.transform.localPosition = new Vector2(0, 0.3f);
+        GameObject goSkill2_2 = GameObject.Instantiate(ResSrc.Instance.SkillEffect("SkillEffect2_2"), this.knight.transform);
+        goSkill2_2.transform.localPosition = new Vector2(0, 0.3f);
         // Invincible for 0.66 s, matching the first effect's lifetime.
         this.playerCrl.CurrentState = RoleState.Invincible;
         TimeTool.Instance.AddTimeTask(0.66f,delegate {
@@ -375,7 +375,7 @@ public class KniSkillEffect : MonoBehaviour
                     // during the 30 ticks.
                     if (isSkill2Count)
                     {
-                        isHit = skillRele.HitTheTarget(go1.transform.position, Monster, 2.4f, 2f, this.playerCrl.currentSklAtk * 7, "Hurt", this.playerDir, isDouble);
+                        isHit = skillRele.HitTheTarget(goSkill2_2.transform.position, Monster, 2.4f, 2f, this.playerCrl.currentSklAtk * 7, "Hurt", this.playerDir, isDouble);
                         if (isHit)
                         {
                             isSkill2Count = false;
@@ -384,8 +384,8 @@ public class KniSkillEffect : MonoBehaviour
                 },0.02f, 30);
             }
         }
-        // go1 stays parented to the knight, so it travels with the dash.
-        GameObject.Destroy(go1, 0.7f);
+        // goSkill2_2 stays parented to the knight, so it travels with the dash.
+        GameObject.Destroy(goSkill2_2, 0.7f);
         // The dash is set last, after the effects are placed at the starting position.
         this.playerRig.velocity = new Vector2(20f * this.playerCrl.PlayerDir(), 0);
 

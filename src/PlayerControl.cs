@@ -54,10 +54,10 @@ public class PlayerControl : MonoBehaviour
     public void Init()
     {
         playerRig = GetComponent<Rigidbody2D>();
-        var aus = GetComponents<AudioSource>();
+        var audioSources = GetComponents<AudioSource>();
         // Requires at least three AudioSource components on this object, in this order: walk,
         // action, skill effect.
-        KniWalkAudio = aus[0]; KniAniAudio = aus[1]; SklEfctAudio = aus[2];
+        KniWalkAudio = audioSources[0]; KniAniAudio = audioSources[1]; SklEfctAudio = audioSources[2];
         CurrentState = RoleState.Normal;
         isCameraFollowX = false;        
         isMove = false; isRotate = true; isDie = false; isFixed = false;
@@ -95,10 +95,10 @@ public class PlayerControl : MonoBehaviour
     private void Update()
     {
         BattleWnd.Instance.LackMP(currentMP);
-        // RoleStates runs before SkillMove so that isFixed, set this frame by the Fixed state,
-        // already stops SkillMove from setting isMove.
+        // RoleStates runs before DirKeyMove so that isFixed, set this frame by the Fixed state,
+        // already stops DirKeyMove from setting isMove.
         RoleStates();
-        SkillMove();
+        DirKeyMove();
 
         //人物向右移动函数
         if(isMove)
@@ -158,9 +158,9 @@ public class PlayerControl : MonoBehaviour
             {
                 // Requires the hero to have at least 8 children; child 7 is the anchor for
                 // effects.
-                var bloodClosure = Instantiate(ResSrc.Instance.BattleEfctPre("Effect6"), transform.GetChild(7));
-                bloodClosure.transform.localPosition = Vector3.zero;
-                bloodClosure.transform.localScale = new Vector3(2, 2, 2);
+                var bloodEffect = Instantiate(ResSrc.Instance.BattleEfctPre("Effect6"), transform.GetChild(7));
+                bloodEffect.transform.localPosition = Vector3.zero;
+                bloodEffect.transform.localScale = new Vector3(2, 2, 2);
                 TipsWnd.Instance.RoleState(gameObject, "流血",PlayerDir());
                 TipsWnd.Instance.HurtValue(gameObject, BloodValue,false);
                 // Bleeding takes BloodValue HP about once per second; the first tick comes only
@@ -277,7 +277,7 @@ public class PlayerControl : MonoBehaviour
     /// 根据虚拟方向按钮控制角色移动
     /// isClickDirKey 为 -1（左） 0 (移动回中) 1（右）
     /// </summary>
-    private void SkillMove()
+    private void DirKeyMove()
     {
         isClickDirKey = BattleWnd.Instance.isClickDirKey();
         //图片位置添加偏移旋转图片匹配方向位置
@@ -395,10 +395,10 @@ public class PlayerControl : MonoBehaviour
         foreach (var item in maps)
         {
             //和边缘Tag坐标做处理计算
-            Vector3 posOne = Camera.main.WorldToScreenPoint(pivotPoint.position);
-            Vector3 posTwo = Camera.main.WorldToScreenPoint(item.transform.position);
+            Vector3 pivotScreenPos = Camera.main.WorldToScreenPoint(pivotPoint.position);
+            Vector3 edgeScreenPos = Camera.main.WorldToScreenPoint(item.transform.position);
             //还回摄像机距离
-            if (Mathf.Abs(posOne.x - posTwo.x) < Screen.width / 2)
+            if (Mathf.Abs(pivotScreenPos.x - edgeScreenPos.x) < Screen.width / 2)
             {
                 isCameraFollowX = false;
                 break;
@@ -428,7 +428,7 @@ public class PlayerControl : MonoBehaviour
     {
         bool isCritical = false;
         // The integer overload excludes the upper bound, so the roll is 0..99.
-        var rad = Random.Range(0, 100);
+        var roll = Random.Range(0, 100);
         // Base attack and crit values are re-read from JSON on every call. The MP and HP limits
         // used below come from propData as loaded by InitWpn.
         PropData data = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
@@ -453,7 +453,7 @@ public class PlayerControl : MonoBehaviour
                     break;
                     
                 case 19: //全自动模式（加速器、职机人）
-                    if (rad >= 0 && rad < 40)
+                    if (roll >= 0 && roll < 40)
                     {                        
                         currentAttack = data.Attack * 2;
                     }
@@ -464,7 +464,7 @@ public class PlayerControl : MonoBehaviour
                 case 29://范杰克船长
                     // Triggers on MindPlane + 1 of the 100 rolls; MindPlane 9 gives a 10% chance
                     // of triple attack.
-                    if (rad >= 0 && rad < propData.MindPlane+1)
+                    if (roll >= 0 && roll < propData.MindPlane+1)
                     {
                         currentAttack = data.Attack * 3;
                     }
@@ -475,7 +475,7 @@ public class PlayerControl : MonoBehaviour
                 case 30:// 致命一击（穿透）
                     // On a hit, both crit rate and crit bonus rise by 0.5, which also makes the
                     // crit check below more likely with the same roll.
-                    if (rad >= 0 && rad < propData.ArmorPlane+1)
+                    if (roll >= 0 && roll < propData.ArmorPlane+1)
                     {
                         currentAttack = (int)(data.Attack * 1.5f);
                         atkRate = data.DoubleAtk + 0.5;
@@ -498,7 +498,7 @@ public class PlayerControl : MonoBehaviour
                         currentAttack = data.Attack;
                     break;
                 case 33://破铁锤 50% 增加 150%伤害 50%自身掉血
-                    if (rad >= 0 && rad < 50)
+                    if (roll >= 0 && roll < 50)
                     {
                         currentAttack = (int)(data.Attack * 2.5f);
                     }
@@ -525,7 +525,7 @@ public class PlayerControl : MonoBehaviour
             }            
 
             ///让伤害值到达暴击率的时候 * 2   + 暴击额外增加
-            if (rad >= 0 && rad <= (int)(atkRate * 100) )
+            if (roll >= 0 && roll <= (int)(atkRate * 100) )
             {
                 // Crit damage is attack × 2 × (DoubleValue + 1). For example, Attack 100 and
                 // DoubleValue 0.5 give 300; with SkillValue 0.2 the skill hit is 360.
@@ -540,7 +540,7 @@ public class PlayerControl : MonoBehaviour
         else
         {
             ///让伤害值到达暴击率的时候 * 2   + 暴击额外增加
-            if (rad >= 0 && rad <= (int)(propData.DoubleAtk * 100))
+            if (roll >= 0 && roll <= (int)(propData.DoubleAtk * 100))
             {
                 currentAttack = (int)((propData.Attack * 2) * (propData.DoubleValue + 1));
                 currentSklAtk = (int)(currentAttack * (propData.SkillValue + 1));

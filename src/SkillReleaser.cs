@@ -13,7 +13,7 @@ public class SkillReleaser
     /// dodged). When xV and yV are both zero, the built-in knockback for the animation name is
     /// used.
     /// </summary>
-    public bool HitTheTarget(Vector3 centerPos, GameObject targetGo, float width, float height, int skillMu, string targetAniName, float playerDir,bool isDouble ,
+    public bool HitTheTarget(Vector3 centerPos, GameObject targetGo, float width, float height, int damage, string targetAniName, float playerDir,bool isDouble ,
         float xV=0,float yV=0,System.Action action=null)
     {
         AniMngRoot aniRoot;
@@ -22,7 +22,7 @@ public class SkillReleaser
             return false;
         }
         Vector3 targetPos = Vector3.zero;
-        Rigidbody2D wpnRig;
+        Rigidbody2D targetRig;
         if (targetGo.tag== "Knight")
         {
             aniRoot = KniAniMng.Instance;
@@ -41,7 +41,7 @@ public class SkillReleaser
             aniRoot = targetGo.GetComponent<AniMngRoot>();
             targetPos = targetGo.transform.position;
         }
-        wpnRig = targetGo.GetComponent<Rigidbody2D>();
+        targetRig = targetGo.GetComponent<Rigidbody2D>();
         bool isRange = skillRange.CenterRectRng(centerPos, targetPos, width,height);
         if (isRange)
         {
@@ -79,31 +79,31 @@ public class SkillReleaser
                     {
                         // A target already flying (vertical speed above 0.2) that is hit by a
                         // plain Hurt is launched straight up rather than pushed sideways.
-                        if (aniRoot.CurrentAni == "HurtFly" && targetAniName == "Hurt" && Mathf.Abs(wpnRig.velocity.y) > 0.2f)
+                        if (aniRoot.CurrentAni == "HurtFly" && targetAniName == "Hurt" && Mathf.Abs(targetRig.velocity.y) > 0.2f)
                         {
-                            wpnRig.velocity = new Vector2(0, 8);
+                            targetRig.velocity = new Vector2(0, 8);
                         }
                         else if (targetAniName == "Hurt")
                         {
-                            wpnRig.velocity = new Vector2(3 * playerDir, 0);
+                            targetRig.velocity = new Vector2(3 * playerDir, 0);
                         }
                         else if (targetAniName == "HurtFly")
                         {
-                            wpnRig.velocity = new Vector2(3 * playerDir, 8);
+                            targetRig.velocity = new Vector2(3 * playerDir, 8);
                         }
                     }
                     else
                     {
                         // Only the horizontal part follows the attacker's direction. For example,
                         // xV 2, yV 5 and playerDir -1 give (-2, 5).
-                        wpnRig.velocity = new Vector2(xV * playerDir, yV);
+                        targetRig.velocity = new Vector2(xV * playerDir, yV);
                     }
                     aniRoot.AniConvert(targetAniName);
                 }
                 AudioSrc.Instance.RoleClip(
                     targetGo.GetComponent<MonsterConRoot>().MonAudio, "MonHurt");
-                BattleWnd.Instance.UpdateMonsterHP(targetGo, skillMu);
-                TipsWnd.Instance.HurtValue(targetGo,skillMu, isDouble);
+                BattleWnd.Instance.UpdateMonsterHP(targetGo, damage);
+                TipsWnd.Instance.HurtValue(targetGo,damage, isDouble);
                 GameObject effect = UnityEngine.Object.Instantiate(
                       ResSrc.Instance.BattleEfctPre("KniAtkEfect"), targetGo.transform);
                 effect.transform.localPosition = new Vector3(0, -0.5f, 0);
@@ -137,29 +137,29 @@ public class SkillReleaser
                 {
                     if (xV == 0 && yV == 0)
                     {
-                        if (aniRoot.CurrentAni == "HurtFly" && targetAniName == "Hurt" && Mathf.Abs(wpnRig.velocity.y) > 0.2f)
+                        if (aniRoot.CurrentAni == "HurtFly" && targetAniName == "Hurt" && Mathf.Abs(targetRig.velocity.y) > 0.2f)
                         {
-                            wpnRig.velocity = new Vector2(0, 8);
+                            targetRig.velocity = new Vector2(0, 8);
                         }
                         else if (targetAniName == "Hurt")
                         {
-                            wpnRig.velocity = new Vector2(3 * playerDir, 0);
+                            targetRig.velocity = new Vector2(3 * playerDir, 0);
                         }
                         else if (targetAniName == "HurtFly")
                         {
-                            wpnRig.velocity = new Vector2(3 * playerDir, 8);
+                            targetRig.velocity = new Vector2(3 * playerDir, 8);
                         }
                     }
                     else
                     {
-                        wpnRig.velocity = new Vector2(xV * playerDir, yV);
+                        targetRig.velocity = new Vector2(xV * playerDir, yV);
                     }
                     aniRoot.AniConvert(targetAniName);
                 }
                 AudioSrc.Instance.RoleClip(
                     targetGo.GetComponent<MonsterConRoot>().MonAudio, "MonHurt");
-                TipsWnd.Instance.HurtValue(targetGo, skillMu, isDouble);
-                BattleWnd.Instance.UpdateMonsterHP(targetGo, skillMu);
+                TipsWnd.Instance.HurtValue(targetGo, damage, isDouble);
+                BattleWnd.Instance.UpdateMonsterHP(targetGo, damage);
                 GameObject effect = UnityEngine.Object.Instantiate(
                       ResSrc.Instance.BattleEfctPre("KniAtkEfect"), targetGo.transform);
                 effect.transform.localPosition = new Vector3(0, -0.5f, 0);
@@ -181,9 +181,9 @@ public class SkillReleaser
                 AudioSrc.Instance.RoleClip(targetGo.GetComponent<PlayerControl>().KniAniAudio, "KniHurt");
                 double defence =targetGo.GetComponent<PlayerControl>().currentDefence;
                 // Defence is a fraction of damage removed, truncated toward zero. For example,
-                // skillMu 100 and defence 0.3 give 70.
-                targetGo.GetComponent<PlayerControl>().currentHP -=(int)(skillMu * (1 - defence)) ;
-                TipsWnd.Instance.HurtValue(targetGo, (int)(skillMu * (1 - defence)), false);
+                // damage 100 and defence 0.3 give 70.
+                targetGo.GetComponent<PlayerControl>().currentHP -=(int)(damage * (1 - defence)) ;
+                TipsWnd.Instance.HurtValue(targetGo, (int)(damage * (1 - defence)), false);
                 GameObject effect = UnityEngine.Object.Instantiate(
                       ResSrc.Instance.BattleEfctPre("MonAtkEfect"), targetGo.transform);
                 effect.transform.localPosition = new Vector3(0, 0f, 0);
@@ -191,7 +191,7 @@ public class SkillReleaser
                 aniRoot.AniConvert(targetAniName);
                 // Gives 1 or -1 from the sign of the knight's right axis along world x, which is
                 // its facing.
-                float playerRdir = Mathf.Abs(Vector3.Dot(targetGo.transform.right,Vector3.right)) / Vector3.Dot(targetGo.transform.right, Vector3.right);
+                float targetDir = Mathf.Abs(Vector3.Dot(targetGo.transform.right,Vector3.right)) / Vector3.Dot(targetGo.transform.right, Vector3.right);
                 if (targetAniName == "HurtFly")
                 {
                     TimeTool.Instance.AddTimeTask(0f, () =>
@@ -199,7 +199,7 @@ public class SkillReleaser
                         aniRoot.AniConvert(targetAniName);
                     }, 0.02f, 25);
                     // The knight is thrown backward, opposite its facing, and upward.
-                    wpnRig.velocity = new Vector2(-3 * playerRdir, 15);
+                    targetRig.velocity = new Vector2(-3 * targetDir, 15);
                 }
                 // The callback runs only for a knight hit that was not dodged or blocked by
                 // invincibility.
