@@ -12,11 +12,10 @@ public class Mon1 : MonsterConRoot
     protected override void Update()
     {
         base.Update();
-        Vector3 vec = knight.transform.position - transform.position;
-        float cos = Vector3.Dot(vec, transform.right);
+        float Dir = Vector3.Dot(knight.transform.position - transform.position, transform.right);
         // Attacks only while walking, within 1 unit vertically, with xOffset under 1.2, and with
         // isAttack set. ToAttack clears isAttack until the attack ends.
-        if (Mathf.Abs(yOffset) < 1f && xOffset < 1.2f && currentAni == "Walk"&&isAttack&&cos>0)
+        if (Mathf.Abs(yOffset) < 1f && xOffset < 1.2f && currentAni == "Walk"&&isAttack&&Dir>0)
         {
             ToAttack();
         }
@@ -54,18 +53,18 @@ public class Mon1 : MonsterConRoot
     }
     public void AttackHurt()
     {
-        bool b = false;
+        bool isHit = false;
         if (currentAni == "Attack1" && currentAniTime > 0.2f && isAttackCount)
         {
             if (knight != null)
             {
                 // This is the sign of transform.right.x: 1 when facing right, -1 when facing left.
-                float playerDir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
-                Vector3 vec = new Vector3(transform.position.x + playerDir * 0.5f, transform.position.y - 0.5f, 0);
+                float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                Vector3 hitPos = new Vector3(transform.position.x + dir * 0.5f, transform.position.y - 0.5f, 0);
                 // The hit point is 0.5 units ahead of the monster and 0.5 below it.
-                b = skillRele.HitTheTarget(vec, knight, 1.5f, 1f, Attack, "Hurt", playerDir, false);
+                isHit = skillRele.HitTheTarget(hitPos, knight, 1.5f, 1f, Attack, "Hurt", dir, false);
             }
-            if (b)
+            if (isHit)
                 isAttackCount = false;
         }
     }

@@ -79,12 +79,12 @@ public class Mon2 : MonsterConRoot
         {
             if (knight != null)
             {
-                float f = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
-                // The hit box sits 0.5 units ahead along the facing and 0.5 below the pivot. f is
+                float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                // The hit box sits 0.5 units ahead along the facing and 0.5 below the pivot. dir is
                 // also passed on as the direction.
-                Vector3 pos = new Vector3(transform.position.x + f * (0.5f), transform.position.y - 0.5f, 0);
+                Vector3 pos = new Vector3(transform.position.x + dir * (0.5f), transform.position.y - 0.5f, 0);
                 isHurt= skillRele.HitTheTarget(pos,knight,
-                       1.5f, 1, Attack, "Hurt", f, false, 0, 0);
+                       1.5f, 1, Attack, "Hurt", dir, false, 0, 0);
             }
             if (isHurt)
             {

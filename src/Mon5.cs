@@ -146,9 +146,9 @@ public class Mon5 : MonsterConRoot
                                     {
                                         isAttack2Count =true;
                                     },0,1);
-                                    GameObject att = Instantiate(ResSrc.Instance.BattleEfctPre("Effect5_4"), knight.transform.GetChild(7));
-                                    att.transform.localPosition = new Vector3(0, 0, 0);
-                                    att.transform.SetParent(null);
+                                    GameObject hitEfct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect5_4"), knight.transform.GetChild(7));
+                                    hitEfct.transform.localPosition = new Vector3(0, 0, 0);
+                                    hitEfct.transform.SetParent(null);
                                 }
                             }
                         },0.02f,150);

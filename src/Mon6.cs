@@ -110,10 +110,10 @@ public class Mon6 : MonsterConRoot
             {
                 AudioSrc.Instance.RoleClip(MonAudio, "Mon6_2");
                 monAni.AniConvert("Attack2");
-                // dic is the sign of the facing: +1 facing right, -1 facing left.
-                float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                // dir is the sign of the facing: +1 facing right, -1 facing left.
+                float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                 // Leap forward at 4 units/s and up at 13 units/s.
-                this.GetComponent<Rigidbody2D>().velocity = new Vector2(4f * dic, 13f);
+                this.GetComponent<Rigidbody2D>().velocity = new Vector2(4f * dir, 13f);
                 TimeTool.Instance.AddTimeTask(8f, () =>
                 {
                     isAttack = true;
@@ -136,18 +136,18 @@ public class Mon6 : MonsterConRoot
             {
                 if (knight != null)
                 {
-                    float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                    float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                     // The hit box sits 0.5 ahead of and 0.5 below the monster.
-                    Vector3 newTar = new Vector3(transform.position.x + dic * 0.5f, transform.position.y - 0.5f, 0);
+                    Vector3 hitPos = new Vector3(transform.position.x + dir * 0.5f, transform.position.y - 0.5f, 0);
                     if (currentAni == "Attack1")
                     {
                         // Combo swings deal 30% of Attack. The leap deals full Attack and knocks
                         // the player flying.
-                        isHit = skillRele.HitTheTarget(newTar, knight, 2.7f, 1f, (int)(Attack * 0.3f), "Hurt", dic, false, 0, 0, StateToBlood);
+                        isHit = skillRele.HitTheTarget(hitPos, knight, 2.7f, 1f, (int)(Attack * 0.3f), "Hurt", dir, false, 0, 0, StateToBlood);
                     }
                     else
                     {
-                        isHit = skillRele.HitTheTarget(newTar, knight, 2.7f, 1f, Attack, "HurtFly", dic, false, 0, 0, StateToBlood);
+                        isHit = skillRele.HitTheTarget(hitPos, knight, 2.7f, 1f, Attack, "HurtFly", dir, false, 0, 0, StateToBlood);
                     }
                 }
             }

@@ -49,14 +49,14 @@ public class Mon8 : MonsterConRoot
             }, 0, 1);
             monAni.AniConvert("Attack1");
             bool isFireCount = true;
-            float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+            float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
             // Sets the charge velocity every tick for 200 ticks (4 s), overriding other velocity
             // changes for that time.
             TimeTool.Instance.AddTimeTask(0, () =>
            {
                if (!isDie)
                {
-                   GetComponent<Rigidbody2D>().velocity = new Vector2(3f * dic, 0);
+                   GetComponent<Rigidbody2D>().velocity = new Vector2(3f * dir, 0);
                }
            }, 0.02f, 200);
             // Drops footprints every 0.3 s, 13 times (about 3.6 s), which stay behind once
@@ -113,19 +113,19 @@ public class Mon8 : MonsterConRoot
                 if (currentAni == "Attack2")
                 {
                     bool isAttack2Count = true;
-                    float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                    float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                     GameObject monTornado = Instantiate(ResSrc.Instance.BattleEfctPre("Effect8_5"), transform);
                     monTornado.transform.localPosition = Vector3.zero;
                     monTornado.transform.SetParent(null);
                     // The tornado is placed 0.5 ahead of and 2 below the monster.
-                    monTornado.transform.position += new Vector3(0.5f * dic, -2, 0);
+                    monTornado.transform.position += new Vector3(0.5f * dir, -2, 0);
                     // For 25 ticks (0.5 s) the hit box follows the monster, not the tornado, and
                     // hits at most once.
                     TimeTool.Instance.AddTimeTask(0, () =>
                     {
                         if (isAttack2Count)
                         {
-                            Vector3 tCtr = transform.position + new Vector3(0.5f * dic, -1.2f, 0);
+                            Vector3 tCtr = transform.position + new Vector3(0.5f * dir, -1.2f, 0);
                             if (skillRele.HitTheTarget(tCtr, knight, 1.6f, 1.6f, Attack, "HurtFly", 1, false, 0, 0, null))
                             {
                                 isAttack2Count = false;
@@ -170,8 +170,8 @@ public class Mon8 : MonsterConRoot
                           GameObject Attack3Efct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect8_2"), transform);
                           Attack3Efct.transform.localPosition = new Vector3(0, -1.6f, 0);
                           Attack3Efct.transform.SetParent(null);
-                          float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
-                          Attack3Efct.transform.position += new Vector3(3.5f * i * dic, 0, 0);
+                          float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                          Attack3Efct.transform.position += new Vector3(3.5f * i * dir, 0, 0);
                           TimeTool.Instance.AddTimeTask(0, () =>
                           {
                               if (Attack3Efct != null & isAttack3Count)

@@ -99,13 +99,13 @@ public class Mon9 : MonsterConRoot
                     {
                         bool isAttack2Count = true;
                         AudioSrc.Instance.RoleClip(MonAudio, "Mon9_2");
-                        float dic = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                        float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
                         GameObject attack2Efct = Instantiate(ResSrc.Instance.BattleEfctPre("Effect9_2"), transform);
                         attack2Efct.transform.localPosition = Vector3.zero;
                         attack2Efct.transform.SetParent(null);
-                        attack2Efct.transform.position += new Vector3(0.5f * dic, -1, 0);
+                        attack2Efct.transform.position += new Vector3(0.5f * dir, -1, 0);
                         // The wave travels 20 units in 10 s, 2 units/s in the facing direction.
-                        attack2Efct.transform.DOMove(attack2Efct.transform.position + new Vector3(20 * dic, 0, 0), 10, false);
+                        attack2Efct.transform.DOMove(attack2Efct.transform.position + new Vector3(20 * dir, 0, 0), 10, false);
                         // 500 ticks span the 10 s travel, and the wave is destroyed at 10.1 s,
                         // after the last check.
                         TimeTool.Instance.AddTimeTask(0, () =>

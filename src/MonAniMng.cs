@@ -3,7 +3,7 @@ using UnityEngine;
 public class MonAniMng : AniMngRoot
 {
     private Rigidbody2D rig;
-    private PlayerControl playercol;
+    private PlayerControl playerControl;
     /// <summary>
     /// Needs a scene object named "Knight"; without it Find returns null and this line throws.
     /// </summary>
@@ -11,7 +11,7 @@ public class MonAniMng : AniMngRoot
     {
         rig = this.GetComponent<Rigidbody2D>();
         Ani = this.GetComponent<Animator>();
-        playercol = GameObject.Find("Knight").GetComponent<PlayerControl>();
+        playerControl = GameObject.Find("Knight").GetComponent<PlayerControl>();
         AddAniState();
     }
 

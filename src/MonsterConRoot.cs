@@ -181,10 +181,10 @@ public class MonsterConRoot : MonoBehaviour {
     }
     public void FindObj()
     {
-        Vector3 WPoint1 = Camera.main.WorldToScreenPoint(transform.position);
-        Vector3 WPoint2 = Camera.main.WorldToScreenPoint(knight.transform.position);
+        Vector3 monScreenPos = Camera.main.WorldToScreenPoint(transform.position);
+        Vector3 knightScreenPos = Camera.main.WorldToScreenPoint(knight.transform.position);
         // Detection box in screen pixels, so it changes with camera zoom and resolution.
-        if (Mathf.Abs(WPoint1.x - WPoint2.x) < findObjW && Mathf.Abs(WPoint1.y - WPoint2.y) < findObjH)
+        if (Mathf.Abs(monScreenPos.x - knightScreenPos.x) < findObjW && Mathf.Abs(monScreenPos.y - knightScreenPos.y) < findObjH)
         {
             // An angle over 90° means the knight is behind, so the body turns round before moving.
             if (Vector3.Angle(knight.transform.position - transform.position, transform.right) > 90)
@@ -259,14 +259,14 @@ public class MonsterConRoot : MonoBehaviour {
             if (!isDie)
             {
                 isDie = true;
-                // Same facing sign as in AddForce. The -3k x velocity knocks the body backwards,
+                // Same facing sign as in AddForce. The -3 * dir x velocity knocks the body backwards,
                 // away from where it faces.
-                float k = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
-                rig.velocity = new Vector2(-3.0f * k, 8);
+                float dir = Mathf.Abs(Vector3.Dot(transform.right, Vector3.right)) / Vector3.Dot(transform.right, Vector3.right);
+                rig.velocity = new Vector2(-3.0f * dir, 8);
                 TimeTool.Instance.AddTimeTask(0.5f, () => {
                     // Spawned as a child, so it goes when the body is destroyed at 1.7 s.
-                    GameObject obj = Instantiate(ResSrc.Instance.BattleEfctPre("MonDieEfct"), transform);
-                    obj.transform.localPosition = new Vector3(0f, -0.5f, 0f); }, 0);
+                    GameObject dieEfct = Instantiate(ResSrc.Instance.BattleEfctPre("MonDieEfct"), transform);
+                    dieEfct.transform.localPosition = new Vector3(0f, -0.5f, 0f); }, 0);
                 if (gameObject.tag == "Monster")
                 {
                     AudioSrc.Instance.RoleClip(MonAudio, "MonsterDie");
@@ -339,26 +339,26 @@ public class MonsterConRoot : MonoBehaviour {
         UnityEngine.Time.timeScale = 0.1f;
         TimeTool.Instance.AddTimeTask(1f, () => { UnityEngine.Time.timeScale = 1f; }, 0);
         // 99% weapon. DoubleFall forces 99, which drops item 102 instead.
-        int ocn = UnityEngine.Random.Range(0, 100);
+        int dropRoll = UnityEngine.Random.Range(0, 100);
         if (DoubleFall())
         {
-            ocn = 99;
+            dropRoll = 99;
         }
-        if (ocn < 99)
+        if (dropRoll < 99)
         {
              int wpnNumber = 0;
             // Split: below 60 is 60%, 60–92 is 33%, 93–99 is 7%.
-            int wpnK = UnityEngine.Random.Range(0, 100);
+            int wpnRoll = UnityEngine.Random.Range(0, 100);
             GameObject Wpn = Instantiate(ResSrc.Instance.LoadFallPre("Wpn"), transform);
             Wpn.transform.localPosition = new Vector3(0f, 0f, 0f);
             Wpn.transform.SetParent(null);
             if (Lv < 10)
             {
-                if (wpnK < 60)
+                if (wpnRoll < 60)
                 {
                     wpnNumber = UnityEngine.Random.Range(4, 8);
                 }
-                else if (wpnK >= 60 && wpnK <= 99)
+                else if (wpnRoll >= 60 && wpnRoll <= 99)
                 {
                     wpnNumber = UnityEngine.Random.Range(1, 4);
                 }
@@ -366,15 +366,15 @@ public class MonsterConRoot : MonoBehaviour {
             }
             else if (Lv >= 10 && Lv < 20)
             {
-                if (wpnK < 60)
+                if (wpnRoll < 60)
                 {
                     wpnNumber = UnityEngine.Random.Range(13, 18);
                 }
-                else if (wpnK >= 60 && wpnK < 93)
+                else if (wpnRoll >= 60 && wpnRoll < 93)
                 {
                     wpnNumber = UnityEngine.Random.Range(8, 11);
                 }
-                else if (wpnK >=93)
+                else if (wpnRoll >=93)
                 {
                     wpnNumber = UnityEngine.Random.Range(11, 13);
                 }
@@ -382,15 +382,15 @@ public class MonsterConRoot : MonoBehaviour {
             }
             else if (Lv >= 20 && Lv < 30)
             {
-                if (wpnK < 60)
+                if (wpnRoll < 60)
                 {
                     wpnNumber = UnityEngine.Random.Range(23, 27);
                 }
-                else if (wpnK >= 60 && wpnK < 93)
+                else if (wpnRoll >= 60 && wpnRoll < 93)
                 {
                     wpnNumber = UnityEngine.Random.Range(18, 21);
                 }
-                else if (wpnK >= 93)
+                else if (wpnRoll >= 93)
                 {
                     wpnNumber = UnityEngine.Random.Range(21, 23);
                 }
@@ -398,15 +398,15 @@ public class MonsterConRoot : MonoBehaviour {
             }
             else if (Lv >= 30 && Lv <= 40)
             {
-                if (wpnK < 60)
+                if (wpnRoll < 60)
                 {
                     wpnNumber = UnityEngine.Random.Range(39, 44);
                 }
-                else if (wpnK >= 60 && wpnK < 93)
+                else if (wpnRoll >= 60 && wpnRoll < 93)
                 {
                     wpnNumber = UnityEngine.Random.Range(27, 37);
                 }
-                else if (wpnK >= 93)
+                else if (wpnRoll >= 93)
                 {
                     wpnNumber = UnityEngine.Random.Range(37, 39);
                 }
@@ -423,10 +423,10 @@ public class MonsterConRoot : MonoBehaviour {
             stone.GetComponent<Rigidbody2D>().velocity = new Vector2(0.0f, 15);
             AudioSrc.Instance.UIPlayAudio("FlashLight");
 
-            GameObject efController = Instantiate(ResSrc.Instance.BattleEfctPre("FlareLightPink"), stone.transform);
-            efController.transform.localPosition = new Vector3(0f, 0f, 0f);
-            efController.transform.localScale = new Vector3(10f, 10f, 10f);
-            Destroy(efController, 1.5f);
+            GameObject flareEfct = Instantiate(ResSrc.Instance.BattleEfctPre("FlareLightPink"), stone.transform);
+            flareEfct.transform.localPosition = new Vector3(0f, 0f, 0f);
+            flareEfct.transform.localScale = new Vector3(10f, 10f, 10f);
+            Destroy(flareEfct, 1.5f);
             if (MainCityUISys.Instance.GetPackObj(102, 1))
             {
                 TimeTool.Instance.AddTimeTask(3.5f, () => { stone.transform.DOMove(knight.transform.position + new Vector3(0f, 0.7f, 0f), 0.2f);
@@ -442,12 +442,12 @@ public class MonsterConRoot : MonoBehaviour {
             }
         }
         // Separate roll: a 5% extra weapon, always on when DoubleFall holds.
-        int stoneOcn = UnityEngine.Random.Range(0, 100);
+        int extraWpnRoll = UnityEngine.Random.Range(0, 100);
         if (DoubleFall())
         {
-            stoneOcn = 2;
+            extraWpnRoll = 2;
         }
-        if (stoneOcn<5)
+        if (extraWpnRoll<5)
         {
             int wpnNumber = 0;
             GameObject Wpn = Instantiate(ResSrc.Instance.LoadFallPre("Wpn"), transform);
@@ -503,10 +503,10 @@ public class MonsterConRoot : MonoBehaviour {
             UnityEngine.Time.timeScale = 0.1f;
 
             TimeTool.Instance.AddTimeTask(1f, () => { UnityEngine.Time.timeScale = 1f; }, 0);
-            GameObject efController = Instantiate(ResSrc.Instance.BattleEfctPre("FlareLight"), wpn.transform);
-            efController.transform.localPosition = new Vector3(0f, 0f, 0f);
-            efController.transform.localScale = new Vector3(10f, 10f, 10f);
-            Destroy(efController, 1.5f);
+            GameObject flareEfct = Instantiate(ResSrc.Instance.BattleEfctPre("FlareLight"), wpn.transform);
+            flareEfct.transform.localPosition = new Vector3(0f, 0f, 0f);
+            flareEfct.transform.localScale = new Vector3(10f, 10f, 10f);
+            Destroy(flareEfct, 1.5f);
         }
         TipsWnd.Instance.FallWpnName(wpn, Data, 2.7f);
         if (MainCityUISys.Instance.GetPackObj(wpnNumber, 0))
@@ -530,8 +530,8 @@ public class MonsterConRoot : MonoBehaviour {
         // not numeric.
         if (data.GameLevel == 1 || data.GameLevel == 10 || data.GameLevel == 20 || data.GameLevel == 30 || data.GameLevel == 40)
         {
-            GameObject CBS = GameObject.FindWithTag("CurrentBattleScene");
-            if (data.GameLevel == Int32.Parse(CBS.name.Replace("(Clone)", null)))
+            GameObject battleScene = GameObject.FindWithTag("CurrentBattleScene");
+            if (data.GameLevel == Int32.Parse(battleScene.name.Replace("(Clone)", null)))
             {
                 return true;
             }

@@ -138,37 +138,37 @@ public class SceneRoot : MonoBehaviour
     /// that wave's Collision object, measured in screen pixels. Repeat rounds skip this distance
     /// check.
     /// </summary>
-    protected void Monster(int number, string Mon1, int HP1, int Atk1, string Mon2, int HP2,
+    protected void Monster(int wave, string Mon1, int HP1, int Atk1, string Mon2, int HP2,
         int Atk2, string Mon3, int HP3, int Atk3, string tag = "Monster")//怪物出场
     {
-        Vector3 pos = Camera.main.WorldToScreenPoint(Knight.transform.GetChild(7).position);
-        Vector3 Pos = Camera.main.WorldToScreenPoint(Collisions[number].transform.position);
-        int cameraLength = Screen.width / 2;
-        if (Mathf.Abs(pos.x - Pos.x) < cameraLength || MonsterTime == 1 || MonsterTime == 2)
+        Vector3 knightScreenPos = Camera.main.WorldToScreenPoint(Knight.transform.GetChild(7).position);
+        Vector3 triggerScreenPos = Camera.main.WorldToScreenPoint(Collisions[wave].transform.position);
+        int halfScreenWidth = Screen.width / 2;
+        if (Mathf.Abs(knightScreenPos.x - triggerScreenPos.x) < halfScreenWidth || MonsterTime == 1 || MonsterTime == 2)
         {
             AudioSrc.Instance.UIPlayAudio("MonsterBirth");
-            Vector3 vec = Collisions[number].transform.position;
+            Vector3 triggerPos = Collisions[wave].transform.position;
             GameObject BirthPre = ResSrc.Instance.MonsterLoad("Birth");
             // Birth effects are placed 15, 9 and 3 units left of the trigger. Each monster appears
             // 10 units above its effect.
-            GameObject mon1 = Instantiate(BirthPre, new Vector3(vec.x - 15f, vec.y - 5.24f, 0f),
+            GameObject birth1 = Instantiate(BirthPre, new Vector3(triggerPos.x - 15f, triggerPos.y - 5.24f, 0f),
                 BirthPre.transform.rotation);
-            GameObject mon2 = Instantiate(BirthPre, new Vector3(vec.x - 9f, vec.y - 5.24f, 0f),
+            GameObject birth2 = Instantiate(BirthPre, new Vector3(triggerPos.x - 9f, triggerPos.y - 5.24f, 0f),
                 BirthPre.transform.rotation);
-            GameObject mon3 = Instantiate(BirthPre, new Vector3(vec.x - 3f, vec.y - 5.24f, 0f),
+            GameObject birth3 = Instantiate(BirthPre, new Vector3(triggerPos.x - 3f, triggerPos.y - 5.24f, 0f),
                 BirthPre.transform.rotation);
-            ConfigMonster(mon1.transform, Mon1, HP1, Atk1, "Monster");
-            ConfigMonster(mon2.transform, Mon2, HP2, Atk2, "Monster");
+            ConfigMonster(birth1.transform, Mon1, HP1, Atk1, "Monster");
+            ConfigMonster(birth2.transform, Mon2, HP2, Atk2, "Monster");
             // Only the third monster takes the tag argument, so passing "Boss" makes it the boss
             // that BattleWin waits for.
-            ConfigMonster(mon3.transform, Mon3, HP3, Atk3, tag);
+            ConfigMonster(birth3.transform, Mon3, HP3, Atk3, tag);
             // This counts spawned waves, not cleared ones. Each repeat round of wave 4 adds one as
             // well.
             currentProgress += 1;
             // Cleared so the wave does not spawn again next frame. Only the re-arm timers set it
             // back.
-            isMonsters[number] = false;
-            if (isMonsterTimes && number == 4)
+            isMonsters[wave] = false;
+            if (isMonsterTimes && wave == 4)
             {
                 // The timers are installed on the first round only. They re-arm the wave 10 s and
                 // 20 s later, once each, giving three rounds in all.
@@ -183,7 +183,7 @@ public class SceneRoot : MonoBehaviour
                         MonTwoTime += Time.deltaTime;
                         if(MonTwoTime > 10&& isMonTwo)
                         {
-                            isMonsters[number] = true;
+                            isMonsters[wave] = true;
                             isMonTwo = false;
                         }
                     };
@@ -192,7 +192,7 @@ public class SceneRoot : MonoBehaviour
                         MonThreeTime += Time.deltaTime;
                         if (MonThreeTime > 20 & isMonThree)
                         {
-                            isMonsters[number] = true;
+                            isMonsters[wave] = true;
                             isMonThree = false;
                         }
                     };
@@ -201,11 +201,11 @@ public class SceneRoot : MonoBehaviour
             }
         }
     }
-    protected void ConfigMonster(Transform birthPos,  string Monster, int HP, int attack, string tag = "Monster")
+    protected void ConfigMonster(Transform birthPos,  string monName, int HP, int attack, string tag = "Monster")
     {
         // The prefab must carry MonsterConRoot. currentHP starts equal to HP, so monsters spawn at
         // full health.
-        var go = Instantiate(ResSrc.Instance.MonsterLoad(Monster), new Vector3(birthPos.position.x,birthPos.position.y+10,0f), Quaternion.identity);
+        var go = Instantiate(ResSrc.Instance.MonsterLoad(monName), new Vector3(birthPos.position.x,birthPos.position.y+10,0f), Quaternion.identity);
         go.GetComponent<MonsterConRoot>().HP = HP;
         go.GetComponent<MonsterConRoot>().currentHP = HP;
         go.GetComponent<MonsterConRoot>().Attack = attack;
@@ -220,9 +220,9 @@ public class SceneRoot : MonoBehaviour
     protected void CurrentProgress()
     {
         Monsters = GameObject.FindGameObjectsWithTag("Monster");
-        foreach (GameObject Monster in Monsters)
+        foreach (GameObject mon in Monsters)
         {
-            if (Monster != null)
+            if (mon != null)
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -258,10 +258,10 @@ public class SceneRoot : MonoBehaviour
             // the level is won.
             if (Boss == null && isBoss)
             {
-                foreach (GameObject Monster in Monsters)
+                foreach (GameObject mon in Monsters)
                 {
-                    if (Monster != null)
-                        Monster.GetComponent<MonsterConRoot>().currentHP = 0;
+                    if (mon != null)
+                        mon.GetComponent<MonsterConRoot>().currentHP = 0;
                 }
                 PropData prop = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
                 GameObject currentLevel = GameObject.FindWithTag("CurrentBattleScene");
@@ -290,16 +290,16 @@ public class SceneRoot : MonoBehaviour
                 // alive.
                 if (isMonsterTimes)
                     return;
-                foreach (GameObject Monster in Monsters)
+                foreach (GameObject mon in Monsters)
                 {
-                    if (Monster != null)
+                    if (mon != null)
                         return;
                 }
                 PropData prop = analysisJson.ReadJson<PropData>(DataPath.PropertyJs);
-                int i = int.Parse(gameObject.name.Replace("(Clone)", ""));
-                if (prop.GameLevel == i)
+                int level = int.Parse(gameObject.name.Replace("(Clone)", ""));
+                if (prop.GameLevel == level)
                 {
-                    prop.GameLevel = i + 1;
+                    prop.GameLevel = level + 1;
                     analysisJson.WriteJson<PropData>(prop, DataPath.PropertyJs);
                 }
                 TimeTool.Instance.AddTimeTask(1.5f, () =>
@@ -321,15 +321,15 @@ public class SceneRoot : MonoBehaviour
     /// </summary>
     public void HurtStone(GameObject targetGo, float playerDir)
     {
-        GameObject HurtStone = Instantiate(ResSrc.Instance.BattleEfctPre("HurtStoneEfct"), targetGo.transform);
-        HurtStone.transform.localPosition = Vector3.zero;
+        GameObject hurtEfct = Instantiate(ResSrc.Instance.BattleEfctPre("HurtStoneEfct"), targetGo.transform);
+        hurtEfct.transform.localPosition = Vector3.zero;
         // Detached so the effect survives the stone's destruction.
-        HurtStone.transform.SetParent(null);
+        hurtEfct.transform.SetParent(null);
         // Destroy is deferred to the end of the frame, so targetGo.transform can still serve as
         // the spawn parent below.
         Destroy(targetGo);
-        int i = int.Parse(gameObject.name.Replace("(Clone)", ""))/10+1;
-        for (int num = 0; num < i; num++)
+        int pieceCount = int.Parse(gameObject.name.Replace("(Clone)", ""))/10+1;
+        for (int i = 0; i < pieceCount; i++)
         {
             GameObject stone101 = Instantiate(ResSrc.Instance.LoadFallPre("101"), targetGo.transform);
             // Layers 9 and 14 ignore each other for one second after each piece spawns, then
