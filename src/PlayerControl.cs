@@ -87,7 +87,7 @@ public class PlayerControl : MonoBehaviour
         currentMP = propData.MP;
         currentEXP = propData.CurrentEXP;
         // For example, MoveSpeed 0 gives 3 and MoveSpeed 0.5 gives 4.5.
-        currentSpeed = (float)(3 * (propData.MoveSpeed + 1));
+        currentSpeed = (float)(DataMsg.MoveSpeed * (propData.MoveSpeed + 1));
         currentDodge = propData.Dodge;
         currentDefence = propData.Defence;
     }
@@ -356,7 +356,7 @@ public class PlayerControl : MonoBehaviour
         {
             AudioSrc.Instance.RoleClip(KniAniAudio, "Jump1");
             // Horizontal velocity is zeroed; walking uses Translate, so it is unaffected.
-            playerRig.velocity = new Vector2(0, 20);
+            playerRig.velocity = new Vector2(0, DataMsg.JumpSpeed);
             jumpCount++;  
             
         }
