@@ -21,8 +21,7 @@ public class AnalysisJson
         if (File.Exists(path))
         {
             string json = File.ReadAllText(path);
-            T temp= JsonMapper.ToObject<T>(json);
-            return temp;
+            return JsonMapper.ToObject<T>(json);
         }
         // A missing file yields default(T), which is null for reference types.
         return default(T);

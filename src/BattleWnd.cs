@@ -144,26 +144,26 @@ public class BattleWnd : WindowRoot
             v.gameObject.AddComponent<MyEventSystem>();
         }
         //各按键添加控制方式
-        keyDic["LeftKey"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(PlayerMoveLeft);
-        keyDic["LeftKey"].GetComponent<MyEventSystem>().pointUp = new MyEventSystem.myEvent_2(PlayerIdle);
-        keyDic["RightKey"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(PlayerMoveRight);
-        keyDic["RightKey"].GetComponent<MyEventSystem>().pointUp = new MyEventSystem.myEvent_2(PlayerIdle);
-        keyDic["JumpKey"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(JumpKey);
-        keyDic["AttackKey"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(AttackKey);
-        keyDic["SkillKey1"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey1);
-        keyDic["SkillKey2"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey2);
-        keyDic["SkillKey3"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey3);
-        keyDic["SkillKey4"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey4);
-        keyDic["SkillKey5"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey5);
-        keyDic["SkillKey6"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey6);
-        keyDic["SkillKey7"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey7);
-        keyDic["SkillKey8"].GetComponent<MyEventSystem>().pointDown = new MyEventSystem.myEvent_1(SkillKey8);
+        keyDic["LeftKey"].GetComponent<MyEventSystem>().pointDown = PlayerMoveLeft;
+        keyDic["LeftKey"].GetComponent<MyEventSystem>().pointUp = PlayerIdle;
+        keyDic["RightKey"].GetComponent<MyEventSystem>().pointDown = PlayerMoveRight;
+        keyDic["RightKey"].GetComponent<MyEventSystem>().pointUp = PlayerIdle;
+        keyDic["JumpKey"].GetComponent<MyEventSystem>().pointDown = JumpKey;
+        keyDic["AttackKey"].GetComponent<MyEventSystem>().pointDown = AttackKey;
+        keyDic["SkillKey1"].GetComponent<MyEventSystem>().pointDown = SkillKey1;
+        keyDic["SkillKey2"].GetComponent<MyEventSystem>().pointDown = SkillKey2;
+        keyDic["SkillKey3"].GetComponent<MyEventSystem>().pointDown = SkillKey3;
+        keyDic["SkillKey4"].GetComponent<MyEventSystem>().pointDown = SkillKey4;
+        keyDic["SkillKey5"].GetComponent<MyEventSystem>().pointDown = SkillKey5;
+        keyDic["SkillKey6"].GetComponent<MyEventSystem>().pointDown = SkillKey6;
+        keyDic["SkillKey7"].GetComponent<MyEventSystem>().pointDown = SkillKey7;
+        keyDic["SkillKey8"].GetComponent<MyEventSystem>().pointDown = SkillKey8;
         //添加抬起后的方法
         for (int i=2;i<Key.Length;i++)
         {
             // Keys 0 and 1 are skipped so their PlayerIdle release handler, which also stops
             // movement, is not overwritten. The other keys only reset their colour on release.
-            Key[i].GetComponent<MyEventSystem>().pointUp= new MyEventSystem.myEvent_2(AniIdle);
+            Key[i].GetComponent<MyEventSystem>().pointUp= AniIdle;
         }
     }
     #region 各类按键指向方法
@@ -384,43 +384,42 @@ public class BattleWnd : WindowRoot
         // check also requires the key's unlock level, so a hidden locked key is never made
         // visible. Keys are only disabled here, never restored, and propData must already be
         // loaded by UpdateLockSkill.
-        int allMP = MP;
         if ((MP < 80)&&(propData.Lv >= 25))
         {
             Key[6].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[6].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 55) && (propData.Lv >= 20))
+        if ((MP < 55) && (propData.Lv >= 20))
         {
             Key[7].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[7].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 50) && (propData.Lv >= 20))
+        if ((MP < 50) && (propData.Lv >= 20))
         {
             Key[11].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[11].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 40) && (propData.Lv >= 10))
+        if ((MP < 40) && (propData.Lv >= 10))
         {
             Key[5].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[5].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 47) && (propData.Lv >= 10))
+        if ((MP < 47) && (propData.Lv >= 10))
         {
             Key[8].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[8].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 32) && (propData.Lv >= 5))
+        if ((MP < 32) && (propData.Lv >= 5))
         {
             Key[10].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[10].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 25) && (propData.Lv >= 1))
+        if ((MP < 25) && (propData.Lv >= 1))
         {
             Key[4].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[4].GetComponent<MyEventSystem>().enabled = false;
         }
-        if ((allMP < 18) && (propData.Lv >= 1))
+        if ((MP < 18) && (propData.Lv >= 1))
         {
             Key[9].GetComponent<Image>().color = new Color(1, 1, 1, 0.4f);
             Key[9].GetComponent<MyEventSystem>().enabled = false;
@@ -620,7 +619,7 @@ public class BattleWnd : WindowRoot
         // Each frame the lower layer closes 20% of the gap to the real HP fraction.
         while (true)
         {
-            MonsterDownHP.fillAmount = Mathf.Lerp(MonsterDownHP.fillAmount, monster.currentHP * 1.0f / monster.HP, 0.2f);
+            MonsterDownHP.fillAmount = Mathf.Lerp(MonsterDownHP.fillAmount, monster.currentHP / monster.HP, 0.2f);
             yield return null;
         }
     }

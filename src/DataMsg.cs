@@ -409,7 +409,7 @@ public class PropData {
                 break;
             default:
                 break;
-        };
+        }
     }
 
     //经验获取
@@ -579,7 +579,7 @@ public class WpnData
         //执行红色品质判断
         if (isRed == 99)
         {
-            wpnQuality = "红色*顶级("+100+"%)";
+            wpnQuality = "红色*顶级(100%)";
             // maxAtkValue 100 and wpnProp 1.2 give 160.
             realAtkValue = maxAtkValue + (int)(50 * wpnProp);
         }
@@ -676,7 +676,7 @@ public class WpnData
 
         // IsRed 97 to 99 is a 3 in 100 chance. Red pushes Value past Max: maxValue 20, extraValue
         // 10 and wpnProp 1 give 30.
-        if (IsRed >= 97 || (i == 0 && isPropChange ==false))
+        if (IsRed >= 97 || (i == 0 && !isPropChange))
         {
             Value = Max + (int)(extraValue * wpnProp);
             ExtraProp[i] = "红色*" + propKind + "*" + Value.ToString();

@@ -118,9 +118,6 @@ public class Mon10 : MonsterConRoot
                     // All child flames share this flag, so a hit from any one blocks every flame
                     // for 0.5 s.
                     bool isAttack2Count = true;
-                    // Cached so every 0.5 s reset reuses one delegate instead of building a new
-                    // lambda per hit.
-                    System.Action TopFork = null;
                     AudioSrc.Instance.RoleClip(MonAudio, "Mon10_3"); //爪击的音效
                     GameObject mfire = Instantiate(ResSrc.Instance.BattleEfctPre("Effect10_4"), transform);
 
@@ -149,7 +146,7 @@ public class Mon10 : MonsterConRoot
                           2f, 2.6f, (int)(Attack * 0.2f), "Hurt", 1, false, 0, 0))
                             {
                                 isAttack2Count = false;
-                                TimeTool.Instance.AddTimeTask(0.5f, TopFork ?? (TopFork = () => { isAttack2Count = true; } ),0,1);
+                                TimeTool.Instance.AddTimeTask(0.5f, () => { isAttack2Count = true; },0,1);
                             }
 
                         },0.02f,500);
@@ -203,7 +200,7 @@ public class Mon10 : MonsterConRoot
                         TimeTool.Instance.AddTimeTask(0, ()=> 
                         {
                             if (isAttack3Count && attack3Efct != null && skillRele.HitTheTarget(attack3Efct.transform.position, knight,
-                            1.6f, 2f, (int)(Attack * 2), "HurtFly", 1, false, 0, 0))
+                            1.6f, 2f, Attack * 2, "HurtFly", 1, false, 0, 0))
                             {
                                 // Once the orb is destroyed on a hit, later ticks also stop at the
                                 // null test.
@@ -222,18 +219,16 @@ public class Mon10 : MonsterConRoot
                 },1,3);
                 isReadyAttack = true;
             },0,1);
+            // These are the shortest cooldowns of the three: isAttack returns after 5 s and
+            // Attack3 after 7 s.
+            TimeTool.Instance.AddTimeTask(5, ()=> 
             {
-                // These are the shortest cooldowns of the three: isAttack returns after 5 s and
-                // Attack3 after 7 s.
-                TimeTool.Instance.AddTimeTask(5, ()=> 
-                {
-                    isAttack = true;
-                },0,1);
-                TimeTool.Instance.AddTimeTask(7, ()=> 
-                {
-                    isAttack3 = true;
-                },0,1);
-            }
+                isAttack = true;
+            },0,1);
+            TimeTool.Instance.AddTimeTask(7, ()=> 
+            {
+                isAttack3 = true;
+            },0,1);
         }
 
     }

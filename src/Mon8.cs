@@ -197,7 +197,7 @@ public class Mon8 : MonsterConRoot
                               boomEfct.transform.SetParent(null);
                               // Each explosion deals 200% Attack with no one-hit flag, so each of
                               // the three can hit.
-                              skillRele.HitTheTarget(boomEfct.transform.position, knight, 2.4f, 2.4f, (int)(Attack * 2), "HurtFly", 1, false, 0, 0, null);
+                              skillRele.HitTheTarget(boomEfct.transform.position, knight, 2.4f, 2.4f, Attack * 2, "HurtFly", 1, false, 0, 0, null);
                           }, 0, 1);
                       }
                   }

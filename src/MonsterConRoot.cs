@@ -324,7 +324,7 @@ public class MonsterConRoot : MonoBehaviour {
                 coin.transform.localPosition = new Vector3(0f, 0f, 0f);
                 coin.transform.SetParent(null);
 
-                coin.GetComponent<Rigidbody2D>().velocity = new Vector2((float)UnityEngine.Random.Range(-5, 5), (float)UnityEngine.Random.Range(5, 20));
+                coin.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-5, 5), UnityEngine.Random.Range(5, 20));
                 // The 0.2 s pull starts at 1.5 s and ends as Destroy fires at 1.7 s.
                 TimeTool.Instance.AddTimeTask(1.5f, () => { coin.transform.DOMove(knight.transform.position + new Vector3(0, 0.7f, 0), 0.2f);
                     AudioSrc.Instance.RoleClip(MonAudio, "GetCoin"); }, 0);

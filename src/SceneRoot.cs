@@ -107,28 +107,28 @@ public class SceneRoot : MonoBehaviour
         Mon1HP = HPRoot;
         //Mon2
         Mon2Attack = AttackRoot;
-        Mon2HP = (int)((float)HPRoot * 1.3f);
+        Mon2HP = (int)(HPRoot * 1.3f);
         //Mon3
         Mon3Attack = AttackRoot;
         Mon3HP = HPRoot;
         //Mon4
-        Mon4Attack = (int)((float)AttackRoot * 1.2f);
-        Mon4HP = (int)((float)HPRoot * 0.8f);
+        Mon4Attack = (int)(AttackRoot * 1.2f);
+        Mon4HP = (int)(HPRoot * 0.8f);
         //Mon5
         Mon5Attack = AttackRoot;
-        Mon5HP = (int)((float)HPRoot * 1f);
+        Mon5HP = (int)(HPRoot * 1f);
         //Mon6
-        Mon6Attack = (int)((float)AttackRoot * 1f);
-        Mon6HP = (int)((float)HPRoot * 1.5f);
+        Mon6Attack = (int)(AttackRoot * 1f);
+        Mon6HP = (int)(HPRoot * 1.5f);
         //Mon7
-        Mon7Attack = (int)((float)AttackRoot * 1f);
+        Mon7Attack = (int)(AttackRoot * 1f);
         Mon7HP = HPRoot;
         //Mon8
-        Mon8Attack = (int)((float)AttackRoot * 1.2f);
-        Mon8HP = (int)((float)HPRoot * 1.2f);
+        Mon8Attack = (int)(AttackRoot * 1.2f);
+        Mon8HP = (int)(HPRoot * 1.2f);
         //Mon9
-        Mon9Attack = (int)((float)AttackRoot * 1f);
-        Mon9HP = (int)((float)HPRoot * 1.5f);
+        Mon9Attack = (int)(AttackRoot * 1f);
+        Mon9HP = (int)(HPRoot * 1.5f);
         //Mon10
         Mon10Attack = AttackRoot;
         Mon10HP = HPRoot;

@@ -45,7 +45,7 @@ public class Scene_35 : SceneRoot
         }
         // This round spawns only while isWin is false. It is the last round and clears
         // isMonsterTimes.
-        if (isMonsters[4] && MonsterTime == 1 && isWin==false)
+        if (isMonsters[4] && MonsterTime == 1 && !isWin)
         {
             Monster(4, "Mon4", Mon4HP, Mon4Attack, "Mon7", Mon7HP, Mon7Attack, "Mon6", Mon6HP, Mon6Attack, "Monster");
             isMonsterTimes = false;

@@ -42,7 +42,7 @@ public class Scene_40 : SceneRoot
             Monster(4, "Mon7", Mon7HP, Mon7Attack, "Mon8", Mon8HP, Mon8Attack, "Mon10", Mon10HP * 8, Mon10Attack * 2, "Boss");
         }
         // The last round clears isMonsterTimes.
-        if (isMonsters[4] && MonsterTime == 1 && isWin == false)
+        if (isMonsters[4] && MonsterTime == 1 && !isWin)
         {
             Monster(4, "Mon9", Mon9HP, Mon9Attack, "Mon6", Mon6HP, Mon6Attack, "Mon5", Mon5HP, Mon5Attack, "Monster");
             isMonsterTimes = false;

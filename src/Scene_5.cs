@@ -43,7 +43,7 @@ public class Scene_5 : SceneRoot
         }
         // This round spawns only while isWin is false. It is the last round and clears
         // isMonsterTimes.
-        if (isMonsters[4] && MonsterTime == 1 && isWin == false)
+        if (isMonsters[4] && MonsterTime == 1 && !isWin)
         {
             Monster(4, "Mon1", Mon1HP, Mon1Attack, "Mon2", Mon2HP, Mon2Attack, "Mon2", Mon2HP, Mon2Attack, "Monster");
             isMonsterTimes = false;

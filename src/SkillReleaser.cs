@@ -212,7 +212,7 @@ public class SkillReleaser
             {
                 // Graves skip every death, state and dodge check.
                 AudioSrc.Instance.UIPlayAudio("HurtGrave");
-                BattleSys.Instance.HurtStone(targetGo,playerDir); ;
+                BattleSys.Instance.HurtStone(targetGo,playerDir);
             }
         }
 

@@ -144,7 +144,7 @@ public class StroeWnd : WindowRoot
     {
         // The check parses the two displayed texts, so UpdateStore must already have filled them
         // with plain integers.
-        if (!isAdsBuy && (int.Parse(CoinTotalTxt.text.ToString()) < int.Parse(SellCoinTxt.text)))
+        if (!isAdsBuy && (int.Parse(CoinTotalTxt.text) < int.Parse(SellCoinTxt.text)))
         {
             mainCityUISys.Tips("金币不足");
 

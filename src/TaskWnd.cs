@@ -106,7 +106,7 @@ public class TaskWnd : WindowRoot
         taskChild.GetChild(3).GetComponent<Text>().text = taskData.AwardMsg;
 
         // TaskTotal must be non-zero, or the fill amount is not a finite number.
-        taskChild.GetChild(4).GetChild(0).GetComponent<Image>().fillAmount = ((float)taskData.TaskProgress / (float)taskData.TaskTotal);
+        taskChild.GetChild(4).GetChild(0).GetComponent<Image>().fillAmount = (float)taskData.TaskProgress / taskData.TaskTotal;
 
         taskChild.GetChild(5).GetComponent<Text>().text = taskData.TaskProgress.ToString() + "/" + taskData.TaskTotal.ToString();
 
@@ -449,9 +449,7 @@ public class TaskWnd : WindowRoot
     {
         TaskData[] td = analysisJson.ReadJson<TaskData[]>(DataPath.TaskJs);
 
-        TaskData targetTask = null;
-
-        targetTask = GetTargetTask(td, taskNumber);
+        TaskData targetTask = GetTargetTask(td, taskNumber);
 
         if (targetTask.AwardState == "未完成")
         {
