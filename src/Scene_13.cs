@@ -2,7 +2,7 @@
 public class Scene_13 : SceneRoot
 {
     /// <summary>
-    /// Player base stats and MonLV are set per stage; MonLV matches the number in the class name.
+    /// Monster base stats and MonLV are set per stage; MonLV matches the number in the class name.
     /// </summary>
     protected override void Start()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 3: hero at 300 HP and 300 attack. Five waves of Mon1 and Mon2 at unscaled stats, with a
+/// Stage 3: monster base at 300 HP and 300 attack. Five waves of Mon1 and Mon2 at unscaled stats, with a
 /// three-round final wave.
 /// </summary>
 public class Scene_3 : SceneRoot

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stage 30: hero at 18000 HP and 1500 attack. The final wave opens with a Boss round.
+/// Stage 30: monster base at 18000 HP and 1500 attack. The final wave opens with a Boss round.
 /// </summary>
 public class Scene_30 : SceneRoot
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 31: hero at 20000 HP and 1500 attack. isMonsterTimes is not set in this stage, so wave 4
+/// Stage 31: monster base at 20000 HP and 1500 attack. isMonsterTimes is not set in this stage, so wave 4
 /// ignores MonsterTime and has one round.
 /// </summary>
 public class Scene_31 : SceneRoot

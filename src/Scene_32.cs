@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stage 32: hero at 25000 HP and 1500 attack. The final wave comes in two rounds.
+/// Stage 32: monster base at 25000 HP and 1500 attack. The final wave comes in two rounds.
 /// </summary>
 public class Scene_32 : SceneRoot
 {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 33: hero at 30000 HP and 1500 attack. The final wave runs three rounds at base stats.
+/// Stage 33: monster base at 30000 HP and 1500 attack. The final wave runs three rounds at base stats.
 /// </summary>
 public class Scene_33 : SceneRoot
 {

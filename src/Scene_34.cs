@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stage 34: hero at 35000 HP and 1500 attack. The final wave comes in two rounds.
+/// Stage 34: monster base at 35000 HP and 1500 attack. The final wave comes in two rounds.
 /// </summary>
 public class Scene_34 : SceneRoot
 {

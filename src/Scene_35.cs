@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Stage 35: hero at 40000 HP and 1500 attack. The final wave is a Boss round, followed by one more
+/// Stage 35: monster base at 40000 HP and 1500 attack. The final wave is a Boss round, followed by one more
 /// round only while isWin is false.
 /// </summary>
 public class Scene_35 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 36: hero at the same 40000 HP as stage 35 but with 2000 attack. The final wave has a
+/// Stage 36: monster base at the same 40000 HP as stage 35 but with 2000 attack. The final wave has a
 /// single round.
 /// </summary>
 public class Scene_36 : SceneRoot

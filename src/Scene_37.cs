@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Stage 37: hero at 50000 HP and 2000 attack. The final wave has two rounds, with both stats at
+/// Stage 37: monster base at 50000 HP and 2000 attack. The final wave has two rounds, with both stats at
 /// 1.5.
 /// </summary>
 public class Scene_37 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 38: hero at 60000 HP and 2000 attack. The final wave runs three rounds at base stats.
+/// Stage 38: monster base at 60000 HP and 2000 attack. The final wave runs three rounds at base stats.
 /// </summary>
 public class Scene_38 : SceneRoot
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stage 39: hero at 70000 HP and 2000 attack. The final wave has two rounds at double stats.
+/// Stage 39: monster base at 70000 HP and 2000 attack. The final wave has two rounds at double stats.
 /// </summary>
 public class Scene_39 : SceneRoot
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 4: hero at 400 HP and 300 attack. Only Mon1 and Mon2 appear, and the final wave has a
+/// Stage 4: monster base at 400 HP and 300 attack. Only Mon1 and Mon2 appear, and the final wave has a
 /// single round.
 /// </summary>
 public class Scene_4 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 40: hero at 80000 HP and 2000 attack. The final wave is a Mon10 Boss round, then a round
+/// Stage 40: monster base at 80000 HP and 2000 attack. The final wave is a Mon10 Boss round, then a round
 /// that requires isWin to be false.
 /// </summary>
 public class Scene_40 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 5: hero at 700 HP and 400 attack. The final wave is a Boss round followed by one more
+/// Stage 5: monster base at 700 HP and 400 attack. The final wave is a Boss round followed by one more
 /// round.
 /// </summary>
 public class Scene_5 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 6: hero at 800 HP and 400 attack. Mon3 joins the early waves, and the final wave has one
+/// Stage 6: monster base at 800 HP and 400 attack. Mon3 joins the early waves, and the final wave has one
 /// round.
 /// </summary>
 public class Scene_6 : SceneRoot

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Stage 7: the same hero stats as stage 6, 800 HP and 400 attack, with only MonLV raised to 7.
+/// Stage 7: the same monster base stats as stage 6, 800 HP and 400 attack, with only MonLV raised to 7.
 /// </summary>
 public class Scene_7 : SceneRoot
 {
