@@ -133,7 +133,7 @@ public class Mon5 : MonsterConRoot
                         // 150 ticks of 0.02 s give 3 s, matching the Destroy at 3 s.
                         TimeTool.Instance.AddTimeTask(0, ()=> 
                         {
-                            if (Water != null & isAttack2Count)
+                            if (Water != null && isAttack2Count)
                             {
                                 // The hit centre is raised 1.3 units above the pillar's position.
                                 Vector3 pos = Water.transform.position + new Vector3(0, 1.3f, 0);

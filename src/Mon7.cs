@@ -120,7 +120,7 @@ public class Mon7 : MonsterConRoot
                      // above it.
                      TimeTool.Instance.AddTimeTask(0, () =>
                      {
-                         if (fixedRole != null & isAttack2Count)
+                         if (fixedRole != null && isAttack2Count)
                          {
                              Vector3 tarPos = fixedRole.transform.position + new Vector3(0, 2f, 0);
                              if (skillRele.HitTheTarget(tarPos, knight, 3f, 4f, Attack, "Hurt", 1f, false, 0, 0, FixedToTarget))

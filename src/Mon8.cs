@@ -73,7 +73,7 @@ public class Mon8 : MonsterConRoot
             // The hit box is 1.2 below the monster and deals 150% Attack, at most once per charge.
             TimeTool.Instance.AddTimeTask(0f, () =>
             {
-                if (!isDie & isFireCount)
+                if (!isDie && isFireCount)
                 {
                     Vector3 fireCtr = transform.position - new Vector3(0, 1.2f,0);
                     if (skillRele.HitTheTarget(fireCtr, knight, 2.2f, 2.7f, (int)(Attack * 1.5f), "HurtFly", 1, false, 0, 0, null))
@@ -174,7 +174,7 @@ public class Mon8 : MonsterConRoot
                           Attack3Efct.transform.position += new Vector3(3.5f * i * dir, 0, 0);
                           TimeTool.Instance.AddTimeTask(0, () =>
                           {
-                              if (Attack3Efct != null & isAttack3Count)
+                              if (Attack3Efct != null && isAttack3Count)
                               {
                                   if (skillRele.HitTheTarget(Attack3Efct.transform.position, knight, 2.4f, 2.4f, (int)(Attack * 0.3f), "Hurt", 1, false, 0, 0, null))
                                   {

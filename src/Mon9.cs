@@ -188,7 +188,7 @@ public class Mon9 : MonsterConRoot
                       // Attack can land about every 0.5 s, and hits stop on death.
                       TimeTool.Instance.AddTimeTask(0, () =>
                       {
-                          if (!isDie && Attack3Efct != null & isAttack3Count)
+                          if (!isDie && Attack3Efct != null && isAttack3Count)
                           {
                               if (skillRele.HitTheTarget(Attack3Efct.transform.position, knight, 3.2f, 2f, (int)(Attack * 0.5f), "Hurt", 1, false, 0, 0, null))
                               {

@@ -190,7 +190,7 @@ public class SceneRoot : MonoBehaviour
                     MonThree = () =>
                     {
                         MonThreeTime += Time.deltaTime;
-                        if (MonThreeTime > 20 & isMonThree)
+                        if (MonThreeTime > 20 && isMonThree)
                         {
                             isMonsters[wave] = true;
                             isMonThree = false;
